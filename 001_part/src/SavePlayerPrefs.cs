@@ -271,9 +271,9 @@ public class SavePlayerPrefs
             teamString += "</team>";
         }
 
-        teamString += "</cricket>";
-        teamString += "</schedule>";
         teamString += "</League>";
+        teamString += "</schedule>";
+        teamString += "</cricket>";
         // Only WCC, WPL and FCL are stored, each under its own key. Any other gameMode builds the
         // string and then discards it.
         if (CONTROLLER.gameMode == "WCC")

@@ -1,0 +1,8 @@
+// The game's opponent/friend record (missing from the first commit): one entry of CONTROLLER.PlayFriendList.
+
+public class FriendInfo
+{
+	public string Uid = string.Empty;
+	public string UserName = string.Empty;
+	public string ProfilePicture = string.Empty;
+}

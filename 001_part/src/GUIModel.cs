@@ -1,0 +1,56 @@
+// The MainMenu scene's controller (missing from the first commit): wires the pages and opens the one the game left off at.
+// Skeleton beyond Start: TournamentSelected, ContinueFromSavedMatch and SortPointsTable are filled by issue 7, the links by issue 3.
+using UnityEngine;
+
+public class GUIModel : MonoBehaviour
+{
+	public static GUIModel instance;
+
+	protected virtual void Awake()
+	{
+		instance = this;
+	}
+
+	/// <summary>
+	/// Runs once the pages have woken: each page gets its button delegates, then the page that
+	/// CONTROLLER.CurrentMenu names is shown.
+	/// </summary>
+	protected virtual void Start()
+	{
+		LandingPage.instance.addEventListener();
+		MainMenu.instance.addEventListener();
+		switch (CONTROLLER.CurrentMenu)
+		{
+			case "GameMode":
+				LandingPage.instance.ShowMe();
+				break;
+			default:
+				MainMenu.instance.ShowMe();
+				break;
+		}
+	}
+
+	public virtual void TournamentSelected()
+	{
+	}
+
+	public virtual void ContinueFromSavedMatch()
+	{
+	}
+
+	public virtual void SortPointsTable()
+	{
+	}
+
+	public virtual void OpenLink()
+	{
+	}
+
+	public virtual void OpenBWLink()
+	{
+	}
+
+	public virtual void OpenCHLink()
+	{
+	}
+}

@@ -19,6 +19,12 @@ public class GUIModel : MonoBehaviour
 	{
 		LandingPage.instance.addEventListener();
 		MainMenu.instance.addEventListener();
+		// quick play pages (issue 4)
+
+		// tournament pages (issue 7)
+
+		// challenge pages (issue 10)
+
 		switch (CONTROLLER.CurrentMenu)
 		{
 			case "GameMode":

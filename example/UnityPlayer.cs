@@ -142,6 +142,11 @@ public static class UnityPlayer
 			case "alert":
 				EtceteraAndroidManager.PressAlertButton(arg);
 				break;
+			case "ball":
+				// A delivery's outcome, standing in for the engine's run-up, shot and fielding.
+				if (GameModel.instance == null || !GameModel.instance.BallResult(arg))
+					output.WriteLine("no delivery " + arg);
+				break;
 			case "wait":
 				Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
 				return !Engine.QuitRequested;

@@ -16,4 +16,7 @@ public class BowlerInfo
 	// The current match.
 	public int Wicket = 0;
 	public int RunsGiven = 0;
+	// Legal balls bowled and maiden overs, for the overs and maidens of a bowling figure.
+	public int BallsBowled = 0;
+	public int Maiden = 0;
 }

@@ -1,6 +1,6 @@
 // The start's player: does the Unity player's part for the game's scripts. It points the engine stand-in at the
 // scenes (example/Scenes), Resources/ and the PlayerPrefs file, loads the Preloader scene, runs frames and carries
-// out typed commands: tap, type, key, alert, ball, wait, show, quit.
+// out typed commands: tap, type, key, alert, ball, wait, show, scene, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -147,6 +147,9 @@ public static class UnityPlayer
 				return !Engine.QuitRequested;
 			case "show":
 				output.Write(Show());
+				return true;
+			case "scene":
+				output.WriteLine("scene " + Application.loadedLevelName);
 				return true;
 			case "quit":
 				return false;

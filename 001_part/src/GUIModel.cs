@@ -20,6 +20,11 @@ public class GUIModel : MonoBehaviour
 		LandingPage.instance.addEventListener();
 		MainMenu.instance.addEventListener();
 		// quick play pages (issue 4)
+		QuickPlay.instance.addEventListener();
+		TossPage.instance.addEventListener();
+		SquadPage.instance.addEventListener();
+		EditPlayer.instance.addEventListener();
+		EditTeam.instance.addEventListener();
 
 		// tournament pages (issue 7)
 

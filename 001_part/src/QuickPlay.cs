@@ -96,8 +96,7 @@ public class QuickPlay : MonoBehaviour
 		if(CONTROLLER.opponentTeamIndex >= 0 && CONTROLLER.opponentTeamIndex < CONTROLLER.TeamList.Length)
 			OppTeamName.Text = CONTROLLER.TeamList[CONTROLLER.opponentTeamIndex].teamName.ToUpper();
 		
-		// The overs index is checked against TeamList.Length, not Overs.Length.
-		if(CONTROLLER.oversSelectedIndex >= 0 && CONTROLLER.oversSelectedIndex < CONTROLLER.TeamList.Length)
+		if(CONTROLLER.oversSelectedIndex >= 0 && CONTROLLER.oversSelectedIndex < CONTROLLER.Overs.Length)
 		{
 			// Pads to two digits, e.g. 5 shows as "05" and 20 as "20".
 			if(CONTROLLER.Overs[CONTROLLER.oversSelectedIndex] > 9)

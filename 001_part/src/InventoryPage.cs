@@ -68,13 +68,11 @@ public class InventoryPage : MonoBehaviour
 		PuchasedBattingPowerUp[1].Text	= string.Empty + PowerUpPoints.TotalZombielders;
 		PuchasedBattingPowerUp[2].Text	= string.Empty + PowerUpPoints.TotalBadCalls;
 		PuchasedBattingPowerUp[3].Text	= string.Empty + PowerUpPoints.TotalVeteransCalls;
-		// Bowling slot 0 shows fireballs while its description is the fielding one; keep text
-		// order and count order in step if either changes.
-		PuchasedBowlingPowerUp[0].Text	= string.Empty + PowerUpPoints.TotalFireballs;
+		PuchasedBowlingPowerUp[0].Text	= string.Empty + PowerUpPoints.TotalSuperEleven;
 		PuchasedBowlingPowerUp[1].Text	= string.Empty + PowerUpPoints.TotalGooglyballs;
 		PuchasedBowlingPowerUp[2].Text	= string.Empty + PowerUpPoints.TotalPsychOuts;
 		PuchasedBowlingPowerUp[3].Text	= string.Empty + PowerUpPoints.TotalBallOPhobia;
-		PuchasedBowlingPowerUp[4].Text	= string.Empty + PowerUpPoints.TotalSuperEleven;
+		PuchasedBowlingPowerUp[4].Text	= string.Empty + PowerUpPoints.TotalFireballs;
 		// Counts are read once at Awake, so purchases made while this page exists are not
 		// reflected until it is rebuilt.
 		PointsTxt.Text = string.Empty + CONTROLLER.PowerUpPoints;

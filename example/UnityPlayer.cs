@@ -90,6 +90,8 @@ public static class UnityPlayer
 			AutoSpriteControlBase control = go.GetComponent<AutoSpriteControlBase>();
 			SpriteText text = go.GetComponent<SpriteText>();
 			string label = text != null ? text.Text : control != null ? control.Text : null;
+			// EZGUI draws an inline RGBA(...) code as a colour, not as text.
+			label = label == null ? null : System.Text.RegularExpressions.Regex.Replace(label, "RGBA\\([^)]*\\)", "");
 			if (control != null || !string.IsNullOrEmpty(label))
 				w.WriteLine(PathOf(go) + (control != null ? " [" + control.GetType().Name + StateText(control) + "]" : "") + (string.IsNullOrEmpty(label) ? "" : " \"" + label.Replace("\n", "\\n") + "\""));
 		}
@@ -122,7 +124,7 @@ public static class UnityPlayer
 				if (control == null)
 					output.WriteLine("no control " + arg);
 				else
-					control.Tap();
+					Engine.Guard("tap " + arg, control.Tap);
 				break;
 			}
 			case "type":
@@ -140,7 +142,7 @@ public static class UnityPlayer
 				Input.PressKey(arg.ToLowerInvariant() == "escape" ? KeyCode.Escape : KeyCode.S);
 				break;
 			case "alert":
-				EtceteraAndroidManager.PressAlertButton(arg);
+				Engine.Guard("alert " + arg, () => EtceteraAndroidManager.PressAlertButton(arg));
 				break;
 			case "wait":
 				Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));

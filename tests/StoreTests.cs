@@ -61,7 +61,7 @@ public class StoreTests
 		Assert.Contains("PurchasePage/DollarText[4] \"$4.99\"", play.Output);
 		Assert.Contains("PopupHolder/DisplayText \"Purchase Failed. User cancelled; no payment was made for pack2\"", play.Output);
 		Assert.DoesNotContain("LoadingPage", play.Output);
-		Assert.Contains("PowerUpPage/PointsTxt \"You have RGBA(1.000, 1.000, 0.000, 1.000)4,50,500", play.Output);
+		Assert.Contains("PowerUpPage/PointsTxt \"You have 4,50,500", play.Output);
 		Assert.Contains("PowerUpPoints\tint\t450500", File.ReadAllText(device));
 		Assert.False(play.Failed, play.Log);
 	}
@@ -78,7 +78,7 @@ public class StoreTests
 		UnityPlayer.Command("wait 0.2", TextWriter.Null);
 		string shown = UnityPlayer.Show();
 		Assert.Contains("PopupHolder/DisplayText \"Purchase successfully done.\"", shown);
-		Assert.Contains("PurchasePage/PointsStatus \"You have RGBA(1.000, 1.000, 0.000, 1.000)5,50,500", shown);
+		Assert.Contains("PurchasePage/PointsStatus \"You have 5,50,500", shown);
 		Assert.DoesNotContain("LoadingPage", shown);
 		Assert.Contains("PowerUpPoints\tint\t550500", File.ReadAllText(PlayerPrefs.FilePath));
 		Assert.Empty(Engine.Errors);

@@ -167,6 +167,19 @@ namespace UnityEngine
 			Console.Error.WriteLine("Exception in " + where + ": " + e);
 		}
 
+		/// <summary>Runs what the host hands the game (a tap, an alert button) as the player loop would: a script's exception is logged.</summary>
+		public static void Guard(string what, Action action)
+		{
+			try
+			{
+				action();
+			}
+			catch (Exception e)
+			{
+				Report(what, e);
+			}
+		}
+
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
 			Coroutine co = new Coroutine { owner = owner, methodName = name };

@@ -68,5 +68,6 @@ public class QuickPlayTests
 		Play play = Play.Run(device, Then("show"));
 		Assert.Contains("QuickPlay/MyTeamName \"CALDOR\"", play.Output);
 		Assert.Contains("QuickPlay/OverRightArrow [UIButton disabled]", play.Output);
+		Assert.False(play.Failed, play.Log);
 	}
 }

@@ -1,6 +1,6 @@
 // The start's player: does the Unity player's part for the game's scripts. It points the engine stand-in at the
 // scenes (example/Scenes), Resources/ and the PlayerPrefs file, loads the Preloader scene, runs frames and carries
-// out typed commands: tap, type, key, alert, ball, wait, show, quit.
+// out typed commands: tap, type, key, alert, ball, wait, show, scene, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -90,6 +90,8 @@ public static class UnityPlayer
 			AutoSpriteControlBase control = go.GetComponent<AutoSpriteControlBase>();
 			SpriteText text = go.GetComponent<SpriteText>();
 			string label = text != null ? text.Text : control != null ? control.Text : null;
+			// EZGUI draws an inline RGBA(...) code as a colour, not as text.
+			label = label == null ? null : System.Text.RegularExpressions.Regex.Replace(label, "RGBA\\([^)]*\\)", "");
 			if (control != null || !string.IsNullOrEmpty(label))
 				w.WriteLine(PathOf(go) + (control != null ? " [" + control.GetType().Name + StateText(control) + "]" : "") + (string.IsNullOrEmpty(label) ? "" : " \"" + label.Replace("\n", "\\n") + "\""));
 		}
@@ -122,7 +124,7 @@ public static class UnityPlayer
 				if (control == null)
 					output.WriteLine("no control " + arg);
 				else
-					control.Tap();
+					Engine.Guard("tap " + arg, control.Tap);
 				break;
 			}
 			case "type":
@@ -140,7 +142,7 @@ public static class UnityPlayer
 				Input.PressKey(arg.ToLowerInvariant() == "escape" ? KeyCode.Escape : KeyCode.S);
 				break;
 			case "alert":
-				EtceteraAndroidManager.PressAlertButton(arg);
+				Engine.Guard("alert " + arg, () => EtceteraAndroidManager.PressAlertButton(arg));
 				break;
 			case "ball":
 				// A delivery's outcome, standing in for the engine's run-up, shot and fielding.
@@ -152,6 +154,9 @@ public static class UnityPlayer
 				return !Engine.QuitRequested;
 			case "show":
 				output.Write(Show());
+				return true;
+			case "scene":
+				output.WriteLine("scene " + Application.loadedLevelName);
 				return true;
 			case "quit":
 				return false;

@@ -146,7 +146,10 @@ public static class UnityPlayer
 				break;
 			case "ball":
 				// A delivery's outcome, standing in for the engine's run-up, shot and fielding.
-				if (GameModel.instance == null || !GameModel.instance.BallResult(arg))
+				bool bowled = false;
+				if (GameModel.instance != null)
+					Engine.Guard("ball " + arg, () => bowled = GameModel.instance.BallResult(arg));
+				if (!bowled)
 					output.WriteLine("no delivery " + arg);
 				break;
 			case "wait":

@@ -116,11 +116,14 @@ public static class UnityPlayer
 		switch (words[0])
 		{
 			case "tap":
+			case "press":
 			{
 				GameObject go = Find(arg);
 				AutoSpriteControlBase control = go == null ? null : go.GetComponent<AutoSpriteControlBase>();
 				if (control == null)
 					output.WriteLine("no control " + arg);
+				else if (words[0] == "press")
+					control.Press();
 				else
 					control.Tap();
 				break;

@@ -50,13 +50,23 @@ public class GUIModel : MonoBehaviour
 
 	public virtual void OpenLink()
 	{
+		Application.OpenURL(StoreLink("full"));
 	}
 
 	public virtual void OpenBWLink()
 	{
+		Application.OpenURL(StoreLink("bw"));
 	}
 
 	public virtual void OpenCHLink()
 	{
+		Application.OpenURL(StoreLink("ch"));
+	}
+
+	// The free edition's links (BUY FULL GAME: "full"; the promo icons: two other games, "bw" and "ch"),
+	// each a page in the store this build is made for.
+	private string StoreLink(string app)
+	{
+		return "http://apps.cricketgame.example/" + CONTROLLER.STORE + "/" + app;
 	}
 }

@@ -84,6 +84,7 @@ public class LoadPlayerPrefs : MonoBehaviour
 				GetAchievementList();
 				GetProfileList();
 				GetSettingsList();
+				getGraphicsLevel();
 				GetBattingPowerUpList();
 				GetBowlingPowerUpList();
 				GetUserCaps();

@@ -158,6 +158,10 @@ public class SettingsPage : MonoBehaviour
 			gameModeBtns[i].AddValueChangedDelegate(gameModeClicked);
 		}
 		
+		for (int i=0; i<graphicsLevelBtns.Length; i++) {
+			graphicsLevelBtns[i].Data = i;
+			graphicsLevelBtns[i].AddValueChangedDelegate(setGraphicsLevel);
+		}
 		
 		for (int i=0; i<otherBtns.Length; i++) {
 			otherBtns[i].Data = i;
@@ -187,6 +191,9 @@ public class SettingsPage : MonoBehaviour
 		
 		for (int i=0; i<gameModeBtns.Length; i++) 
 			gameModeBtns[i].RemoveValueChangedDelegate(gameModeClicked);
+		
+		for (int i=0; i<graphicsLevelBtns.Length; i++) 
+			graphicsLevelBtns[i].RemoveValueChangedDelegate(setGraphicsLevel);
 		
 		for (int i=0; i<otherBtns.Length; i++) 
 			otherBtns[i].RemoveValueChangedDelegate(othersClicked);
@@ -282,10 +289,6 @@ public class SettingsPage : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// Not hooked to graphicsLevelBtns in addEventListener, so the graphics radio buttons never
-	/// call it.
-	/// </summary>
 	private void setGraphicsLevel(IUIObject _control){
 		bool _true =  true;
 		UIRadioBtn radioBtn = (UIRadioBtn)_control;

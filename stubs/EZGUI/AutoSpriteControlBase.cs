@@ -71,15 +71,30 @@ public class AutoSpriteControlBase : MonoBehaviour, IUIObject
 			return;
 		}
 		TapChange();
+		Pointer(POINTER_INFO.INPUT_EVENT.TAP);
+		CallValueChanged();
+	}
+
+	// A touch that goes down on the control and stays there: the input delegates get a PRESS event.
+	// A tap that follows is its release.
+	public virtual void Press()
+	{
+		if (controlIsEnabled && !hidden && gameObject.activeInHierarchy)
+		{
+			Pointer(POINTER_INFO.INPUT_EVENT.PRESS);
+		}
+	}
+
+	private void Pointer(POINTER_INFO.INPUT_EVENT evt)
+	{
 		EZInputDelegate input = inputDelegate;
 		if (input != null)
 		{
 			POINTER_INFO ptr = new POINTER_INFO();
-			ptr.evt = POINTER_INFO.INPUT_EVENT.TAP;
+			ptr.evt = evt;
 			ptr.targetObj = this;
 			input(ref ptr);
 		}
-		CallValueChanged();
 	}
 
 	// The control's own change on a tap (none for a plain button).

@@ -57,6 +57,8 @@ public class UIScrollList : MonoBehaviour
 		}
 		list.Insert(position, item);
 		item.transform.parent = transform;
+		// The list lays its items out inside itself (here all at its origin), wherever they were.
+		item.transform.localPosition = Vector3.zero;
 		Keep(list);
 	}
 

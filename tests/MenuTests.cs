@@ -79,15 +79,32 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void HelpOpensTheControlPagesAndTheInstructions()
+	public void SettingsSavedByAnEarlierVersionWithFewerFieldsStillLoad()
+	{
+		string device = Play.NewDevice();
+		File.WriteAllText(device, "Settings\tstring\t1|0|1|0\n");
+		Play play = Run(device, "tap 00_GameModeNew/MenuBtns[0]", "wait 0.5", "tap MainMenu/MenuBtns[3]", "show",
+			"tap 11_Settings/tabs[1]", "show", "tap 11_Settings/backBtn");
+		Assert.Contains("11_Settings/Sound/Commentary [UIStateToggleBtn OFF]", play.Output);
+		Assert.Contains("11_Settings/Game/Confidence [UIStateToggleBtn ON]", play.Output);
+		Assert.Contains("11_Settings/Game/Medium [UIRadioBtn on]", play.Output);
+		Assert.Contains("Settings\tstring\t1|0|1|0|medium|True|1|1|1|1", File.ReadAllText(device));
+		Assert.False(play.Failed, play.Log);
+	}
+
+	[Fact]
+	public void HelpOpensTheControlPagesEarnPointsAndTheInstructions()
 	{
 		Play play = Run(Play.NewDevice(), "tap 00_GameModeNew/MenuBtns[0]", "wait 0.5", "tap MainMenu/MenuBtns[4]",
-			"tap 12_Help/MenuBtns[1]", "show", "tap 13_Controls/KeyboardBtn", "show", "key escape",
+			"tap 12_Help/MenuBtns[1]", "show", "tap 13_Controls/KeyboardBtn", "show", "tap 13_Controls/ContinueBtn", "show", "key escape", "show", "key escape",
 			"tap 12_Help/MenuBtns[2]", "show", "key escape", "key escape", "show");
 		Assert.Contains("13_Controls/Title \"TOUCH CONTROLS", play.Output);
 		Assert.Contains("13_Controls/TouchBtn [UIButton disabled]", play.Output);
 		Assert.Contains("13_Controls/Title \"KEYBOARD CONTROLS", play.Output);
 		Assert.Contains("13_Controls/KeyboardBtn [UIButton disabled]", play.Output);
+		// Continue (the web edition's) tells how points are earned; back returns to the controls.
+		Assert.Contains("EarnPoints/Text \"Earn points", play.Output);
+		Assert.Contains("13_Controls/MouseBtn [UIButton disabled]", play.Output);
 		// The android full edition's text asset, one list item a help entry.
 		Assert.Contains("14_TextHelp/scrollList/HelpTextBody(Clone)/00_Title \"BATTING\"", play.Output);
 		Assert.Equal(10, Regex.Matches(play.Output, "/00_Title ").Count);

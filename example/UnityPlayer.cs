@@ -125,7 +125,7 @@ public static class UnityPlayer
 				if (control == null)
 					output.WriteLine("no control " + arg);
 				else if (words[0] == "press")
-					control.Press();
+					Engine.Guard("press " + arg, control.Press);
 				else
 					Engine.Guard("tap " + arg, control.Tap);
 				break;

@@ -3,6 +3,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
+using System.Threading;
 
 public class Play
 {
@@ -17,6 +19,17 @@ public class Play
 	/// <summary>Starts the game on the device, types the commands, then quits.</summary>
 	public static Play Run(string device, params string[] commands)
 	{
+		return Start(device, null, commands);
+	}
+
+	/// <summary>As Run, with the game server stand-in (started once for the test run) as the game's http_proxy.</summary>
+	public static Play Online(string device, params string[] commands)
+	{
+		return Start(device, "http://127.0.0.1:" + ServerPort, commands);
+	}
+
+	static Play Start(string device, string proxy, string[] commands)
+	{
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
 		{
 			RedirectStandardInput = true,
@@ -24,6 +37,8 @@ public class Play
 			RedirectStandardError = true,
 		};
 		start.Environment["PLAYERPREFS_FILE"] = device;
+		if (proxy != null)
+			start.Environment["http_proxy"] = proxy;
 		using (Process p = Process.Start(start))
 		{
 			p.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
@@ -34,6 +49,34 @@ public class Play
 			result.Log = log.Result;
 			return result;
 		}
+	}
+
+	static readonly Lazy<int> serverPort = new Lazy<int>(StartServer);
+	static readonly StringBuilder serverLog = new StringBuilder();
+	static Process server;
+
+	static int ServerPort { get { return serverPort.Value; } }
+
+	/// <summary>What the game server stand-in has logged so far: a line a request, with its answer.</summary>
+	public static string ServerLog { get { lock (serverLog) return serverLog.ToString(); } }
+
+	// The server ends when its standard input closes, that is when the test run ends.
+	static int StartServer()
+	{
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "GameServer.dll") + " 0 --stdin")
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+		};
+		server = Process.Start(start);
+		string first = server.StandardOutput.ReadLine();
+		new Thread(delegate()
+		{
+			for (string line = server.StandardOutput.ReadLine(); line != null; line = server.StandardOutput.ReadLine())
+				lock (serverLog)
+					serverLog.AppendLine(line);
+		}) { IsBackground = true }.Start();
+		return int.Parse(first.Substring(first.LastIndexOf(':') + 1));
 	}
 
 	/// <summary>Exceptions the game's scripts threw while it ran.</summary>

@@ -198,6 +198,8 @@ public static class CONTROLLER
 	public static bool isTimedOutDuringLogin = false;
 	public static bool canSendPushNotification = true;
 	public static string deviceRegistrationID = string.Empty;
+	// The player's challenge statistics, read by XMLReader.StatisticsXML: finished challenges and their results.
+	public static int ChStatPlayed = 0, ChStatWon = 0, ChStatLost = 0, ChStatTied = 0;
 
 	#endregion
 

@@ -215,6 +215,8 @@ public partial class ChallengeLogin : MonoBehaviour
 			if(Status == 0)
             {
 				PasswordText.Text = string.Empty;
+				if(WaitTime.instance != null)
+					WaitTime.instance.HideMe();
 				ShowError("Incorrect password!");
 			}
 			if(Status == 1)
@@ -422,7 +424,7 @@ public partial class ChallengeLogin : MonoBehaviour
 	private void ProfilePicDisplay(string jsonData)
     {
 		var N = JSON.Parse(jsonData);
-    	phpHash.Add("picture", N["picture"]["data"]["url"].ToString());
+    	phpHash.Add("picture", N["picture"]["data"]["url"].Value);
 		CONTROLLER.ChallengeMyPic = phpHash["picture"] as string;
 		CONTROLLER.inAppLog ("facebook credentials = "+phpHash["name"]+" :: "+phpHash["fbid"]+" :: "+phpHash["emailID"]+" :: "+phpHash["gender"]+" :: "+phpHash["picture"]+" :: "+phpHash["location"]);
 		StartCoroutine(PHPChallengeIntegrator.instance.FacebookRegister(phpHash));

@@ -23,6 +23,8 @@ public class GUIModel : MonoBehaviour
 
 		// tournament pages (issue 7)
 
+		// challenge login (issue 9)
+		ChallengeLogin.instance.addEventListener();
 		// challenge pages (issue 10)
 
 		switch (CONTROLLER.CurrentMenu)

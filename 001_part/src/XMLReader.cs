@@ -211,16 +211,25 @@ public class XMLReader
 		Reply(PHPChallengeHandler, "FacebookRegisterResponse", status);
 	}
 
+	// Status 1: the player's challenges, those waiting for the player and those the player sent,
+	// <reply status="1"><yourturn><challenge .../>...</yourturn><theirturn>...</theirturn></reply>
+	// (each challenge as ReadChallenge reads it).
 	public static void ChallengeXML(string xmlStr)
 	{
-		// issue 9 fills the parsing
-		Reply(PHPChallengeHandler, "ChallengeXMLResponse", -1);
+		XmlDocument doc = Load(xmlStr);
+		int status = ReadStatus(doc);
+		if (status == 1)
+		{
+			CONTROLLER.ChallengeYourTurnList = ReadChallenges(doc, "/*/yourturn/challenge");
+			CONTROLLER.ChallengeTheirTurnList = ReadChallenges(doc, "/*/theirturn/challenge");
+		}
+		Reply(PHPChallengeHandler, "ChallengeXMLResponse", status);
 	}
 
+	// Status 1: the player's Facebook friends who play, as user elements (see ReadPlayers).
 	public static void FBFriendXML(string xmlStr)
 	{
-		// issue 9 fills the parsing
-		Reply(PHPChallengeHandler, "FacebookFriendsResponse", -1);
+		Reply(PHPChallengeHandler, "FacebookFriendsResponse", ReadPlayers(Load(xmlStr)));
 	}
 
 	// Status 1: found, with the opponent's uid, username, picture and buddy flag; 0: no one has
@@ -239,22 +248,28 @@ public class XMLReader
 		Reply(PHPChallengeHandler, "EmailOpponentResponse", status);
 	}
 
+	// Status 1: some players picked at random, as user elements.
 	public static void RandomOpponentXML(string xmlStr)
 	{
-		// issue 9 fills the parsing
-		Reply(PHPChallengeHandler, "RandomOpponentResponse", -1);
+		Reply(PHPChallengeHandler, "RandomOpponentResponse", ReadPlayers(Load(xmlStr)));
 	}
 
+	// Status 1: the player's buddies, as user elements.
 	public static void BuddyListXML(string xmlStr)
 	{
-		// issue 9 fills the parsing
-		Reply(PHPChallengeHandler, "BuddyListXMLResponse", -1);
+		Reply(PHPChallengeHandler, "BuddyListXMLResponse", ReadPlayers(Load(xmlStr)));
 	}
 
+	// Status 1: the player's finished challenges, latest first, as challenge elements.
 	public static void RecentlyPlayedListXML(string xmlStr)
 	{
-		// issue 9 fills the parsing
-		Reply(PHPChallengeHandler, "RecentlyPlayedListResponse", -1);
+		XmlDocument doc = Load(xmlStr);
+		int status = ReadStatus(doc);
+		if (status == 1)
+		{
+			CONTROLLER.RecentlyPlayedList = ReadChallenges(doc, "/*/challenge");
+		}
+		Reply(PHPChallengeHandler, "RecentlyPlayedListResponse", status);
 	}
 
 	public static void NewChallengeXML(string xmlStr)
@@ -273,10 +288,19 @@ public class XMLReader
 		Reply(PHPChallengeHandler, "HideChallengeResponse", ReadStatus(Load(xmlStr)));
 	}
 
+	// Status 1: the player's finished challenges counted: played, won, lost and tied.
 	public static void StatisticsXML(string xmlStr)
 	{
-		// issue 9 fills the parsing
-		Reply(PHPChallengeHandler, "StatisticsResponse", -1);
+		XmlDocument doc = Load(xmlStr);
+		int status = ReadStatus(doc);
+		if (status == 1)
+		{
+			CONTROLLER.ChStatPlayed = ToInt(Value(doc, "played"), 0);
+			CONTROLLER.ChStatWon = ToInt(Value(doc, "won"), 0);
+			CONTROLLER.ChStatLost = ToInt(Value(doc, "lost"), 0);
+			CONTROLLER.ChStatTied = ToInt(Value(doc, "tied"), 0);
+		}
+		Reply(PHPChallengeHandler, "StatisticsResponse", status);
 	}
 
 	public static void SaveChangesXML(string xmlStr)
@@ -316,6 +340,60 @@ public class XMLReader
 		CONTROLLER.ChallengeMyPic = Value(doc, "pic");
 	}
 
+	// Players in reply to a search, &lt;user uid="" username="" pic="" buddy="0|1"/&gt; each, become
+	// CONTROLLER.PlayFriendList when the status is 1. Returns the status.
+	private static int ReadPlayers(XmlDocument doc)
+	{
+		int status = ReadStatus(doc);
+		if (status != 1)
+		{
+			return status;
+		}
+		XmlNodeList nodes = doc.SelectNodes("/*/user");
+		FriendInfo[] players = new FriendInfo[nodes.Count];
+		for (int i = 0; i < nodes.Count; i++)
+		{
+			players[i] = new FriendInfo();
+			players[i].Uid = Attr(nodes[i], "uid", string.Empty);
+			players[i].UserName = Attr(nodes[i], "username", string.Empty);
+			players[i].ProfilePicture = Attr(nodes[i], "pic", string.Empty);
+			players[i].IsBuddy = ToInt(Attr(nodes[i], "buddy", null), 0);
+		}
+		CONTROLLER.PlayFriendList = players;
+		return status;
+	}
+
+	// A challenge from the player's side: matchid; uid, username, pic and buddy of the other player;
+	// mode, type, runs, overs, reward and comment as the challenger sent them; challengerteam and
+	// opponentteam; result ("new", "won", "lost", "tied") and daysleft.
+	private static ChallengeData[] ReadChallenges(XmlDocument doc, string path)
+	{
+		XmlNodeList nodes = doc.SelectNodes(path);
+		ChallengeData[] list = new ChallengeData[nodes.Count];
+		for (int i = 0; i < nodes.Count; i++)
+		{
+			XmlNode n = nodes[i];
+			ChallengeData c = new ChallengeData();
+			c.MatchID = Attr(n, "matchid", c.MatchID);
+			c.ChallengerUid = Attr(n, "uid", c.ChallengerUid);
+			c.ChallengerName = Attr(n, "username", c.ChallengerName);
+			c.ChallengerProfilePicture = Attr(n, "pic", c.ChallengerProfilePicture);
+			c.IsBuddy = ToInt(Attr(n, "buddy", null), c.IsBuddy);
+			c.Mode = Attr(n, "mode", c.Mode);
+			c.Type = Attr(n, "type", c.Type);
+			c.Runs = ToInt(Attr(n, "runs", null), c.Runs);
+			c.Overs = ToInt(Attr(n, "overs", null), c.Overs);
+			c.Reward = Attr(n, "reward", c.Reward);
+			c.Comment = Attr(n, "comment", c.Comment);
+			c.ChallengerTeam = ToInt(Attr(n, "challengerteam", null), c.ChallengerTeam);
+			c.OpponentTeam = ToInt(Attr(n, "opponentteam", null), c.OpponentTeam);
+			c.Result = Attr(n, "result", c.Result);
+			c.DaysLeft = ToInt(Attr(n, "daysleft", null), c.DaysLeft);
+			list[i] = c;
+		}
+		return list;
+	}
+
 	#endregion
 
 	#region Web edition replies
@@ -338,9 +416,10 @@ public class XMLReader
 		CONTROLLER.fbChallengeStatus = ReadStatus(Load(xmlStr));
 	}
 
+	// The web edition's acknowledgements (GameOver, AchievementsPosting, ...) have no callback: the
+	// status is logged.
 	public static void ReplyFromPHP(string action, string xmlStr)
 	{
-		// issue 9 fills the parsing
 		CONTROLLER.XMLLog(action + " reply = " + ReadStatus(Load(xmlStr)));
 	}
 

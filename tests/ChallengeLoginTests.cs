@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// J17, J18: signing in for the challenges from the landing page's login button, against the game server stand-in.
+public class ChallengeLoginTests
+{
+	static readonly string[] OpenLogin = { "wait 2", "alert OK", "wait 1", "tap 00_GameModeNew/LoginBtn" };
+
+	static string NewEmail() { return "p" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com"; }
+
+	static string[] Submit(string email) { return new[] { "type 22_ChallengeLogin/EmailText " + email, "tap 22_ChallengeLogin/SubmitBtn" }; }
+
+	static string[] SignUp(string email)
+	{
+		return Submit(email).Concat(new[] { "type 22_ChallengeLogin/UserNameText Sam", "type 22_ChallengeLogin/PasswordText pw",
+			"type 22_ChallengeLogin/ReEnterPasswordText pw", "tap 22_ChallengeLogin/SubmitBtn" }).ToArray();
+	}
+
+	// Logging out and back to the login page.
+	static readonly string[] LogOut = { "tap 00_GameModeNew/LoginBtn", "tap 00_GameModeNew/LoginBtn" };
+
+	[Fact]
+	public void ANewEmailSignsUpThenLogsInAgainWithItsPassword()
+	{
+		string device = Play.NewDevice(), email = NewEmail();
+		Play play = Play.Online(device, OpenLogin.Concat(SignUp(email)).Append("show").Concat(LogOut).Concat(Submit(email))
+			.Concat(new[] { "show", "type 22_ChallengeLogin/PasswordText pw", "tap 22_ChallengeLogin/SubmitBtn", "show" }).ToArray());
+		Assert.False(play.Failed, play.Log);
+		int loginPage = play.Output.IndexOf("22_ChallengeLogin/SubmitBtnLabel \"LOGIN\"");
+		Assert.InRange(play.Output.IndexOf("00_GameModeNew/UserNameText \"HI SAM\""), 0, loginPage);
+		Assert.True(play.Output.LastIndexOf("00_GameModeNew/UserNameText \"HI SAM\"") > loginPage, play.Output);
+		string prefs = File.ReadAllText(device);
+		Assert.Contains("LoginDone\tint\t1", prefs);
+		Assert.Contains("LoginMode\tstring\tEmail", prefs);
+		Assert.Contains("Email\tstring\t" + email, prefs);
+	}
+
+	[Fact]
+	public void AWrongPasswordKeepsTheLoginPageAndSavesNoLogin()
+	{
+		string device = Play.NewDevice(), email = NewEmail();
+		Play play = Play.Online(device, OpenLogin.Concat(SignUp(email)).Concat(LogOut).Concat(Submit(email))
+			.Concat(new[] { "type 22_ChallengeLogin/PasswordText wrong", "tap 22_ChallengeLogin/SubmitBtn", "show" }).ToArray());
+		Assert.False(play.Failed, play.Log);
+		Assert.Contains("XML: EmailLoginResponse = 0", play.Log);
+		Assert.Contains("22_ChallengeLogin/SubmitBtnLabel \"LOGIN\"", play.Output);
+		Assert.Contains("22_ChallengeLogin/PasswordText [UITextField]\n", play.Output);
+		Assert.DoesNotContain("Logging in...", play.Output);
+		Assert.DoesNotContain("LOGOUT", play.Output);
+		Assert.Contains("LoginDone\tint\t0", File.ReadAllText(device));
+	}
+
+	[Fact]
+	public void EmptyOrWrongFieldsAreRefusedBeforeTheServerIsAsked()
+	{
+		string device = Play.NewDevice(), email = NewEmail();
+		Play play = Play.Online(device, OpenLogin.Concat(new[] { "tap 22_ChallengeLogin/SubmitBtn" }).Concat(Submit("no-at-sign.com"))
+			.Concat(Submit(email)).Concat(new[] { "tap 22_ChallengeLogin/SubmitBtn", "type 22_ChallengeLogin/UserNameText Sam",
+			"type 22_ChallengeLogin/PasswordText one", "type 22_ChallengeLogin/ReEnterPasswordText two", "tap 22_ChallengeLogin/SubmitBtn", "show" }).ToArray());
+		Assert.False(play.Failed, play.Log);
+		Assert.Contains("22_ChallengeLogin/SubmitBtnLabel \"SIGNUP\"", play.Output);
+		Assert.Contains("action=emailvalidate email=" + email, Play.ServerLog);
+		Assert.DoesNotContain("no-at-sign", Play.ServerLog);
+		Assert.DoesNotContain("emailregister email=" + email, Play.ServerLog);
+		Assert.DoesNotContain("LoginDone\tint\t1", File.ReadAllText(device));
+	}
+
+	[Fact]
+	public void FacebookSignInRegistersThePlayerWithTheirPicture()
+	{
+		string device = Play.NewDevice();
+		Play play = Play.Online(device, OpenLogin.Concat(new[] { "tap 22_ChallengeLogin/FBloginBtn", "wait 0.4", "show" }).ToArray());
+		Assert.False(play.Failed, play.Log);
+		Assert.Contains("00_GameModeNew/UserNameText \"HI TEST\"", play.Output);
+		string prefs = File.ReadAllText(device);
+		Assert.Contains("LoginMode\tstring\tFacebook", prefs);
+		Assert.Contains("PicPath\tstring\thttp://graph.facebook.com/" + Facebook.TestUserId + "/picture\n", prefs);
+		Assert.Contains("fbFriendsId\tstring\t100000000000002,100000000000003", prefs);
+	}
+}

@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// J17, J18: signing in for the challenges from the landing page's login button, against the game server stand-in.
+// J17, J18: signing in for the challenges (main menu button 11, or the landing page's login button), against the game server stand-in.
 public class ChallengeLoginTests
 {
 	static readonly string[] OpenLogin = { "wait 2", "alert OK", "wait 1", "tap 00_GameModeNew/LoginBtn" };
@@ -22,19 +22,22 @@ public class ChallengeLoginTests
 	static readonly string[] LogOut = { "tap 00_GameModeNew/LoginBtn", "tap 00_GameModeNew/LoginBtn" };
 
 	[Fact]
-	public void ANewEmailSignsUpThenLogsInAgainWithItsPassword()
+	public void ANewEmailSignsUpFromTheMainMenuAndLogsInOnAnotherDevice()
 	{
+		string[] challenge = { "wait 2", "alert OK", "wait 1", "tap 00_GameModeNew/MenuBtns[0]", "wait 1", "tap MainMenu/MenuBtns[11]" };
 		string device = Play.NewDevice(), email = NewEmail();
-		Play play = Play.Online(device, OpenLogin.Concat(SignUp(email)).Append("show").Concat(LogOut).Concat(Submit(email))
-			.Concat(new[] { "show", "type 22_ChallengeLogin/PasswordText pw", "tap 22_ChallengeLogin/SubmitBtn", "show" }).ToArray());
-		Assert.False(play.Failed, play.Log);
-		int loginPage = play.Output.IndexOf("22_ChallengeLogin/SubmitBtnLabel \"LOGIN\"");
-		Assert.InRange(play.Output.IndexOf("00_GameModeNew/UserNameText \"HI SAM\""), 0, loginPage);
-		Assert.True(play.Output.LastIndexOf("00_GameModeNew/UserNameText \"HI SAM\"") > loginPage, play.Output);
+		Play signUp = Play.Online(device, challenge.Concat(SignUp(email)).Append("show").ToArray());
+		Assert.False(signUp.Failed, signUp.Log);
+		Assert.Contains("ChallengeHome/WelcomeText \"Welcome, Sam\"", signUp.Output);
 		string prefs = File.ReadAllText(device);
 		Assert.Contains("LoginDone\tint\t1", prefs);
 		Assert.Contains("LoginMode\tstring\tEmail", prefs);
 		Assert.Contains("Email\tstring\t" + email, prefs);
+		Play logIn = Play.Online(Play.NewDevice(), challenge.Concat(Submit(email))
+			.Concat(new[] { "show", "type 22_ChallengeLogin/PasswordText pw", "tap 22_ChallengeLogin/SubmitBtn", "show" }).ToArray());
+		Assert.False(logIn.Failed, logIn.Log);
+		Assert.Contains("22_ChallengeLogin/SubmitBtnLabel \"LOGIN\"", logIn.Output);
+		Assert.Contains("ChallengeHome/WelcomeText \"Welcome, Sam\"", logIn.Output);
 	}
 
 	[Fact]

@@ -47,7 +47,7 @@ public class ChallengeLoginTests
 		Play play = Play.Online(device, OpenLogin.Concat(SignUp(email)).Concat(LogOut).Concat(Submit(email))
 			.Concat(new[] { "type 22_ChallengeLogin/PasswordText wrong", "tap 22_ChallengeLogin/SubmitBtn", "show" }).ToArray());
 		Assert.False(play.Failed, play.Log);
-		Assert.Contains("XML: EmailLoginResponse = 0", play.Log);
+		Assert.Contains("ErrorPopup/ErrorText \"Incorrect password!\"", play.Output);
 		Assert.Contains("22_ChallengeLogin/SubmitBtnLabel \"LOGIN\"", play.Output);
 		Assert.Contains("22_ChallengeLogin/PasswordText [UITextField]\n", play.Output);
 		Assert.DoesNotContain("Logging in...", play.Output);
@@ -64,6 +64,7 @@ public class ChallengeLoginTests
 			"type 22_ChallengeLogin/PasswordText one", "type 22_ChallengeLogin/ReEnterPasswordText two", "tap 22_ChallengeLogin/SubmitBtn", "show" }).ToArray());
 		Assert.False(play.Failed, play.Log);
 		Assert.Contains("22_ChallengeLogin/SubmitBtnLabel \"SIGNUP\"", play.Output);
+		Assert.Contains("ErrorPopup/ErrorText \"Password mismatch\"", play.Output);
 		Assert.Contains("action=emailvalidate email=" + email, Play.ServerLog);
 		Assert.DoesNotContain("no-at-sign", Play.ServerLog);
 		Assert.DoesNotContain("emailregister email=" + email, Play.ServerLog);

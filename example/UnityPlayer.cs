@@ -118,11 +118,14 @@ public static class UnityPlayer
 		switch (words[0])
 		{
 			case "tap":
+			case "press":
 			{
 				GameObject go = Find(arg);
 				AutoSpriteControlBase control = go == null ? null : go.GetComponent<AutoSpriteControlBase>();
 				if (control == null)
 					output.WriteLine("no control " + arg);
+				else if (words[0] == "press")
+					Engine.Guard("press " + arg, control.Press);
 				else
 					Engine.Guard("tap " + arg, control.Tap);
 				break;

@@ -28,6 +28,8 @@ public class GUIModel : MonoBehaviour
 
 		// tournament pages (issue 7)
 
+		// challenge login (issue 9)
+		ChallengeLogin.instance.addEventListener();
 		// challenge pages (issue 10)
 
 		switch (CONTROLLER.CurrentMenu)
@@ -55,13 +57,23 @@ public class GUIModel : MonoBehaviour
 
 	public virtual void OpenLink()
 	{
+		Application.OpenURL(StoreLink("full"));
 	}
 
 	public virtual void OpenBWLink()
 	{
+		Application.OpenURL(StoreLink("bw"));
 	}
 
 	public virtual void OpenCHLink()
 	{
+		Application.OpenURL(StoreLink("ch"));
+	}
+
+	// The free edition's links (BUY FULL GAME: "full"; the promo icons: two other games, "bw" and "ch"),
+	// each a page in the store this build is made for.
+	private string StoreLink(string app)
+	{
+		return "http://apps.cricketgame.example/" + CONTROLLER.STORE + "/" + app;
 	}
 }

@@ -26,14 +26,14 @@ public class ChallengeLoginTests
 	{
 		string[] challenge = { "wait 2", "alert OK", "wait 1", "tap 00_GameModeNew/MenuBtns[0]", "wait 1", "tap MainMenu/MenuBtns[11]" };
 		string device = Play.NewDevice(), email = NewEmail();
-		Play signUp = Play.Online(device, challenge.Concat(SignUp(email)).Append("show").ToArray());
+		Play signUp = Play.Run(device, challenge.Concat(SignUp(email)).Append("show").ToArray());
 		Assert.False(signUp.Failed, signUp.Log);
 		Assert.Contains("ChallengeHome/WelcomeText \"Welcome, Sam\"", signUp.Output);
 		string prefs = File.ReadAllText(device);
 		Assert.Contains("LoginDone\tint\t1", prefs);
 		Assert.Contains("LoginMode\tstring\tEmail", prefs);
 		Assert.Contains("Email\tstring\t" + email, prefs);
-		Play logIn = Play.Online(Play.NewDevice(), challenge.Concat(Submit(email))
+		Play logIn = Play.Run(Play.NewDevice(), challenge.Concat(Submit(email))
 			.Concat(new[] { "show", "type 22_ChallengeLogin/PasswordText pw", "tap 22_ChallengeLogin/SubmitBtn", "show" }).ToArray());
 		Assert.False(logIn.Failed, logIn.Log);
 		Assert.Contains("22_ChallengeLogin/SubmitBtnLabel \"LOGIN\"", logIn.Output);
@@ -44,7 +44,7 @@ public class ChallengeLoginTests
 	public void AWrongPasswordKeepsTheLoginPageAndSavesNoLogin()
 	{
 		string device = Play.NewDevice(), email = NewEmail();
-		Play play = Play.Online(device, OpenLogin.Concat(SignUp(email)).Concat(LogOut).Concat(Submit(email))
+		Play play = Play.Run(device, OpenLogin.Concat(SignUp(email)).Concat(LogOut).Concat(Submit(email))
 			.Concat(new[] { "type 22_ChallengeLogin/PasswordText wrong", "tap 22_ChallengeLogin/SubmitBtn", "show" }).ToArray());
 		Assert.False(play.Failed, play.Log);
 		Assert.Contains("ErrorPopup/ErrorText \"Incorrect password!\"", play.Output);
@@ -59,7 +59,7 @@ public class ChallengeLoginTests
 	public void EmptyOrWrongFieldsAreRefusedBeforeTheServerIsAsked()
 	{
 		string device = Play.NewDevice(), email = NewEmail();
-		Play play = Play.Online(device, OpenLogin.Concat(new[] { "tap 22_ChallengeLogin/SubmitBtn" }).Concat(Submit("no-at-sign.com"))
+		Play play = Play.Run(device, OpenLogin.Concat(new[] { "tap 22_ChallengeLogin/SubmitBtn" }).Concat(Submit("no-at-sign.com"))
 			.Concat(Submit(email)).Concat(new[] { "tap 22_ChallengeLogin/SubmitBtn", "type 22_ChallengeLogin/UserNameText Sam",
 			"type 22_ChallengeLogin/PasswordText one", "type 22_ChallengeLogin/ReEnterPasswordText two", "tap 22_ChallengeLogin/SubmitBtn", "show" }).ToArray());
 		Assert.False(play.Failed, play.Log);
@@ -75,7 +75,7 @@ public class ChallengeLoginTests
 	public void FacebookSignInRegistersThePlayerWithTheirPicture()
 	{
 		string device = Play.NewDevice();
-		Play play = Play.Online(device, OpenLogin.Concat(new[] { "tap 22_ChallengeLogin/FBloginBtn", "wait 0.4", "show" }).ToArray());
+		Play play = Play.Run(device, OpenLogin.Concat(new[] { "tap 22_ChallengeLogin/FBloginBtn", "wait 0.4", "show" }).ToArray());
 		Assert.False(play.Failed, play.Log);
 		Assert.Contains("00_GameModeNew/UserNameText \"HI TEST\"", play.Output);
 		string prefs = File.ReadAllText(device);

@@ -16,19 +16,11 @@ public class Play
 		return Path.Combine(Path.GetTempPath(), "prefs-" + Path.GetRandomFileName());
 	}
 
-	/// <summary>Starts the game on the device, types the commands, then quits.</summary>
+	/// <summary>
+	/// Starts the game on the device, types the commands, then quits. As the start does, the game's http_proxy is
+	/// the game server stand-in (started once for the test run), so no request leaves the machine.
+	/// </summary>
 	public static Play Run(string device, params string[] commands)
-	{
-		return Start(device, null, commands);
-	}
-
-	/// <summary>As Run, with the game server stand-in (started once for the test run) as the game's http_proxy.</summary>
-	public static Play Online(string device, params string[] commands)
-	{
-		return Start(device, "http://127.0.0.1:" + ServerPort, commands);
-	}
-
-	static Play Start(string device, string proxy, string[] commands)
 	{
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
 		{
@@ -37,8 +29,7 @@ public class Play
 			RedirectStandardError = true,
 		};
 		start.Environment["PLAYERPREFS_FILE"] = device;
-		if (proxy != null)
-			start.Environment["http_proxy"] = proxy;
+		start.Environment["http_proxy"] = Proxy;
 		using (Process p = Process.Start(start))
 		{
 			p.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
@@ -55,7 +46,8 @@ public class Play
 	static readonly StringBuilder serverLog = new StringBuilder();
 	static Process server;
 
-	static int ServerPort { get { return serverPort.Value; } }
+	/// <summary>The game server stand-in as an http_proxy address.</summary>
+	public static string Proxy { get { return "http://127.0.0.1:" + serverPort.Value; } }
 
 	/// <summary>What the game server stand-in has logged so far: a line a request, with its answer.</summary>
 	public static string ServerLog { get { lock (serverLog) return serverLog.ToString(); } }

@@ -71,6 +71,7 @@ public class StoreTests
 	public void APurchaseTheStoreReportsPaidCreditsThePack()
 	{
 		PlayerPrefs.FilePath = Play.NewDevice();
+		System.Environment.SetEnvironmentVariable("http_proxy", Play.Proxy);
 		UnityPlayer.Boot();
 		foreach (string command in Then("tap PurchasePage/PurchasePointsBtn"))
 			UnityPlayer.Command(command, TextWriter.Null);

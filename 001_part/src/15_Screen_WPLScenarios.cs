@@ -459,7 +459,7 @@ public class WPLLeaguePage : MonoBehaviour
         // granted twice.
         for (int i = 0; i < 4; i++)
         {
-            if (CONTROLLER.SortedPointsTable[i] == CONTROLLER.WPLMyTeamIndex)
+            if (CONTROLLER.WPLTeamList[CONTROLLER.SortedPointsTable[i]] == CONTROLLER.WPLMyTeamIndex)
             {
                 CONTROLLER.PowerUpPoints += 200;
                 SavePlayerPrefs.SetPowerUpPoints();

@@ -28,6 +28,7 @@ public class AutoGenerate : MonoBehaviour {
 	
 	public virtual void addEventListener () {
 		ContinueBtn.Data = 0;
+		ContinueBtn.SetValueChangedDelegate(delegate(IUIObject c) { ContinueSelect(); });
 	}
 	
 	/// <summary>

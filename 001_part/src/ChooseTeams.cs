@@ -391,6 +391,7 @@ public class ChooseTeams : MonoBehaviour
 			
 			HideMe();
 			for(int j=0;j < ParticipatingTeamsGO.Length;j++) Destroy(ParticipatingTeamsGO[j]);			
+			OtherTeamScroll.ClearList(true);
 			WPLTournamentMenu.instance.ShowMe();
 		}
 	}

@@ -1,5 +1,5 @@
 // The MainMenu scene's controller (missing from the first commit): wires the pages and opens the one the game left off at.
-// Skeleton beyond Start: TournamentSelected, ContinueFromSavedMatch and SortPointsTable are filled by issue 7, the links by issue 3.
+using System.Linq;
 using UnityEngine;
 
 public class GUIModel : MonoBehaviour
@@ -27,6 +27,20 @@ public class GUIModel : MonoBehaviour
 		EditTeam.instance.addEventListener();
 
 		// tournament pages (issue 7)
+		TournamentPlay.instance.addEventListener();
+		LeaguePage.instance.addEventListener();
+		QuaterFinal.instance.addEventListener();
+		SemiFinal.instance.addEventListener();
+		Final.instance.addEventListener();
+		TournamentMenu.instance.addEventListener();
+		ChooseTeams.instance.addEventListener();
+		WPLTournamentMenu.instance.addEventListener();
+		WPLLeaguePage.instance.addEventListener();
+		PointsTable.instance.addEventListener();
+		WPLLeagueRound.instance.addEventListener();
+		AutoGenerate.instance.addEventListener();
+		WPLPlayOff.instance.addEventListener();
+		WPLFinal.instance.addEventListener();
 
 		// challenge login (issue 9)
 		ChallengeLogin.instance.addEventListener();
@@ -37,22 +51,73 @@ public class GUIModel : MonoBehaviour
 			case "GameMode":
 				LandingPage.instance.ShowMe();
 				break;
+			case "League":
+				LeaguePage.instance.ShowMe();
+				break;
+			case "Quater":
+				QuaterFinal.instance.ShowMe();
+				break;
+			case "Semi":
+				SemiFinal.instance.ShowMe();
+				break;
+			case "Final":
+				Final.instance.ShowMe();
+				break;
+			case "WPLLeaguePage":
+				WPLLeaguePage.instance.ShowMe();
+				break;
+			case "WPLPlayOff":
+				WPLPlayOff.instance.ShowMe();
+				break;
 			default:
 				MainMenu.instance.ShowMe();
 				break;
 		}
 	}
 
+	/// <summary>
+	/// The tournament button: a saved tournament of the mode opens the tournament menu (continue or
+	/// restart); otherwise WCC starts at the team and overs choice, WPL/FCL at the choice of teams.
+	/// </summary>
 	public virtual void TournamentSelected()
 	{
+		if (ContinueFromSavedMatch())
+			TournamentMenu.instance.ShowMe();
+		else if (CONTROLLER.gameMode == "WCC")
+			TournamentPlay.instance.ShowMe();
+		else
+			ChooseTeams.instance.ShowMe();
 	}
 
-	public virtual void ContinueFromSavedMatch()
+	/// <summary>
+	/// Loads the mode's saved tournament (team, overs, stage and its results), so that a saved match
+	/// continues it; false when no stage of it is saved.
+	/// </summary>
+	public virtual bool ContinueFromSavedMatch()
 	{
+		LoadPlayerPrefs.instance.GetTournamentList();
+		if (CONTROLLER.gameMode == "WCC")
+		{
+			if (!PlayerPrefs.HasKey("TournamentStageList"))
+				return false;
+			LoadPlayerPrefs.instance.GetTournamentStage();
+			return true;
+		}
+		if (!PlayerPrefs.HasKey(CONTROLLER.gameMode + "TournamentStageList"))
+			return false;
+		LoadPlayerPrefs.instance.GetWPLTournamentStage();
+		return true;
 	}
 
+	/// <summary>
+	/// CONTROLLER.SortedPointsTable gets the rows of WPLPointsTable (positions in WPLTeamList) by
+	/// points (field 4), then run rate (field 5), highest first; equal rows keep their order.
+	/// </summary>
 	public virtual void SortPointsTable()
 	{
+		CONTROLLER.SortedPointsTable = Enumerable.Range(0, CONTROLLER.WPLPointsTable.Length)
+			.OrderByDescending(i => int.Parse(CONTROLLER.WPLPointsTable[i].Split('&')[4]))
+			.ThenByDescending(i => float.Parse(CONTROLLER.WPLPointsTable[i].Split('&')[5])).ToArray();
 	}
 
 	public virtual void OpenLink()

@@ -1622,7 +1622,7 @@ public class GameOverScreen : MonoBehaviour
             else if (i == 2)
             {
                 // After match 0, the team that did not win is put in slot 0 of match 2. After
-                // match 1, the winner goes to slot 1, except that a tie writes team A into slot 0.
+                // match 1, the winner goes to slot 1.
                 if (CONTROLLER.PlayOffMatchID == 0)
                 {
                     if (WinningTeam == 0)
@@ -1638,7 +1638,7 @@ public class GameOverScreen : MonoBehaviour
                     else if (WinningTeam == 1)
                         teams[1] = string.Empty + CONTROLLER.WPLTeamIndexB;
                     else if (WinningTeam == 2)
-                        teams[0] = string.Empty + CONTROLLER.WPLTeamIndexA;
+                        teams[1] = string.Empty + CONTROLLER.WPLTeamIndexA;
                 string data = teams.Join("&");
                 list[i] = data;
             }

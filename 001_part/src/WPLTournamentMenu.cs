@@ -83,9 +83,7 @@ public class WPLTournamentMenu : Menu
 			(MyTeamName.transform as Transform).localScale = new Vector3(0.5f,1f,1f);
 		}
 		
-		// The overs index is bounds-checked against WPLTeamList.Length while it reads from Overs,
-		// so the label only updates when the index fits both lengths.
-		if (CONTROLLER.oversSelectedIndex >= 0 && CONTROLLER.oversSelectedIndex < CONTROLLER.WPLTeamList.Length)
+		if (CONTROLLER.oversSelectedIndex >= 0 && CONTROLLER.oversSelectedIndex < CONTROLLER.Overs.Length)
 		{
 			if (CONTROLLER.Overs[CONTROLLER.oversSelectedIndex] > 9)
 			{

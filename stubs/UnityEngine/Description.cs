@@ -177,9 +177,18 @@ namespace UnityEngine
 				if (f.IsNotSerialized)
 					continue;
 				Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+				object current = f.GetValue(comp);
+				if (f.FieldType.IsArray && Plain(t) && current != null)
+				{
+					// An array of a serializable class of the game: each element's controls go under an object named after it.
+					System.Array a = (System.Array)current;
+					for (int i = 0; i < a.Length; i++)
+						if (a.GetValue(i) == null)
+							a.SetValue(PlainPlaceholder(comp, f.Name + "[" + i + "]", t, asset), i);
+					continue;
+				}
 				if (!EngineOrUI(t))
 					continue;
-				object current = f.GetValue(comp);
 				if (f.FieldType.IsArray)
 				{
 					System.Array a = current as System.Array;
@@ -192,6 +201,19 @@ namespace UnityEngine
 				else if (current == null || (current is Object && (Object)current == null))
 					f.SetValue(comp, Placeholder(comp, f.Name, t, asset));
 			}
+		}
+
+		static bool Plain(Type t) { return t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(string).Assembly; }
+
+		static object PlainPlaceholder(Component owner, string name, Type t, bool asset)
+		{
+			object o = Activator.CreateInstance(t);
+			GameObject go = new GameObject(name, asset);
+			go.transform.Attach(owner.transform);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if (EngineOrUI(f.FieldType) && f.GetValue(o) == null)
+					f.SetValue(o, Placeholder(go.transform, f.Name, f.FieldType, asset));
+			return o;
 		}
 
 		static object Placeholder(Component owner, string name, Type t, bool asset)

@@ -27,6 +27,11 @@ public class destroyFireWork : MonoBehaviour {
 
 	}
 
+	// The Escape key skips the fireworks (LoadPlayerPrefs.Update).
+	public virtual void destroyMe () {
+		calcDestroyTime = 0;
+	}
+
 	public virtual void Main() {
 	}
 }

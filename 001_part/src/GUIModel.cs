@@ -35,7 +35,9 @@ public class GUIModel : MonoBehaviour
 		switch (CONTROLLER.CurrentMenu)
 		{
 			case "GameMode":
+				// The landing page opens the session; back from a match the main menu opens.
 				LandingPage.instance.ShowMe();
+				CONTROLLER.CurrentMenu = "MainMenu";
 				break;
 			default:
 				MainMenu.instance.ShowMe();

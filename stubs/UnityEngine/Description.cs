@@ -6,7 +6,8 @@
 // a Resources path for an asset (TextAsset, Texture2D, AudioClip, a prefab GameObject), or ^Path/In/File for an object
 // of the same description. `field[n]` gives an array field n elements. Then every null public field of an engine or
 // UI type gets a placeholder child object named after it (`field[i]` for array elements), as the inspector's
-// references would have been.
+// references would have been; `rows[n]` of a [Serializable] game class gives n rows, each an object `rows[i]` holding
+// its placeholders.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -170,31 +171,47 @@ namespace UnityEngine
 
 		static bool EngineOrUI(Type t) { return t.Assembly == typeof(Engine).Assembly && typeof(Object).IsAssignableFrom(t); }
 
-		static void Placeholders(Component comp, bool asset)
+		static void Placeholders(Component comp, bool asset) { Placeholders(comp, comp.transform, asset); }
+
+		// A game class marked [Serializable] (a row of an inspector list, such as MatchEarnings' TableDetails)
+		// is filled like a component, its placeholders under an object named after its element.
+		static bool Nested(Type t) { return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly; }
+
+		static void Placeholders(object target, Transform owner, bool asset)
 		{
-			foreach (FieldInfo f in comp.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+			foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{
 				if (f.IsNotSerialized)
 					continue;
 				Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+				object current = f.GetValue(target);
+				if (f.FieldType.IsArray && Nested(t) && current != null)
+					for (int i = 0; i < ((System.Array)current).Length; i++)
+						if (((System.Array)current).GetValue(i) == null)
+						{
+							object row = Activator.CreateInstance(t);
+							GameObject holder = new GameObject(f.Name + "[" + i + "]", asset);
+							holder.transform.Attach(owner);
+							Placeholders(row, holder.transform, asset);
+							((System.Array)current).SetValue(row, i);
+						}
 				if (!EngineOrUI(t))
 					continue;
-				object current = f.GetValue(comp);
 				if (f.FieldType.IsArray)
 				{
 					System.Array a = current as System.Array;
 					if (a == null)
-						f.SetValue(comp, a = System.Array.CreateInstance(t, 0));
+						f.SetValue(target, a = System.Array.CreateInstance(t, 0));
 					for (int i = 0; i < a.Length; i++)
 						if (a.GetValue(i) == null)
-							a.SetValue(Placeholder(comp, f.Name + "[" + i + "]", t, asset), i);
+							a.SetValue(Placeholder(owner, f.Name + "[" + i + "]", t, asset), i);
 				}
 				else if (current == null || (current is Object && (Object)current == null))
-					f.SetValue(comp, Placeholder(comp, f.Name, t, asset));
+					f.SetValue(target, Placeholder(owner, f.Name, t, asset));
 			}
 		}
 
-		static object Placeholder(Component owner, string name, Type t, bool asset)
+		static object Placeholder(Transform owner, string name, Type t, bool asset)
 		{
 			if (t == typeof(Texture2D) || t == typeof(Texture))
 				return new Texture2D(4, 4);
@@ -205,7 +222,7 @@ namespace UnityEngine
 			if (t == typeof(TextAsset))
 				return null;
 			GameObject go = new GameObject(name, asset);
-			go.transform.Attach(owner.transform);
+			go.transform.Attach(owner);
 			if (t == typeof(GameObject))
 				return go;
 			if (t == typeof(Transform))

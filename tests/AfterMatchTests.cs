@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.IO;
+using Xunit;
+
+public class AfterMatchTests
+{
+	// Bowling first: a single, a four and ten wickets in two overs; then a six wins the chase, the fireworks end and the
+	// rating alert that comes with the result is put off.
+	internal static string[] ToResult(params string[] commands)
+	{
+		List<string> all = new List<string> { "tap PreviewScreen/PlayBtn", "ball 1", "ball 4", "wait 2.1" };
+		for (int i = 0; i < 10; i++)
+		{
+			all.AddRange(new[] { "ball wicket", "wait 2.1" });
+			if (i == 3)
+				all.Add("tap PreviewScreen/PlayBtn");
+		}
+		all.AddRange(new[] { "tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "tap PreviewScreen/PlayBtn", "ball 6", "wait 7.1", "alert Later" });
+		all.AddRange(commands);
+		return MatchTests.ToMatch(2, all.ToArray());
+	}
+
+	[Fact]
+	public void TheResultScorecardsAndEarningsAreShownOnceAndContinueOpensTheMainMenu()
+	{
+		string device = Play.NewDevice();
+		Play play = Play.Run(device, ToResult("show", "tap GameOverScreen/BowlingScoreCardBtn", "show", "key escape", "tap GameOverScreen/BattingScoreCardBtn",
+			"tap BattingScoreCard/MenuBtns[2]", "show", "tap BattingScoreCard/MenuBtns[0]", "tap GameOverScreen/MatchEarningsBtn", "show",
+			"tap MatchEarnings/GetMoreCoinsBtn", "show", "key escape", "tap MatchEarnings/ContinueBtn", "tap GameOverScreen/ContinueBtn", "wait 2", "show"));
+		string[] shows = play.Output.Split("Scoreboard/ScoreTxt");
+		// The margin in wickets, the man of the match from the winners, the best bowler of the first innings, a banner.
+		Assert.Contains("GameOverScreen/ManoftheMatch \"Man of the Match: M. Balgate (Aldoria)\"\nGameOverScreen/MatchResultTxt \"You won the match by 10 wickets\"", shows[1]);
+		Assert.Contains("GameOverScreen/MyTeamBowlerName[0] \"M. Balgate\"", shows[1]);
+		Assert.Contains("GameOverScreen/MyTeamBowlerScore[0] \"6-0\"", shows[1]);
+		Assert.Contains("AchivementHolder/DescText \"WON BY NO-LOSS\"", shows[1]);
+		// The bowlers of the first innings, a row each; the batsmen of the second.
+		Assert.Contains("BowlingScoreCard/BowlerRows[1]/Name \"M. Balgate\"\nBowlingScoreCard/BowlerRows[1]/Type \"Off spin\"\nBowlingScoreCard/BowlerRows[1]/Overs \"1.0\"\nBowlingScoreCard/BowlerRows[1]/Maiden \"1\"\nBowlingScoreCard/BowlerRows[1]/Runs \"0\"\nBowlingScoreCard/BowlerRows[1]/Wickets \"6\"", shows[2]);
+		Assert.Contains("BattingScoreCard/TeamName \"ALDORIA\"\nBattingScoreCard/TeamScore \"6/0 (0.1)  EXTRAS 0\"", shows[3]);
+		Assert.Contains("BattingScoreCard/Status[0] \"not out\"", shows[3]);
+		// 8 for the six, 100 for the wickets, 50 for the maiden, 300 for the win, 150 for three hall of fame entries.
+		Assert.Contains("MatchEarnings/TotalPoints \"608\"\nMatchEarnings/TotalCaps \"5\"", shows[4]);
+		Assert.DoesNotContain("GameOverScreen/", shows[4]);
+		Assert.Contains("PurchasePage/BuyButton[0]", shows[5]);
+		Assert.Contains("MainMenu/MenuBtns[0]", shows[5]);
+		Assert.DoesNotContain("00_GameModeNew/MenuBtns[0]", shows[5]);
+		// The match is counted once, though the game-over screen was shown again after each page.
+		string prefs = File.ReadAllText(device);
+		Assert.Contains("Profiles\tstring\t1|0|1|0|6|1|1|0|5|12|10|0|\n", prefs);
+		Assert.Contains("Achievements\tstring\t0|0|0|0|0|0|1|0|0|1|0|0|0|0|0|1|0|", prefs);
+		Assert.Contains("caps\tint\t5\n", prefs);
+		Assert.False(play.Failed, play.Log);
+	}
+}

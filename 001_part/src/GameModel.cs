@@ -366,12 +366,23 @@ public class GameModel : MonoBehaviour
 		ShowResult();
 	}
 
-	// What follows the match: the game-over screen, or in challenge mode the challenge screens,
-	// which are not in this scene yet.
+	// What follows the match: the game-over screen, or in challenge mode the challenge screens: the
+	// one sending the challenge just set, or the result of the challenge taken up.
 	void ShowResult()
 	{
-		if (CONTROLLER.PlayModeSelected != 2 && GameOverScreen.instance != null)
+		if (CONTROLLER.PlayModeSelected != 2)
 			GameOverScreen.instance.Hide(false);
+		else if (CONTROLLER.PrefabCallingType == 0)
+			Instantiate(Resources.Load("Prefabs/SendChallengeScreen"));
+		else
+		{
+			// Passing the target wins and reaching it ties; a bowling challenge is won by holding the
+			// opponent under it.
+			int margin = CONTROLLER.TeamList[CONTROLLER.BattingTeamIndex].currentMatchScores - CONTROLLER.TargetToChase;
+			if (CONTROLLER.meFirstBatting == 0)
+				margin = -margin;
+			Instantiate(Resources.Load("Prefabs/" + (margin > 0 ? "Won" : margin == 0 ? "Tied" : "Lost") + "ChallengeScreen"));
+		}
 	}
 
 	/// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 public class AfterMatchTests
@@ -48,6 +49,25 @@ public class AfterMatchTests
 		Assert.Contains("Profiles\tstring\t1|0|1|0|6|1|1|0|5|12|10|0|\n", prefs);
 		Assert.Contains("Achievements\tstring\t0|0|0|0|0|0|1|0|0|1|0|0|0|0|0|1|0|", prefs);
 		Assert.Contains("caps\tint\t5\n", prefs);
+		Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(device), "AutoSave.txt")));
 		Assert.False(play.Failed, play.Log);
+	}
+
+	[Fact]
+	public void AMatchCutShortIsResumedWithItsScoreOrDroppedForANewOne()
+	{
+		string device = Play.NewDevice();
+		Play.Run(device, MatchTests.ToMatch(2, "tap PreviewScreen/PlayBtn", "ball 1", "ball 4", "wait 2.1", "ball 2"));
+		string[] toQuickPlay = { "wait 2", "tap 00_GameModeNew/MenuBtns[0]", "wait 0.2", "tap MainMenu/MenuBtns[0]" };
+		Play yes = Play.Run(device, toQuickPlay.Concat(new[] { "show", "tap SaveGamePopup/YesBtn", "wait 1.5", "tap ShowPowerUpPage/ContinueBtn", "wait 0.5",
+			"tap PreviewScreen/PlayBtn", "ball 1", "show" }).ToArray());
+		Play no = Play.Run(device, toQuickPlay.Concat(new[] { "tap SaveGamePopup/NoBtn", "tap QuickPlay/MenuBtns[1]", "show" }).ToArray());
+		Assert.Contains("SaveGamePopup/QuitText \"It seems there is an unfinished game. Do you want to continue?\"", yes.Output);
+		// The score, the strike and the bowler's figures carry on from the third ball.
+		Assert.Contains("Scoreboard/ScoreTxt \"BRV 8/0\"\nScoreboard/OversTxt \"OVERS 0.4/5\"\nScoreboard/StrikerTxt \"E. Fenard* 1(1)\"\nScoreboard/NonStrikerTxt \"V. Lundane 7(3)\"\nScoreboard/BowlerTxt \"M. Zelholt 0-8 (0.4)\"", yes.Output);
+		// No drops the saved match: quick play goes on to the toss.
+		Assert.Contains("TossPage/MenuBtns[1]", no.Output);
+		Assert.DoesNotContain("SaveGamePopup", no.Output);
+		Assert.False(yes.Failed || no.Failed, yes.Log + no.Log);
 	}
 }

@@ -10,10 +10,10 @@ public class Play
 {
 	public string Output, Log;
 
-	/// <summary>A fresh device: a PlayerPrefs file that does not exist yet.</summary>
+	/// <summary>A fresh device: a PlayerPrefs file that does not exist yet, in a folder of its own (the game keeps its files beside it).</summary>
 	public static string NewDevice()
 	{
-		return Path.Combine(Path.GetTempPath(), "prefs-" + Path.GetRandomFileName());
+		return Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "device-" + Path.GetRandomFileName())).FullName, "prefs.txt");
 	}
 
 	/// <summary>

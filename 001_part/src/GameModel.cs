@@ -267,6 +267,7 @@ public class GameModel : MonoBehaviour
 		}
 		Scoreboard.instance.UpdateScoreboard();
 		// The match in progress is kept for AutoSave here.
+		AutoSave.SaveGame();
 
 		if (runs == 4 || runs == 6 || wicket)
 		{
@@ -344,6 +345,7 @@ public class GameModel : MonoBehaviour
 			CONTROLLER.BowlingTeamIndex = CONTROLLER.BattingTeamIndex;
 			CONTROLLER.BattingTeamIndex = CONTROLLER.BattingTeamIndex == CONTROLLER.myTeamIndex ? CONTROLLER.opponentTeamIndex : CONTROLLER.myTeamIndex;
 			OpenInnings();
+			AutoSave.SaveGame();
 			StartInnings();
 			return;
 		}

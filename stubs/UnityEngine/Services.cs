@@ -23,6 +23,8 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate;
+		/// <summary>The game's own files live beside the PlayerPrefs file.</summary>
+		public static string persistentDataPath { get { return Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath)); } }
 		/// <summary>Where the start hands on what the hosting page would do with ExternalCall.</summary>
 		public static Action<string, object[]> ExternalCallHandler;
 

@@ -83,7 +83,7 @@ public class GUIModel : MonoBehaviour
 	/// </summary>
 	public virtual void TournamentSelected()
 	{
-		if (ContinueFromSavedMatch())
+		if (LoadSavedTournament())
 			TournamentMenu.instance.ShowMe();
 		else if (CONTROLLER.gameMode == "WCC")
 			TournamentPlay.instance.ShowMe();
@@ -92,10 +92,34 @@ public class GUIModel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Loads the mode's saved tournament (team, overs, stage and its results), so that a saved match
-	/// continues it; false when no stage of it is saved.
+	/// Before an unfinished tournament match is resumed: its tournament is loaded and, in WPL/FCL,
+	/// the page of its stage sets up the two sides (and their points table rows) as when it started.
 	/// </summary>
-	public virtual bool ContinueFromSavedMatch()
+	public virtual void ContinueFromSavedMatch()
+	{
+		LoadSavedTournament();
+		if (CONTROLLER.gameMode == "WCC")
+			return;
+		if (CONTROLLER.TournamentStage == 0)
+		{
+			WPLLeaguePage.instance.ShowMe();
+			WPLLeaguePage.instance.HideMe();
+		}
+		else if (CONTROLLER.TournamentStage == 1)
+		{
+			WPLPlayOff.instance.ShowMe();
+			WPLPlayOff.instance.HideMe();
+		}
+		else
+		{
+			WPLFinal.instance.ShowMe();
+			WPLFinal.instance.HideMe();
+		}
+	}
+
+	// The mode's saved tournament: team and overs, and its stage with the results so far; false
+	// when no stage of it is saved (nothing played yet).
+	private bool LoadSavedTournament()
 	{
 		LoadPlayerPrefs.instance.GetTournamentList();
 		if (CONTROLLER.gameMode == "WCC")

@@ -31,11 +31,21 @@ public class GUIModel : MonoBehaviour
 		// challenge login (issue 9)
 		ChallengeLogin.instance.addEventListener();
 		// challenge pages (issue 10)
+		ChallengeHome.instance.addEventListener();
+		ChallengeScreenScript.instance.addEventListener();
+		NewChallengeScreen.instance.addEventListener();
 
 		switch (CONTROLLER.CurrentMenu)
 		{
 			case "GameMode":
 				LandingPage.instance.ShowMe();
+				break;
+			// Back from a challenge match: the challenge home page, or a new challenge to the same opponent.
+			case "ChallengeHome":
+				ChallengeHome.instance.ShowMe();
+				break;
+			case "NewGame":
+				NewChallengeScreen.instance.ShowMe();
 				break;
 			default:
 				MainMenu.instance.ShowMe();

@@ -1,4 +1,5 @@
-// Skeleton: only the members the build needs; issue 10 fills it.
+// The game's new-challenge tab (missing from the first commit): its controls, which ChallengeScreenScript wires and
+// fills: the random, buddy, recent and Facebook radios, the email search and the list of players found.
 using UnityEngine;
 
 public class NewChallengeList : MonoBehaviour
@@ -12,5 +13,6 @@ public class NewChallengeList : MonoBehaviour
 	public SpriteText EmailBgText;
 	public SpriteText EmptyTxt;
 	public UIScrollList ListHolder;
+	// "random", "buddy", "recent", "facebook" or "email": the list last asked for.
 	public string selectedTab;
 }

@@ -86,7 +86,8 @@ public class GameServer
 
 	XElement Action(Request r)
 	{
-		User me = ById(r["userid"]);
+		// The player asking: userid, or Challengeruid in newChallenge and challengeresult.
+		User me = ById(r["userid"]) ?? ById(r["Challengeruid"]);
 		switch (r["action"])
 		{
 			case "emailvalidate":

@@ -38,7 +38,9 @@ public class GUIModel : MonoBehaviour
 		switch (CONTROLLER.CurrentMenu)
 		{
 			case "GameMode":
+				// The landing page opens the session; back from a match the main menu opens.
 				LandingPage.instance.ShowMe();
+				CONTROLLER.CurrentMenu = "MainMenu";
 				break;
 			// Back from a challenge match: the challenge home page, or a new challenge to the same opponent.
 			case "ChallengeHome":

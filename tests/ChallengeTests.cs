@@ -19,7 +19,29 @@ public class ChallengeTests
 
 	static string Uid(string device) { return Regex.Match(File.ReadAllText(device), "ChallengeMyUid\tstring\t(\\d+)").Groups[1].Value; }
 
-	const string NewTab = "ChallengeScreen/NewGameHolder/NewChallenge/";
+	const string NewTab = "ChallengeScreen/NewGameHolder/NewChallenge/", Box = "ChallengeScreen/ChallengeHolder/Holder/ChallengeBox(Clone)/";
+
+	// A signed-in device's next start, to the challenge home page.
+	static readonly string[] Home = { "wait 2", "alert OK", "wait 1", "tap 00_GameModeNew/MenuBtns[0]", "wait 1", "tap MainMenu/MenuBtns[11]", "wait 1" };
+
+	// From the challenge home page: a new WCC challenge (landing page, SelectGame) to the player with that email, 1 over
+	// batting, 7 runs scored; the send screen follows.
+	static string[] PlayChallenge(string opponent)
+	{
+		return new[] { "tap ChallengeHome/BackBtn", "tap MainMenu/MenuBtns[2]", "wait 1", "tap 00_GameModeNew/challengeBtns[2]", "tap SelectGame/WCC", "wait 1",
+			"type " + NewTab + "EmailText " + opponent, "tap " + NewTab + "EmailBtn", "wait 1", "tap NewChallengeScreen/ContinueBtn", "wait 2",
+			"tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "tap PreviewScreen/PlayBtn", "ball 1", "ball 1", "ball 1", "ball 1", "ball 1", "ball 2", "wait 3" };
+	}
+
+	// Ann's device, with a challenge from Bob (on the device bob) waiting: 7 runs to beat in 1 over.
+	static string Challenged(out string bob)
+	{
+		string ann = NewEmail(), annDevice = Play.NewDevice();
+		bob = Play.NewDevice();
+		Play.Run(annDevice, SignUp(ann, "Ann"));
+		Play.Run(bob, SignUp(NewEmail(), "Bob").Concat(PlayChallenge(ann)).Append("tap SendChallengeScreen(Clone)/SendBtn").Append("wait 1").ToArray());
+		return annDevice;
+	}
 
 	[Fact]
 	public void TheNewChallengeTabListsPlayersAndFindsOneByEmail()
@@ -63,5 +85,56 @@ public class ChallengeTests
 		Assert.Contains("00_GameModeNew/LoginTxt \"LOGIN\"", again.Output);
 		Assert.Contains("action=unregisteruserdevice registerid=gcm-YOUR_PAID_VERSION_GCM_SENDER_ID platform=android store=android apikey=YOUR_FULL_VERSION_API_KEY userid=" + uid, Play.ServerLog);
 		Assert.Contains("LoginDone\tint\t0", File.ReadAllText(device));
+	}
+
+	[Fact]
+	public void AChallengeIsPlayedAndSentWithACommentOrCancelled()
+	{
+		string ann = NewEmail(), bob = Play.NewDevice();
+		Play.Run(Play.NewDevice(), SignUp(ann, "Ann"));
+		Play play = Play.Run(bob, SignUp(NewEmail(), "Bob").Concat(PlayChallenge(ann)).Concat(new[] { "show", "type SendChallengeScreen(Clone)/AddCommentBox catch me",
+			"tap SendChallengeScreen(Clone)/SendBtn", "wait 1", "show", "tap ChallengeSent/OkBtn", "wait 2", "tap ChallengeHome/TheirTurnBtn", "wait 1", "show",
+			"tap ChallengeScreen/BackBtn" }).Concat(PlayChallenge(ann)).Concat(new[] { "tap SendChallengeScreen(Clone)/CancelBtn", "tap ConfirmationPopup/yesBtn", "wait 2", "show" }).ToArray());
+		Assert.False(play.Failed, play.Log);
+		Assert.Contains("SendChallengeScreen(Clone)/SendChallengeText \"You have scored 7 runs in 1 over(s) against your opponent.\"", play.Output);
+		Assert.Contains("ChallengeSent/DisplayText \"Challenge sent successfully !\"", play.Output);
+		Assert.Contains(Box + "DetailsText \"WCC BATTING CHALLENGE: 7 runs in 1 over(s), 7 day(s) left\\n\"catch me\"\"", play.Output);
+		// Sent once; the cancelled one goes back to the challenge home page.
+		Assert.Single(Regex.Matches(Play.ServerLog, "action=newChallenge mode=WCC result=new type=batting Challengeruid=" + Uid(bob) + " opponentuid=\\d+ runs=7 overs=0 reward=02 comment=catch me Opponentteam=1 Challengerteam=0 -> 200 <reply status=\"1\""));
+		Assert.Single(Regex.Matches(Play.ServerLog, "Challengeruid=" + Uid(bob) + " "));
+		Assert.Contains("ChallengeHome/WelcomeText \"Welcome, Bob\"", play.Output);
+	}
+
+	[Fact]
+	public void TheChallengedPlayerTakesItUpAndTheResultIsSent()
+	{
+		string bob, ann = Challenged(out bob);
+		Play play = Play.Run(ann, Home.Concat(new[] { "tap ChallengeHome/YourTurnBtn", "wait 1", "tap " + Box + "PlayBtn", "wait 1", "show",
+			"tap SendChallengeScreen/ContinueBtn", "wait 2", "tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "tap PreviewScreen/PlayBtn",
+			"ball 1", "ball 1", "ball 1", "ball 1", "ball 2", "ball 2", "wait 3", "show", "tap WonChallengeScreen(Clone)/menuBtn", "wait 2", "show" }).ToArray());
+		Assert.False(play.Failed, play.Log);
+		Assert.Contains("SendChallengeScreen/SendChallengeText \"You need to score 8 runs in 1 over(s) to win this challenge\"", play.Output);
+		Assert.Contains("WonChallengeScreen(Clone)/ChosenOpponent \"Bob\"", play.Output);
+		Assert.Matches("action=challengeresult matchid=\\d+ Challengeruid=" + Uid(ann) + " opponentuid=" + Uid(bob) + " reward=02 result=won -> 200 <reply status=\"1\"", Play.ServerLog);
+		Assert.Contains("ChallengeHome/WelcomeText \"Welcome, Ann\"", play.Output);
+		// Bob sees his challenge lost, and clears it.
+		Play seen = Play.Run(bob, Home.Concat(new[] { "tap ChallengeHome/TheirTurnBtn", "wait 1", "show", "tap ChallengeScreen/ChallengeHolder/ClearChallengeHolder/ClearChallengeBtn", "wait 1", "show" }).ToArray());
+		Assert.Contains(Box + "ResultText \"LOST\"", seen.Output);
+		Assert.Contains("ChallengeScreen/EmptyText \"Looks like you have not sent any challenges.", seen.Output);
+	}
+
+	[Fact]
+	public void ABuddyIsSetFromAChallengeAndRemovedFromTheBuddyList()
+	{
+		string bob, ann = Challenged(out bob);
+		Play play = Play.Run(ann, Home.Concat(new[] { "tap ChallengeHome/YourTurnBtn", "wait 1", "tap " + Box + "PlayBtn", "wait 1", "tap SendChallengeScreen/BuddyBtn",
+			"wait 1", "show", "tap ErrorPopup/OkBtn", "tap SendChallengeScreen/BackBtn", "wait 1", "tap ChallengeScreen/BackBtn", "tap ChallengeHome/NewGameBtn", "wait 1",
+			"tap " + NewTab + "BuddyBtn", "wait 1", "show", "tap " + NewTab + "ListHolder/List-0/RemoveBtn", "show", "tap ConfirmationPopup/yesBtn", "wait 1", "show" }).ToArray());
+		Assert.False(play.Failed, play.Log);
+		Assert.Contains("ErrorPopup/ErrorText \"Bob is successfully added to your buddy list\"", play.Output);
+		Assert.Contains(NewTab + "ListHolder/List-0/NameText \"Bob\"", play.Output);
+		Assert.Contains("ConfirmationPopup/displayTxt \"Would you like to remove Bob from your buddy list\"", play.Output);
+		Assert.Contains("ErrorPopup/ErrorText \"Bob is successfully removed from your buddy list\"", play.Output);
+		Assert.Contains("action=removebuddy userid=" + Uid(ann) + " buddyid=" + Uid(bob) + " -> 200 <reply status=\"1\" />", Play.ServerLog);
 	}
 }

@@ -45,6 +45,9 @@ public class GUIModel : MonoBehaviour
 		// challenge login (issue 9)
 		ChallengeLogin.instance.addEventListener();
 		// challenge pages (issue 10)
+		ChallengeHome.instance.addEventListener();
+		ChallengeScreenScript.instance.addEventListener();
+		NewChallengeScreen.instance.addEventListener();
 
 		switch (CONTROLLER.CurrentMenu)
 		{
@@ -53,23 +56,37 @@ public class GUIModel : MonoBehaviour
 				LandingPage.instance.ShowMe();
 				CONTROLLER.CurrentMenu = "MainMenu";
 				break;
+			// Back from a tournament match, the tournament's page (once: after a later match, the main menu).
 			case "League":
 				LeaguePage.instance.ShowMe();
+				CONTROLLER.CurrentMenu = "MainMenu";
 				break;
 			case "Quater":
 				QuaterFinal.instance.ShowMe();
+				CONTROLLER.CurrentMenu = "MainMenu";
 				break;
 			case "Semi":
 				SemiFinal.instance.ShowMe();
+				CONTROLLER.CurrentMenu = "MainMenu";
 				break;
 			case "Final":
 				Final.instance.ShowMe();
+				CONTROLLER.CurrentMenu = "MainMenu";
 				break;
 			case "WPLLeaguePage":
 				WPLLeaguePage.instance.ShowMe();
+				CONTROLLER.CurrentMenu = "MainMenu";
 				break;
 			case "WPLPlayOff":
 				WPLPlayOff.instance.ShowMe();
+				CONTROLLER.CurrentMenu = "MainMenu";
+				break;
+			// Back from a challenge match: the challenge home page, or a new challenge to the same opponent.
+			case "ChallengeHome":
+				ChallengeHome.instance.ShowMe();
+				break;
+			case "NewGame":
+				NewChallengeScreen.instance.ShowMe();
 				break;
 			default:
 				MainMenu.instance.ShowMe();

@@ -30,8 +30,23 @@ public static class UnityPlayer
 		Resources.RootPath = Path.Combine(root, "Resources");
 		if (!Engine.Assemblies.Contains(typeof(LoadPlayerPrefs).Assembly))
 			Engine.Assemblies.Add(typeof(LoadPlayerPrefs).Assembly);
+		Application.ExternalCallHandler = HostingPage;
 		Engine.LoadNow("Preloader");
 		Engine.Run(SettleTime);
+	}
+
+	/// <summary>
+	/// The web edition's hosting page (every call the game makes to it is printed): it answers "sendunityUrl" with
+	/// the game server's address and the page's parameters (WEB_PAGE, by default a signed-in test user's quick play),
+	/// and "purchase" with the points paid for, none, as nothing is paid here.
+	/// </summary>
+	static void HostingPage(string function, object[] args)
+	{
+		string page = Environment.GetEnvironmentVariable("WEB_PAGE") ?? "uid=100000000000001&matchid=1&gametype=1&gamemode=0&token=token-100000000000001";
+		if (function == "sendunityUrl")
+			PHPIntegrator.instance.gameObject.SendMessage("sendunityUrl", "http://www.game-server.example/app/unity/unity.php&" + page);
+		else if (function == "purchase")
+			PHPIntegrator.instance.gameObject.SendMessage("InappStatus", "0");
 	}
 
 	static bool InView(GameObject go)

@@ -22,12 +22,25 @@ public class Play
 	/// </summary>
 	public static Play Run(string device, params string[] commands)
 	{
-		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
+		return Run(AppContext.BaseDirectory, null, device, commands);
+	}
+
+	/// <summary>As Run, the web edition's build, its hosting page giving the parameters page (uid=...&amp;matchid=...).</summary>
+	public static Play RunWeb(string page, string device, params string[] commands)
+	{
+		return Run(Path.Combine(AppContext.BaseDirectory, "web"), page, device, commands);
+	}
+
+	static Play Run(string build, string page, string device, string[] commands)
+	{
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(build, "Example.dll"))
 		{
 			RedirectStandardInput = true,
 			RedirectStandardOutput = true,
 			RedirectStandardError = true,
 		};
+		if (page != null)
+			start.Environment["WEB_PAGE"] = page;
 		start.Environment["PLAYERPREFS_FILE"] = device;
 		start.Environment["http_proxy"] = Proxy;
 		using (Process p = Process.Start(start))

@@ -22,7 +22,6 @@ public class AdIntegrate : MonoBehaviour
 	protected void Awake()
 	{
 		AdIntegrate.instance = this;
-		CONTROLLER.TargetPlatform = "android";
 		CONTROLLER.adType = "admob";
 		// Screens 700 pixels or taller count as tablets; this picks the Samsung banner layout in
 		// CreateSamsungAdhub.

@@ -37,6 +37,13 @@ public class GUIModel : MonoBehaviour
 			case "GameMode":
 				LandingPage.instance.ShowMe();
 				break;
+			// The web edition opens on the controls page (mouse layout); its continue leads to the menus.
+			case "Controls":
+				CONTROLLER.controlPageKeyOrTouch = "mouse";
+				GameObject controls = Instantiate(Resources.Load("Prefabs/13_MouseControls")) as GameObject;
+				controls.name = "13_Controls";
+				controls.transform.localPosition = new Vector3(0, 0, 1);
+				break;
 			default:
 				MainMenu.instance.ShowMe();
 				break;

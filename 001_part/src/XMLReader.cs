@@ -398,10 +398,44 @@ public class XMLReader
 
 	#region Web edition replies
 
+	// The reply to Cricket and ContinueTournament. Status 1: the match id and the player's state as the game
+	// server keeps it, under the names the game sends it (GameOver, the power-up actions): settings
+	// ("music|commentary|confidence|replay|profiler|difficulty"), currencyPoints, capValue, numofwin, numofloss,
+	// tournamentWonCount, tournamentSixes, tournamentStage, tournamentPlay, pointsTable ('&' sent as '$'),
+	// BattingPowerUps, BowlingPowerUps; then the handler gets FacebookDataReaded. Any other status: the Facebook
+	// session has expired, and the handler gets LogoutFromFacebook.
 	public static void FaceBookParseXML(string xmlStr)
 	{
-		// issue 9 fills the parsing: the reply is not read yet, so FacebookDataReaded is not called.
-		Debug.Log("XMLReader: the web edition's game data is not read yet.");
+		XmlDocument doc = Load(xmlStr);
+		if (ReadStatus(doc) != 1)
+		{
+			Reply(PHPHandler, "LogoutFromFacebook", null);
+			return;
+		}
+		CONTROLLER.facebookMatchID = Value(doc, "matchid");
+		CONTROLLER.fbSettings = Value(doc, "settings");
+		string[] settings = CONTROLLER.fbSettings.Split('|');
+		if (settings.Length == 6)
+		{
+			CONTROLLER.BGMusicVal = ToInt(settings[0], CONTROLLER.BGMusicVal);
+			CONTROLLER.CommentaryVal = ToInt(settings[1], CONTROLLER.CommentaryVal);
+			CONTROLLER.ConfidenceVal = ToInt(settings[2], CONTROLLER.ConfidenceVal);
+			CONTROLLER.canShowReplay = settings[3] == "True";
+			CONTROLLER.canShowProfiler = settings[4] == "True";
+			CONTROLLER.difficultyMode = settings[5];
+		}
+		CONTROLLER.PowerUpPoints = ToInt(Value(doc, "currencyPoints"), 0);
+		UserStarCaps.beforeMatchCaps = ToInt(Value(doc, "capValue"), 0);
+		AchievementList.NoOfWinInRow = ToInt(Value(doc, "numofwin"), 0);
+		AchievementList.NoOfLoseInRow = ToInt(Value(doc, "numofloss"), 0);
+		CONTROLLER.TournamentWonCount = ToInt(Value(doc, "tournamentWonCount"), 0);
+		CONTROLLER.TournamentSixes = ToInt(Value(doc, "tournamentSixes"), 0);
+		CONTROLLER.fbTournamentStage = Value(doc, "tournamentStage").Replace("$", "&");
+		CONTROLLER.fbTournamentPlay = Value(doc, "tournamentPlay");
+		CONTROLLER.fbPointTable = Value(doc, "pointsTable").Replace("$", "&");
+		PHPIntegrator.instance.SplitBattingPowerups(Value(doc, "BattingPowerUps"));
+		PHPIntegrator.instance.SplitBowlingPowerups(Value(doc, "BowlingPowerUps"));
+		Reply(PHPHandler, "FacebookDataReaded", null);
 	}
 
 	// Status 1: the settings are saved (the handler then loads the match).
@@ -410,10 +444,13 @@ public class XMLReader
 		Reply(PHPHandler, "SettingsReply", ReadStatus(Load(xmlStr)));
 	}
 
-	// The web edition's challenge reply: its status decides whether the page is told "sendChallenge".
+	// The web edition's challenge reply, <reply status="1" func="sendChallenge"/>: the page function to call and
+	// the status, which decides whether the page is told "sendChallenge" or "home".
 	public static void SendChallengeReplyXML(string xmlStr)
 	{
-		CONTROLLER.fbChallengeStatus = ReadStatus(Load(xmlStr));
+		XmlDocument doc = Load(xmlStr);
+		CONTROLLER.fbChallengeFunc = Value(doc, "func");
+		CONTROLLER.fbChallengeStatus = ReadStatus(doc);
 	}
 
 	// The web edition's acknowledgements (GameOver, AchievementsPosting, ...) have no callback: the

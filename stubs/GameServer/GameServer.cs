@@ -233,11 +233,25 @@ public class GameServer
 		return Status(1, new XAttribute("pic", u.Pic));
 	}
 
-	// The web edition's actions are acknowledged; Cricket and ContinueTournament also get a new match id.
+	// The web edition keeps each player's state (by Facebook uid) under the names the game sends it.
+	static readonly string[] Kept = { "settings", "currencyPoints", "capValue", "numofwin", "numofloss", "tournamentWonCount",
+		"tournamentSixes", "tournamentStage", "tournamentPlay", "pointsTable", "BattingPowerUps", "BowlingPowerUps" };
+	readonly Dictionary<string, Dictionary<string, string>> webPlayers = new Dictionary<string, Dictionary<string, string>>();
+
+	// A request with an empty access token finds the Facebook session expired (status 0). Cricket and
+	// ContinueTournament get a new match id and the player's state; the others save what they send of it, and a
+	// challenge sent (GameOver of "SendChallenge") is answered with the page function to call.
 	XElement WebEdition(Request r)
 	{
+		if (r.Form.ContainsKey("token") && r["token"].Length == 0)
+			return Status(0);
+		Dictionary<string, string> state;
+		if (!webPlayers.TryGetValue(r["uid"], out state))
+			webPlayers[r["uid"]] = state = new Dictionary<string, string>();
 		if (r["action"] == "Cricket" || r["action"] == "ContinueTournament")
-			return Status(1, new XAttribute("matchid", ++webMatches));
-		return Status(1);
+			return Status(1, new XAttribute("matchid", ++webMatches), state.Select(kv => new XAttribute(kv.Key, kv.Value)));
+		foreach (string field in Kept.Where(r.Form.ContainsKey))
+			state[field] = r[field];
+		return r["matchResult"] == "SendChallenge" ? Status(1, new XAttribute("func", "sendChallenge")) : Status(1);
 	}
 }

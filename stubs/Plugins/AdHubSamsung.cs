@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class AdHubSamsung
 {
-	public static readonly List<string> Calls = new List<string>();
+	public static readonly CallLog Calls = new CallLog("AdHub");
 
 	public static void initAdHub(string bannerId, string interstitialId, string appId, int bannerPosition, int bannerSize, bool testMode)
 	{

@@ -22,7 +22,7 @@ public class AmazonReceipt
 public class AmazonIAP
 {
 	/// <summary>Every request, one line each.</summary>
-	public static readonly List<string> Calls = new List<string>();
+	public static readonly CallLog Calls = new CallLog("AmazonIAP");
 
 	/// <summary>Every SKU asked for is available, priced $0.99, $1.99, ... in the order asked.</summary>
 	public static void initiateItemDataRequest(string[] skus)

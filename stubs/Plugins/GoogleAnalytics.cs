@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class Google
 {
 	public static readonly Analytics analytics = new Analytics();
-	public static readonly List<string> Calls = new List<string>();
+	public static readonly CallLog Calls = new CallLog("GoogleAnalytics");
 
 	public class Analytics
 	{

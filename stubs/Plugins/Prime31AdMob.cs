@@ -18,7 +18,7 @@ public enum AdMobAdPlacement
 
 public class AdMobAndroid
 {
-	public static readonly List<string> Calls = new List<string>();
+	public static readonly CallLog Calls = new CallLog("AdMob");
 	static bool interstitialLoaded;
 
 	public static void init(string publisherId)

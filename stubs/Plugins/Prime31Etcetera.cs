@@ -6,7 +6,7 @@ using UnityEngine;
 public class EtceteraAndroid
 {
 	/// <summary>Every request, one line each.</summary>
-	public static readonly List<string> Calls = new List<string>();
+	public static readonly CallLog Calls = new CallLog("Etcetera");
 
 	public static void showAlert(string title, string message, string positiveButton)
 	{

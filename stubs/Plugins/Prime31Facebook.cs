@@ -81,7 +81,7 @@ public class Facebook
 
 	public static readonly Facebook instance = new Facebook();
 	/// <summary>Sign-ins, graph requests and posts, one line each.</summary>
-	public static readonly List<string> Calls = new List<string>();
+	public static readonly CallLog Calls = new CallLog("Facebook");
 
 	public string accessToken = string.Empty;
 

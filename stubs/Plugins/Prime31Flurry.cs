@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class FlurryAndroid
 {
-	public static readonly List<string> Calls = new List<string>();
+	public static readonly CallLog Calls = new CallLog("Flurry");
 
 	public static void onStartSession(string apiKey, bool initializeAds, bool enableTestAds)
 	{

@@ -9,7 +9,7 @@ using UnityEngine;
 public class GoogleCloudMessaging
 {
 	/// <summary>Every request, one line each.</summary>
-	public static readonly List<string> Calls = new List<string>();
+	public static readonly CallLog Calls = new CallLog("GoogleCloudMessaging");
 
 	/// <summary>Registration succeeds on the next frame with the id "gcm-" + senderId.</summary>
 	public static void register(string senderId)

@@ -27,7 +27,7 @@ public class GoogleSkuInfo
 public class GoogleIAB
 {
 	/// <summary>Every request, one line each.</summary>
-	public static readonly List<string> Calls = new List<string>();
+	public static readonly CallLog Calls = new CallLog("GoogleIAB");
 
 	public static void init(string publicKey)
 	{

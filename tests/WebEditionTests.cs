@@ -1,0 +1,40 @@
+using System.Net;
+using System.Net.Http;
+using Xunit;
+
+public class WebEditionTests
+{
+	// The web edition's start for the page's Facebook user, past the controls page and the page on points to the main menu.
+	static readonly string[] ToMenu = { "wait 3", "tap 13_Controls/ContinueBtn", "tap EarnPoints/ContinueBtn", "show" };
+
+	static string[] Then(params string[] commands) { return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(ToMenu, commands)); }
+
+	[Fact]
+	public void TheGameLoadsAndSavesThePlayersStateOnTheGameServer()
+	{
+		// What an earlier session's GameOver saved for this player: 5000 points and an Astro Bat.
+		using (HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new WebProxy(Play.Proxy) }))
+			client.PostAsync("http://www.game-server.example/app/unity/unity.php", new StringContent("action=GameOver&uid=201&currencyPoints=5000&BattingPowerUps=1|0|0|0&token=t",
+				System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result.EnsureSuccessStatusCode();
+		Play play = Play.RunWeb("uid=201&matchid=1&gametype=3&gamemode=0&token=t", Play.NewDevice(), Then("tap MainMenu/MenuBtns[5]", "show",
+			"tap InventoryPage/PurchaseBtn", "tap PurchasePage/BattingPowerUpIcons[0]", "tap PowerupPopup/PurchaseBtn", "show"));
+		Assert.Contains("ExternalCall sendunityUrl()", play.Output);
+		Assert.Contains("action=Cricket uid=201 matchid=1 gametype=3 gamemode=0 token=t", Play.ServerLog);
+		Assert.Contains("MainMenu/Logo [UIStateToggleBtn FCL]", play.Output);
+		Assert.Contains("InventoryPage/PointsTxt \"5000\"", play.Output);
+		Assert.Contains("InventoryPage/PuchasedBattingPowerUp[0] \"1\"", play.Output);
+		Assert.Contains("PurchasePage/PointsTxt \"You have 0 points.\"", play.Output);
+		Assert.Contains("action=BattingPowerups uid=201 matchid=", Play.ServerLog);
+		Assert.Contains("currencyPoints=0 BattingPowerUps=2|0|0|0 token=t", Play.ServerLog);
+		Assert.False(play.Failed, play.Log);
+	}
+
+	[Fact]
+	public void AnExpiredFacebookSessionStopsTheGame()
+	{
+		Play play = Play.RunWeb("uid=202&matchid=1&gametype=1&gamemode=0&token=", Play.NewDevice(), "wait 3", "show", "scene");
+		Assert.Contains("ErrorPopup/ErrorText \"Session expired. Please log in to continue\"", play.Output);
+		Assert.Contains("scene Preloader", play.Output);
+		Assert.False(play.Failed, play.Log);
+	}
+}

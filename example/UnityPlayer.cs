@@ -1,6 +1,6 @@
 // The start's player: does the Unity player's part for the game's scripts. It points the engine stand-in at the
 // scenes (example/Scenes), Resources/ and the PlayerPrefs file, loads the Preloader scene, runs frames and carries
-// out typed commands: tap, type, key, alert, ball, wait, show, scene, quit.
+// out typed commands: tap, type, key, alert, ball, pause, resume, wait, show, scene, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -169,6 +169,12 @@ public static class UnityPlayer
 					Engine.Guard("ball " + arg, () => bowled = GameModel.instance.BallResult(arg));
 				if (!bowled)
 					output.WriteLine("no delivery " + arg);
+				break;
+			case "pause":
+			case "resume":
+				// The app goes to the background or comes back.
+				foreach (GameObject go in Engine.SceneObjects())
+					go.SendMessage("OnApplicationPause", words[0] == "pause", SendMessageOptions.DontRequireReceiver);
 				break;
 			case "wait":
 				Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));

@@ -45,6 +45,10 @@ public class AchivementHolder : MonoBehaviour
 			else
 				CONTROLLER.achievements = CONTROLLER.achievements + ","+ID;
 			
+			// The web edition posts each one through the game server (to the wall when the player allows it).
+			if(CONTROLLER.STORE == "facebook")
+				StartCoroutine(PHPIntegrator.instance.PostToFacebook(ID, string.Empty, string.Empty, string.Empty, string.Empty));
+			
 			// While a banner is running, a new ID waits in the queue and GOHidden picks it up
 			// later.
 			if(!isAnimating)

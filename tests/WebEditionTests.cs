@@ -24,8 +24,7 @@ public class WebEditionTests
 		Assert.Contains("InventoryPage/PointsTxt \"5000\"", play.Output);
 		Assert.Contains("InventoryPage/PuchasedBattingPowerUp[0] \"1\"", play.Output);
 		Assert.Contains("PurchasePage/PointsTxt \"You have 0 points.\"", play.Output);
-		Assert.Contains("action=BattingPowerups uid=201 matchid=", Play.ServerLog);
-		Assert.Contains("currencyPoints=0 BattingPowerUps=2|0|0|0 token=t", Play.ServerLog);
+		Assert.Matches("action=BattingPowerups uid=201 .* currencyPoints=0 BattingPowerUps=2\\|0\\|0\\|0 token=t", Play.ServerLog);
 		Assert.False(play.Failed, play.Log);
 	}
 

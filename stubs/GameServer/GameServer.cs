@@ -238,9 +238,9 @@ public class GameServer
 		"tournamentSixes", "tournamentStage", "tournamentPlay", "pointsTable", "BattingPowerUps", "BowlingPowerUps" };
 	readonly Dictionary<string, Dictionary<string, string>> webPlayers = new Dictionary<string, Dictionary<string, string>>();
 
-	// A request with an empty access token finds the Facebook session expired (status 0). Cricket and
-	// ContinueTournament get a new match id and the player's state; the others save what they send of it, and a
-	// challenge sent (GameOver of "SendChallenge") is answered with the page function to call.
+	// A request with an empty access token finds the Facebook session expired (status 0). Cricket (the page's match)
+	// and ContinueTournament (a new match) get the match id and the player's state; the others save what they send
+	// of it, and a challenge sent (GameOver of "SendChallenge") is answered with the page function to call.
 	XElement WebEdition(Request r)
 	{
 		if (r.Form.ContainsKey("token") && r["token"].Length == 0)
@@ -249,7 +249,7 @@ public class GameServer
 		if (!webPlayers.TryGetValue(r["uid"], out state))
 			webPlayers[r["uid"]] = state = new Dictionary<string, string>();
 		if (r["action"] == "Cricket" || r["action"] == "ContinueTournament")
-			return Status(1, new XAttribute("matchid", ++webMatches), state.Select(kv => new XAttribute(kv.Key, kv.Value)));
+			return Status(1, new XAttribute("matchid", r["action"] == "Cricket" ? r["matchid"] : (++webMatches).ToString()), state.Select(kv => new XAttribute(kv.Key, kv.Value)));
 		foreach (string field in Kept.Where(r.Form.ContainsKey))
 			state[field] = r[field];
 		return r["matchResult"] == "SendChallenge" ? Status(1, new XAttribute("func", "sendChallenge")) : Status(1);

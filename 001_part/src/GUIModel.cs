@@ -31,11 +31,23 @@ public class GUIModel : MonoBehaviour
 		// challenge login (issue 9)
 		ChallengeLogin.instance.addEventListener();
 		// challenge pages (issue 10)
+		ChallengeHome.instance.addEventListener();
+		ChallengeScreenScript.instance.addEventListener();
+		NewChallengeScreen.instance.addEventListener();
 
 		switch (CONTROLLER.CurrentMenu)
 		{
 			case "GameMode":
+				// The landing page opens the session; back from a match the main menu opens.
 				LandingPage.instance.ShowMe();
+				CONTROLLER.CurrentMenu = "MainMenu";
+				break;
+			// Back from a challenge match: the challenge home page, or a new challenge to the same opponent.
+			case "ChallengeHome":
+				ChallengeHome.instance.ShowMe();
+				break;
+			case "NewGame":
+				NewChallengeScreen.instance.ShowMe();
 				break;
 			// The web edition opens on the controls page (mouse layout); its continue leads to the menus.
 			case "Controls":

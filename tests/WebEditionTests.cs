@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using Xunit;
@@ -25,6 +26,26 @@ public class WebEditionTests
 		Assert.Contains("InventoryPage/PuchasedBattingPowerUp[0] \"1\"", play.Output);
 		Assert.Contains("PurchasePage/PointsTxt \"You have 0 points.\"", play.Output);
 		Assert.Matches("action=BattingPowerups uid=201 .* currencyPoints=0 BattingPowerUps=2\\|0\\|0\\|0 token=t", Play.ServerLog);
+		Assert.False(play.Failed, play.Log);
+	}
+
+	[Fact]
+	public void AMatchSendsItsChallengeAndItsResultToTheGameServerAndThePage()
+	{
+		// Quick play, bowling first: a single, a four and ten wickets; then a six wins. The earnings' purchase goes to the page.
+		List<string> commands = new List<string>(Then("tap MainMenu/MenuBtns[0]", "tap QuickPlay/MenuBtns[1]", "tap TossPage/MenuBtns[2]",
+			"tap SquadPage/MenuBtns[1]", "wait 1.5", "tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "tap PreviewScreen/PlayBtn", "ball 1", "ball 4", "wait 2.1"));
+		for (int i = 0; i < 10; i++)
+			commands.AddRange(i == 3 ? new[] { "ball wicket", "wait 2.1", "tap PreviewScreen/PlayBtn" } : new[] { "ball wicket", "wait 2.1" });
+		commands.AddRange(new[] { "tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "tap PreviewScreen/PlayBtn", "ball 6", "wait 7.1",
+			"tap GameOverScreen/MatchEarningsBtn", "tap MatchEarnings/GetMoreCoinsBtn", "show", "tap PopupHolder/OkButton", "tap MatchEarnings/ContinueBtn", "wait 1" });
+		Play play = Play.RunWeb("uid=203&matchid=1&gametype=1&gamemode=1&token=t", Play.NewDevice(), commands.ToArray());
+		Assert.Contains("ExternalCall purchase()\n", play.Output);
+		Assert.Contains("PopupHolder/OkButton", play.Output);
+		Assert.Contains("action=AchievementsPosting uid=203 matchid=1 gametype=1 gamemode=1 post=false AchieveID=15", Play.ServerLog);
+		Assert.Matches("action=GameOver uid=203 .* matchResult=You won by 10 wickets .* currencyPoints=608 .* token=t", Play.ServerLog);
+		Assert.Matches("action=GameOver uid=203 .* matchResult=SendChallenge .* -> 200 <reply status=\"1\" func=\"sendChallenge\" />", Play.ServerLog);
+		Assert.Contains("ExternalCall sendChallenge(matchid=1&gametype=1&gamemode=1)", play.Output);
 		Assert.False(play.Failed, play.Log);
 	}
 

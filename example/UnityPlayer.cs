@@ -1,6 +1,6 @@
 // The start's player: does the Unity player's part for the game's scripts. It points the engine stand-in at the
 // scenes (example/Scenes), Resources/ and the PlayerPrefs file, loads the Preloader scene, runs frames and carries
-// out typed commands: tap, type, key, alert, ball, wait, show, scene, quit.
+// out typed commands: tap, type, key, alert, ball, pause, resume, wait, show, scene, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -30,8 +30,23 @@ public static class UnityPlayer
 		Resources.RootPath = Path.Combine(root, "Resources");
 		if (!Engine.Assemblies.Contains(typeof(LoadPlayerPrefs).Assembly))
 			Engine.Assemblies.Add(typeof(LoadPlayerPrefs).Assembly);
+		Application.ExternalCallHandler = HostingPage;
 		Engine.LoadNow("Preloader");
 		Engine.Run(SettleTime);
+	}
+
+	/// <summary>
+	/// The web edition's hosting page (every call the game makes to it is printed): it answers "sendunityUrl" with
+	/// the game server's address and the page's parameters (WEB_PAGE, by default a signed-in test user's quick play),
+	/// and "purchase" with the points paid for, none, as nothing is paid here.
+	/// </summary>
+	static void HostingPage(string function, object[] args)
+	{
+		string page = Environment.GetEnvironmentVariable("WEB_PAGE") ?? "uid=100000000000001&matchid=1&gametype=1&gamemode=0&token=token-100000000000001";
+		if (function == "sendunityUrl")
+			PHPIntegrator.instance.gameObject.SendMessage("sendunityUrl", "http://www.game-server.example/app/unity/unity.php&" + page);
+		else if (function == "purchase")
+			PHPIntegrator.instance.gameObject.SendMessage("InappStatus", "0");
 	}
 
 	static bool InView(GameObject go)
@@ -154,6 +169,12 @@ public static class UnityPlayer
 					Engine.Guard("ball " + arg, () => bowled = GameModel.instance.BallResult(arg));
 				if (!bowled)
 					output.WriteLine("no delivery " + arg);
+				break;
+			case "pause":
+			case "resume":
+				// The app goes to the background or comes back.
+				foreach (GameObject go in Engine.SceneObjects())
+					go.SendMessage("OnApplicationPause", words[0] == "pause", SendMessageOptions.DontRequireReceiver);
 				break;
 			case "wait":
 				Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));

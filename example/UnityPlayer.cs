@@ -1,6 +1,6 @@
 // The start's player: does the Unity player's part for the game's scripts. It points the engine stand-in at the
 // scenes (example/Scenes), Resources/ and the PlayerPrefs file, loads the Preloader scene, runs frames and carries
-// out typed commands: tap, type, key, alert, ball, pause, resume, wait, show, scene, quit.
+// out typed commands: tap, type, key, alert, ball, pause, resume, page, wait, show, scene, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -176,6 +176,17 @@ public static class UnityPlayer
 				foreach (GameObject go in Engine.SceneObjects())
 					go.SendMessage("OnApplicationPause", words[0] == "pause", SendMessageOptions.DontRequireReceiver);
 				break;
+			case "page":
+			{
+				// The web edition's hosting page calls into the game as the web player lets it: OBJECT FUNCTION [ARG].
+				string[] p = arg.Split(new[] { ' ' }, 3);
+				GameObject go = GameObject.Find(p[0]);
+				if (go == null || p.Length < 2)
+					output.WriteLine("no object " + p[0]);
+				else
+					Engine.Guard("page " + arg, () => go.SendMessage(p[1], p.Length > 2 ? p[2] : null));
+				break;
+			}
 			case "wait":
 				Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
 				return !Engine.QuitRequested;

@@ -19,14 +19,14 @@ public class GUIModel : MonoBehaviour
 	{
 		LandingPage.instance.addEventListener();
 		MainMenu.instance.addEventListener();
-		// quick play pages (issue 4)
+		// quick play pages
 		QuickPlay.instance.addEventListener();
 		TossPage.instance.addEventListener();
 		SquadPage.instance.addEventListener();
 		EditPlayer.instance.addEventListener();
 		EditTeam.instance.addEventListener();
 
-		// tournament pages (issue 7)
+		// tournament pages
 		TournamentPlay.instance.addEventListener();
 		LeaguePage.instance.addEventListener();
 		QuaterFinal.instance.addEventListener();
@@ -42,9 +42,9 @@ public class GUIModel : MonoBehaviour
 		WPLPlayOff.instance.addEventListener();
 		WPLFinal.instance.addEventListener();
 
-		// challenge login (issue 9)
+		// challenge login
 		ChallengeLogin.instance.addEventListener();
-		// challenge pages (issue 10)
+		// challenge pages
 		ChallengeHome.instance.addEventListener();
 		ChallengeScreenScript.instance.addEventListener();
 		NewChallengeScreen.instance.addEventListener();

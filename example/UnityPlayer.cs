@@ -139,6 +139,8 @@ public static class UnityPlayer
 				AutoSpriteControlBase control = go == null ? null : go.GetComponent<AutoSpriteControlBase>();
 				if (control == null)
 					output.WriteLine("no control " + arg);
+				else if (!Visible(go))
+					output.WriteLine("not in view " + arg);
 				else if (words[0] == "press")
 					Engine.Guard("press " + arg, control.Press);
 				else

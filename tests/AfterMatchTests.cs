@@ -5,8 +5,8 @@ using Xunit;
 
 public class AfterMatchTests
 {
-	// Bowling first: a single, a four and ten wickets in two overs; then a six wins the chase, the fireworks end and the
-	// rating alert that comes with the result is put off.
+	// Bowling first: a single, a four and ten wickets in two overs; then a six wins the chase, the fireworks are skipped
+	// with the back key and the rating alert that comes with the result is put off.
 	internal static string[] ToResult(params string[] commands)
 	{
 		List<string> all = new List<string> { "tap PreviewScreen/PlayBtn", "ball 1", "ball 4", "wait 2.1" };
@@ -16,7 +16,7 @@ public class AfterMatchTests
 			if (i == 3)
 				all.Add("tap PreviewScreen/PlayBtn");
 		}
-		all.AddRange(new[] { "tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "tap PreviewScreen/PlayBtn", "ball 6", "wait 7.1", "alert Later" });
+		all.AddRange(new[] { "tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "tap PreviewScreen/PlayBtn", "ball 6", "wait 2.5", "key escape", "wait 0.5", "alert Later" });
 		all.AddRange(commands);
 		return MatchTests.ToMatch(2, all.ToArray());
 	}

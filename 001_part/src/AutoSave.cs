@@ -66,10 +66,6 @@ public class AutoSave
 		CurrencyPoints.SixPoints = int.Parse(v[i++]);
 		CurrencyPoints.WicketPoints = int.Parse(v[i++]);
 		CurrencyPoints.MaidenPoints = int.Parse(v[i++]);
-		// What else a match earns comes at its end.
-		CurrencyPoints.HOFPoints = CurrencyPoints.WinningPoints = CurrencyPoints.RoundEntryPoints = CurrencyPoints.inMatchPoints = 0;
-		UserStarCaps.inMatchCaps = UserStarCaps.FourAndSixInOver = UserStarCaps.AchievementCaps = UserStarCaps.RestrictingOpponent = UserStarCaps.AllOutOpponent = 0;
-		UserStarCaps.MaxRunsInOver = UserStarCaps.ScoringMoreinBoundaries = UserStarCaps.PartnerShipCaps = UserStarCaps.NextRoundEntryCaps = 0;
 		foreach (int teamIndex in new int[] { CONTROLLER.myTeamIndex, CONTROLLER.opponentTeamIndex })
 		{
 			Team team = CONTROLLER.TeamList[teamIndex];

@@ -33,6 +33,10 @@ public class GameModel : MonoBehaviour
 		AnimationScreen.instance.addEventListener();
 		if (GameOverScreen.instance != null)
 			GameOverScreen.instance.addEventListener();
+		// What a match earns at its end starts at nothing, in a new match and in a resumed one.
+		CurrencyPoints.HOFPoints = CurrencyPoints.WinningPoints = CurrencyPoints.RoundEntryPoints = CurrencyPoints.inMatchPoints = 0;
+		UserStarCaps.inMatchCaps = UserStarCaps.FourAndSixInOver = UserStarCaps.AchievementCaps = UserStarCaps.RestrictingOpponent = UserStarCaps.AllOutOpponent = 0;
+		UserStarCaps.MaxRunsInOver = UserStarCaps.ScoringMoreinBoundaries = UserStarCaps.PartnerShipCaps = UserStarCaps.NextRoundEntryCaps = 0;
 		// A match resumed from AutoSave already holds its state.
 		if (!CONTROLLER.GameStartsFromSave)
 			NewMatch();
@@ -67,10 +71,7 @@ public class GameModel : MonoBehaviour
 				player.BowlerList.Wicket = player.BowlerList.RunsGiven = player.BowlerList.BallsBowled = player.BowlerList.Maiden = 0;
 			}
 		}
-		CurrencyPoints.RunPoints = CurrencyPoints.FourPoints = CurrencyPoints.SixPoints = CurrencyPoints.WicketPoints = 0;
-		CurrencyPoints.MaidenPoints = CurrencyPoints.HOFPoints = CurrencyPoints.WinningPoints = CurrencyPoints.RoundEntryPoints = CurrencyPoints.inMatchPoints = 0;
-		UserStarCaps.inMatchCaps = UserStarCaps.FourAndSixInOver = UserStarCaps.AchievementCaps = UserStarCaps.RestrictingOpponent = UserStarCaps.AllOutOpponent = 0;
-		UserStarCaps.MaxRunsInOver = UserStarCaps.ScoringMoreinBoundaries = UserStarCaps.PartnerShipCaps = UserStarCaps.NextRoundEntryCaps = 0;
+		CurrencyPoints.RunPoints = CurrencyPoints.FourPoints = CurrencyPoints.SixPoints = CurrencyPoints.WicketPoints = CurrencyPoints.MaidenPoints = 0;
 		CONTROLLER.BattingTeamIndex = FirstBattingTeam();
 		CONTROLLER.BowlingTeamIndex = CONTROLLER.BattingTeamIndex == CONTROLLER.myTeamIndex ? CONTROLLER.opponentTeamIndex : CONTROLLER.myTeamIndex;
 		OpenInnings();

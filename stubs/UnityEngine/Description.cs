@@ -185,15 +185,16 @@ namespace UnityEngine
 					continue;
 				Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 				object current = f.GetValue(target);
-				if (f.FieldType.IsArray && Nested(t) && current != null)
-					for (int i = 0; i < ((System.Array)current).Length; i++)
-						if (((System.Array)current).GetValue(i) == null)
+				System.Array rows = current as System.Array;
+				if (rows != null && Nested(t))
+					for (int i = 0; i < rows.Length; i++)
+						if (rows.GetValue(i) == null)
 						{
 							object row = Activator.CreateInstance(t);
 							GameObject holder = new GameObject(f.Name + "[" + i + "]", asset);
 							holder.transform.Attach(owner);
 							Placeholders(row, holder.transform, asset);
-							((System.Array)current).SetValue(row, i);
+							rows.SetValue(row, i);
 						}
 				if (!EngineOrUI(t))
 					continue;

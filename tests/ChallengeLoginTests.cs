@@ -12,9 +12,10 @@ public class ChallengeLoginTests
 
 	static string[] Submit(string email) { return new[] { "type 22_ChallengeLogin/EmailText " + email, "tap 22_ChallengeLogin/SubmitBtn" }; }
 
+	// The name is typed with eight leading spaces, past the ten-character limit that the name alone is within.
 	static string[] SignUp(string email)
 	{
-		return Submit(email).Concat(new[] { "type 22_ChallengeLogin/UserNameText Sam", "type 22_ChallengeLogin/PasswordText pw",
+		return Submit(email).Concat(new[] { "type 22_ChallengeLogin/UserNameText " + new string(' ', 8) + "Sam", "type 22_ChallengeLogin/PasswordText pw",
 			"type 22_ChallengeLogin/ReEnterPasswordText pw", "tap 22_ChallengeLogin/SubmitBtn" }).ToArray();
 	}
 

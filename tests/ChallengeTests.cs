@@ -98,6 +98,7 @@ public class ChallengeTests
 		Assert.False(play.Failed, play.Log);
 		Assert.Contains("SendChallengeScreen(Clone)/SendChallengeText \"You have scored 7 runs in 1 over(s) against your opponent.\"", play.Output);
 		Assert.Contains("ChallengeSent/DisplayText \"Challenge sent successfully !\"", play.Output);
+		Assert.DoesNotContain("Sending Challenge...", play.Output);
 		Assert.Contains(Box + "DetailsText \"WCC BATTING CHALLENGE: 7 runs in 1 over(s), 7 day(s) left\\n\"catch me\"\"", play.Output);
 		// Sent once; the cancelled one goes back to the challenge home page.
 		Assert.Single(Regex.Matches(Play.ServerLog, "action=newChallenge mode=WCC result=new type=batting Challengeruid=" + Uid(bob) + " opponentuid=\\d+ runs=7 overs=0 reward=02 comment=catch me Opponentteam=1 Challengerteam=0 -> 200 <reply status=\"1\""));
@@ -114,6 +115,9 @@ public class ChallengeTests
 			"ball 1", "ball 1", "ball 1", "ball 1", "ball 2", "ball 2", "wait 3", "show", "tap WonChallengeScreen(Clone)/menuBtn", "wait 2", "show" }).ToArray());
 		Assert.False(play.Failed, play.Log);
 		Assert.Contains("SendChallengeScreen/SendChallengeText \"You need to score 8 runs in 1 over(s) to win this challenge\"", play.Output);
+		// The accept screen names Ann's the side she then bats with.
+		Assert.Contains("SendChallengeScreen/YourTeamText \"ALD\"", play.Output);
+		Assert.Contains("SendChallengeScreen/OpponentTeamText \"BRV\"", play.Output);
 		Assert.Contains("WonChallengeScreen(Clone)/ChosenOpponent \"Bob\"", play.Output);
 		Assert.Matches("action=challengeresult matchid=\\d+ Challengeruid=" + Uid(ann) + " opponentuid=" + Uid(bob) + " reward=02 result=won -> 200 <reply status=\"1\"", Play.ServerLog);
 		Assert.Contains("ChallengeHome/WelcomeText \"Welcome, Ann\"", play.Output);

@@ -22,7 +22,8 @@ public class QuickPlayTests
 			"tap QuickPlay/OppTeamBG", "show", "tap DropDown/ChoiceList/Choice5", "tap QuickPlay/OverRightArrow", "show",
 			"tap QuickPlay/MenuBtns[1]", "key escape", "tap QuickPlay/MenuBtns[1]", "tap TossPage/MenuBtns[2]",
 			"tap SquadPage/MyTeamBtns[0]", "type EditPlayer/PlayerName Joe Bloggs", "tap EditPlayer/MenuBtns[1]", "show",
-			"key escape", "show", "scene", "tap TossPage/MenuBtns[1]", "tap SquadPage/MenuBtns[1]", "wait 0.5", "scene"));
+			"key escape", "show", "scene", "tap TossPage/MenuBtns[1]", "tap SquadPage/MenuBtns[1]", "wait 0.5", "scene",
+			"wait 1", "tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "show"));
 		Assert.Contains("DropDown/ChoiceList/Choice13 [UIListItemContainer] \"PELLMAR\"", play.Output);
 		Assert.DoesNotContain("DropDown/ChoiceList/Choice0 ", play.Output);
 		Assert.Contains("QuickPlay/OppTeamName \"FARROWLAND\"", play.Output);
@@ -30,6 +31,8 @@ public class QuickPlayTests
 		Assert.Contains("SquadPage/MyTeam[0] \"JOE BLOGGS\"", play.Output);
 		Assert.Contains("TossPage/ResultText", play.Output);
 		Assert.Contains("scene MainMenu\nscene Ground", play.Output);
+		// The renamed opener bats under his new name.
+		Assert.Contains("Scoreboard/StrikerTxt \"Joe Bloggs* 0(0)\"", play.Output);
 		string prefs = File.ReadAllText(device);
 		Assert.Contains("QuickPlayTeams\tstring\t0|5|1", prefs);
 		Assert.Contains("name=\"Joe Bloggs\"", prefs);

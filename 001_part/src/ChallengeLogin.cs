@@ -136,7 +136,7 @@ public partial class ChallengeLogin : MonoBehaviour
 				_email = VerifyEmailAddress(EmailText.Text);
 				if((RemoveFirstSpaces(UserNameText.Text).Length > 10) ||  (RemoveFirstSpaces(UserNameText.Text).Length < 1))
 					ShowError("Max character size for username is 10 and Min Character size is 1");
-				else if(_email && UserNameText.Text.Length <= 10 && PasswordText.Text == ReEnterPasswordText.Text && PasswordText.Text.Length >= 1)
+				else if(_email && RemoveFirstSpaces(UserNameText.Text).Length <= 10 && PasswordText.Text == ReEnterPasswordText.Text && PasswordText.Text.Length >= 1)
 					StartCoroutine(PHPChallengeIntegrator.instance.EmailRegister(EmailText.Text, RemoveFirstSpaces(UserNameText.Text), ReEnterPasswordText.Text));
 				else if(PasswordText.Text.Length < 1)
 					ShowError("Please Enter a password");

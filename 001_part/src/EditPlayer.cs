@@ -68,7 +68,7 @@ public class EditPlayer : MonoBehaviour
 			{
 				Player player = CONTROLLER.TeamList[CONTROLLER.EditTeamIndex].PlayerList[CONTROLLER.EditPlayerIndex];
 				if(PlayerName.Text.Trim() != string.Empty)
-					player.PlayerName = PlayerName.Text.Trim();
+					player.PlayerName = player.ScoreboardName = PlayerName.Text.Trim();
 				player.isCaptain = CaptainBtn.StateNum == 1;
 				player.isKeeper = KeeperBtn.StateNum == 1;
 				player.BowlerList.bowlingRank = Roles[RoleBtn.StateNum];

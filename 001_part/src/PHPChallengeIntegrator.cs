@@ -619,8 +619,6 @@ public class PHPChallengeIntegrator : MonoBehaviour {
     //--- 1. New Challenge PHP ---
     public virtual IEnumerator NewChallenge(string comment, string oppuid) {
         CONTROLLER.XMLLog("NewChallenge = " + comment + " :: " + oppuid);
-        // This wait popup is never destroyed by this method. Errors close the PreloaderScreen
-        // instead.
         GameObject tempGO = ShowPreloader("Sending Challenge...");
 
         WWWForm form = new WWWForm();
@@ -655,6 +653,9 @@ public class PHPChallengeIntegrator : MonoBehaviour {
         yield return download;
 
         CONTROLLER.XMLLog("NewChallenge error = " + download.error + " :: " + download.text);
+        if (tempGO != null)
+            GameObject.Destroy(tempGO);
+
         XMLReader.PHPChallengeHandler = this.gameObject;
         if (!string.IsNullOrEmpty(download.error)) {
             if (PreloaderScreen.instance != null)

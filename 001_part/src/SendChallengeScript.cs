@@ -134,8 +134,8 @@ using UnityEngine;
 				Vs.gameObject.renderer.enabled = true;
 				// Both labels are built on the empty string, which also turns a null abbreviation
 				// into empty text.
-				YourTeamText.Text = string.Empty + CONTROLLER.TeamList[CONTROLLER.opponentTeamIndex].abbrevation;
-				OpponentTeamText.Text = string.Empty + CONTROLLER.TeamList[CONTROLLER.myTeamIndex].abbrevation;
+				YourTeamText.Text = string.Empty + CONTROLLER.TeamList[CONTROLLER.myTeamIndex].abbrevation;
+				OpponentTeamText.Text = string.Empty + CONTROLLER.TeamList[CONTROLLER.opponentTeamIndex].abbrevation;
 				// The back key is only enabled in accepting mode; BackPage and ContinueButton
 				// switch it off again.
 				BackKeyEnable = true;

@@ -297,10 +297,10 @@ public class AutoGenerate : MonoBehaviour {
 			TeamA[4] = string.Empty + value;
 			if(TeamABall > 0) overvalue = (TeamAScore/TeamABall) * 6;
 			else overvalue = TeamAScore;
-			// Field 5 becomes (old value + this match's runs per over) / matches played. For
-			// example, old 9 with 160 off 120 balls (8.0) in the second match gives (9 + 8) / 2 =
-			// 8.5.
-			temNRR = float.Parse(TeamA[5]) + overvalue;
+			// Field 5 becomes (old value x earlier matches + this match's runs per over) / matches
+			// played. For example, old 9 with 160 off 120 balls (8.0) in the second match gives
+			// (9 x 1 + 8) / 2 = 8.5.
+			temNRR = float.Parse(TeamA[5]) * (int.Parse(TeamA[0]) - 1) + overvalue;
 			temNRR = temNRR/int.Parse(TeamA[0]);
 			TeamA[5] = string.Empty + temNRR;
 			str = string.Join("&", TeamA);
@@ -314,7 +314,7 @@ public class AutoGenerate : MonoBehaviour {
 			TeamB[2] = string.Empty + value;
 			if(TeamBBall > 0) overvalue = (TeamBScore/TeamBBall) * 6;
 			else overvalue = TeamBScore;
-			temNRR = float.Parse(TeamB[5]) + overvalue;
+			temNRR = float.Parse(TeamB[5]) * (int.Parse(TeamB[0]) - 1) + overvalue;
 			temNRR = temNRR/int.Parse(TeamB[0]);
 			TeamB[5] = string.Empty + temNRR;
 			str = string.Join("&", TeamB);
@@ -329,7 +329,7 @@ public class AutoGenerate : MonoBehaviour {
 			TeamA[2] = string.Empty + value;
 			if(TeamABall > 0) overvalue = (TeamAScore/TeamABall) * 6;
 			else overvalue = TeamAScore;
-			temNRR = float.Parse(TeamA[5]) + overvalue;
+			temNRR = float.Parse(TeamA[5]) * (int.Parse(TeamA[0]) - 1) + overvalue;
 			temNRR = temNRR/int.Parse(TeamA[0]);
 			TeamA[5] = string.Empty + temNRR;
 			str = string.Join("&", TeamA);
@@ -345,7 +345,7 @@ public class AutoGenerate : MonoBehaviour {
 			TeamB[4] = string.Empty + value;
 			if(TeamBBall > 0)overvalue = (TeamBScore/TeamBBall) * 6;
 			else overvalue = TeamBScore;
-			temNRR = float.Parse(TeamB[5]) + overvalue;
+			temNRR = float.Parse(TeamB[5]) * (int.Parse(TeamB[0]) - 1) + overvalue;
 			temNRR = temNRR/int.Parse(TeamB[0]);
 			TeamB[5] = string.Empty + temNRR;
 			str = string.Join("&", TeamB);
@@ -362,7 +362,7 @@ public class AutoGenerate : MonoBehaviour {
 			TeamA[4] = string.Empty + value;
 			if(TeamABall > 0)overvalue = (TeamAScore/TeamABall) * 6;
 			else overvalue = TeamAScore;
-			temNRR = float.Parse(TeamA[5]) + overvalue;
+			temNRR = float.Parse(TeamA[5]) * (int.Parse(TeamA[0]) - 1) + overvalue;
 			temNRR = temNRR/int.Parse(TeamA[0]);
 			TeamA[5] = string.Empty + temNRR;
 			str = string.Join("&", TeamA);
@@ -378,7 +378,7 @@ public class AutoGenerate : MonoBehaviour {
 			TeamB[4] = string.Empty + value;
 			if(TeamBBall > 0)overvalue = (TeamBScore/TeamBBall) * 6;
 			else overvalue = TeamBScore;
-			temNRR = float.Parse(TeamB[5]) + overvalue;
+			temNRR = float.Parse(TeamB[5]) * (int.Parse(TeamB[0]) - 1) + overvalue;
 			temNRR = temNRR/int.Parse(TeamB[0]);
 			TeamB[5] = string.Empty + temNRR;
 			str = string.Join("&", TeamB);

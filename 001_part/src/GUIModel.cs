@@ -108,8 +108,14 @@ public class GUIModel : MonoBehaviour
 	public virtual void TournamentSelected()
 	{
 		if (LoadSavedTournament())
+		{
 			TournamentMenu.instance.ShowMe();
-		else if (CONTROLLER.gameMode == "WCC")
+			return;
+		}
+		// Nothing of this mode is saved: its tournament starts from nothing, as a restart does.
+		CONTROLLER.TournamentStage = CONTROLLER.previousWinCount = CONTROLLER.GroupMatchID = 0;
+		CONTROLLER.storedLeagueResult = string.Empty;
+		if (CONTROLLER.gameMode == "WCC")
 			TournamentPlay.instance.ShowMe();
 		else
 			ChooseTeams.instance.ShowMe();
@@ -156,6 +162,9 @@ public class GUIModel : MonoBehaviour
 		if (!PlayerPrefs.HasKey(CONTROLLER.gameMode + "TournamentStageList"))
 			return false;
 		LoadPlayerPrefs.instance.GetWPLTournamentStage();
+		// The play-offs and the final come after the whole league.
+		if (CONTROLLER.TournamentStage > 0)
+			CONTROLLER.GroupMatchID = WPLLeaguePage.instance.LeagueMatches.Length;
 		return true;
 	}
 

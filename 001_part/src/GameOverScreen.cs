@@ -1471,10 +1471,10 @@ public class GameOverScreen : MonoBehaviour
             // by zero.
             if (TeamABall > 0) runrate = (TeamAScore / TeamABall) * 6;
             else runrate = TeamAScore;
-            // The new rate is added to the stored field and then divided by matches played. The
-            // stored value is itself an average, so this is not a true running mean. Example:
-            // stored 6.0 after 1 match plus 8.0 gives 14/2 = 7.0.
-            fTemp = (float)(float.Parse(TeamPoints[5].ToString()) + runrate);
+            // The stored field is the mean over the earlier matches: times their number, plus the
+            // new rate, divided by matches played. Example: stored 6.0 after 1 match plus 8.0
+            // gives 14/2 = 7.0.
+            fTemp = (float)(float.Parse(TeamPoints[5].ToString()) * (int.Parse(TeamPoints[0].ToString()) - 1) + runrate);
             fTemp /= int.Parse(TeamPoints[0].ToString());
             TeamPoints[5] = string.Empty + fTemp;
             TeamStr = TeamPoints.Join("&");
@@ -1489,7 +1489,7 @@ public class GameOverScreen : MonoBehaviour
 
             if (TeamBBall > 0) runrate = (TeamBScore / TeamBBall) * 6;
             else runrate = TeamBScore;
-            fTemp = (float)(float.Parse(TeamPoints[5].ToString()) + runrate);
+            fTemp = (float)(float.Parse(TeamPoints[5].ToString()) * (int.Parse(TeamPoints[0].ToString()) - 1) + runrate);
             fTemp /= int.Parse(TeamPoints[0].ToString());
             TeamPoints[5] = string.Empty + fTemp;
             TeamStr = TeamPoints.Join("&");
@@ -1506,7 +1506,7 @@ public class GameOverScreen : MonoBehaviour
 
             if (TeamABall > 0) runrate = (TeamAScore / TeamABall) * 6;
             else runrate = TeamAScore;
-            fTemp = (float)(float.Parse(TeamPoints[5].ToString()) + runrate);
+            fTemp = (float)(float.Parse(TeamPoints[5].ToString()) * (int.Parse(TeamPoints[0].ToString()) - 1) + runrate);
             fTemp /= int.Parse(TeamPoints[0].ToString());
             TeamPoints[5] = string.Empty + fTemp;
             TeamStr = TeamPoints.Join("&");
@@ -1523,7 +1523,7 @@ public class GameOverScreen : MonoBehaviour
 
             if (TeamBBall > 0) runrate = (TeamBScore / TeamBBall) * 6;
             else runrate = TeamBScore;
-            fTemp = (float)(float.Parse(TeamPoints[5].ToString()) + runrate);
+            fTemp = (float)(float.Parse(TeamPoints[5].ToString()) * (int.Parse(TeamPoints[0].ToString()) - 1) + runrate);
             fTemp /= int.Parse(TeamPoints[0].ToString());
             TeamPoints[5] = string.Empty + fTemp;
             TeamStr = TeamPoints.Join("&");
@@ -1542,7 +1542,7 @@ public class GameOverScreen : MonoBehaviour
 
             if (TeamABall > 0) runrate = (TeamAScore / TeamABall) * 6;
             else runrate = TeamAScore;
-            fTemp = (float)(float.Parse(TeamPoints[5].ToString()) + runrate);
+            fTemp = (float)(float.Parse(TeamPoints[5].ToString()) * (int.Parse(TeamPoints[0].ToString()) - 1) + runrate);
             fTemp /= int.Parse(TeamPoints[0].ToString());
             TeamPoints[5] = string.Empty + fTemp;
             TeamStr = TeamPoints.Join("&");
@@ -1559,7 +1559,7 @@ public class GameOverScreen : MonoBehaviour
 
             if (TeamBBall > 0) runrate = (TeamBScore / TeamBBall) * 6;
             else runrate = TeamBScore;
-            fTemp = (float)(float.Parse(TeamPoints[5].ToString()) + runrate);
+            fTemp = (float)(float.Parse(TeamPoints[5].ToString()) * (int.Parse(TeamPoints[0].ToString()) - 1) + runrate);
             fTemp /= int.Parse(TeamPoints[0].ToString());
             TeamPoints[5] = string.Empty + fTemp;
             TeamStr = TeamPoints.Join("&");

@@ -31,6 +31,9 @@ public static class UnityPlayer
 		if (!Engine.Assemblies.Contains(typeof(LoadPlayerPrefs).Assembly))
 			Engine.Assemblies.Add(typeof(LoadPlayerPrefs).Assembly);
 		Application.ExternalCallHandler = HostingPage;
+		// The device the build is made for.
+		Application.platform = CONTROLLER.TargetPlatform == "android" ? RuntimePlatform.Android : CONTROLLER.TargetPlatform == "ios" ? RuntimePlatform.IPhonePlayer
+			: CONTROLLER.TargetPlatform == "web" ? RuntimePlatform.WindowsWebPlayer : RuntimePlatform.WindowsPlayer;
 		Engine.LoadNow("Preloader");
 		Engine.Run(SettleTime);
 	}
@@ -49,10 +52,12 @@ public static class UnityPlayer
 			PHPIntegrator.instance.gameObject.SendMessage("InappStatus", "0");
 	}
 
+	// The game hides a control by moving it off to the side, or behind the UI camera (ControlPage's z -100); z -10
+	// brings one forward.
 	static bool InView(GameObject go)
 	{
 		Vector3 p = go.transform.position;
-		return Math.Abs(p.x) < 1000 && Math.Abs(p.y) < 1000;
+		return Math.Abs(p.x) < 1000 && Math.Abs(p.y) < 1000 && p.z > -50;
 	}
 
 	static bool Visible(GameObject go)
@@ -123,6 +128,8 @@ public static class UnityPlayer
 		return control.controlIsEnabled ? "" : " disabled";
 	}
 
+	static readonly string[] PageCalls = { "SaveChallengeSettings", "GetNewMatchID" };
+
 	/// <summary>Carries out one typed command; returns false when the player should stop.</summary>
 	public static bool Command(string line, TextWriter output)
 	{
@@ -165,9 +172,10 @@ public static class UnityPlayer
 				Engine.Guard("alert " + arg, () => EtceteraAndroidManager.PressAlertButton(arg));
 				break;
 			case "ball":
-				// A delivery's outcome, standing in for the engine's run-up, shot and fielding.
+				// A delivery's outcome, standing in for the engine's run-up, shot and fielding; not while the app is
+				// in the background or its blocker is up.
 				bool bowled = false;
-				if (GameModel.instance != null)
+				if (GameModel.instance != null && CONTROLLER.GameIsOnFocus)
 					Engine.Guard("ball " + arg, () => bowled = GameModel.instance.BallResult(arg));
 				if (!bowled)
 					output.WriteLine("no delivery " + arg);
@@ -180,13 +188,13 @@ public static class UnityPlayer
 				break;
 			case "page":
 			{
-				// The web edition's hosting page calls into the game as the web player lets it: OBJECT FUNCTION [ARG].
-				string[] p = arg.Split(new[] { ' ' }, 3);
-				GameObject go = GameObject.Find(p[0]);
-				if (go == null || p.Length < 2)
-					output.WriteLine("no object " + p[0]);
+				// The web edition's hosting page calls into the game: PHPIntegrator's SaveChallengeSettings or GetNewMatchID.
+				string[] p = arg.Split(' ');
+				GameObject go = GameObject.Find("PHPIntegrator");
+				if (CONTROLLER.STORE != "facebook" || go == null || p.Length != 2 || p[0] != "PHPIntegrator" || !PageCalls.Contains(p[1]))
+					output.WriteLine("no page call " + arg);
 				else
-					Engine.Guard("page " + arg, () => go.SendMessage(p[1], p.Length > 2 ? p[2] : null));
+					Engine.Guard("page " + arg, () => go.SendMessage(p[1]));
 				break;
 			}
 			case "wait":

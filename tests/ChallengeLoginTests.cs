@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// J17, J18: signing in for the challenges (main menu button 11, or the landing page's login button), against the game server stand-in.
+// Signing in for the challenges (main menu button 11, or the landing page's login button), against the game server stand-in.
 public class ChallengeLoginTests
 {
 	static readonly string[] OpenLogin = { "wait 2", "alert OK", "wait 1", "tap 00_GameModeNew/LoginBtn" };

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// J19-J23: the online challenges, two accounts on the game server stand-in.
+// The online challenges, two accounts on the game server stand-in.
 public class ChallengeTests
 {
 	static string NewEmail() { return "c" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com"; }

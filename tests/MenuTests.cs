@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// The menus (J3-J8), played from the landing page a first start lands on.
+// The menus, played from the landing page a first start lands on.
 public class MenuTests
 {
 	static readonly string[] Boot = { "wait 2", "alert OK", "wait 1" };
@@ -93,18 +93,18 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void HelpOpensTheControlPagesEarnPointsAndTheInstructions()
+	public void HelpOpensTheControlPagesAndTheInstructions()
 	{
 		Play play = Run(Play.NewDevice(), "tap 00_GameModeNew/MenuBtns[0]", "wait 0.5", "tap MainMenu/MenuBtns[4]",
-			"tap 12_Help/MenuBtns[1]", "show", "tap 13_Controls/KeyboardBtn", "show", "tap 13_Controls/ContinueBtn", "show", "key escape", "show", "key escape",
+			"tap 12_Help/MenuBtns[1]", "show", "tap 13_Controls/KeyboardBtn", "show", "tap 13_Controls/ContinueBtn", "key escape",
 			"tap 12_Help/MenuBtns[2]", "show", "key escape", "key escape", "show");
 		Assert.Contains("13_Controls/Title \"TOUCH CONTROLS", play.Output);
 		Assert.Contains("13_Controls/TouchBtn [UIButton disabled]", play.Output);
 		Assert.Contains("13_Controls/Title \"KEYBOARD CONTROLS", play.Output);
 		Assert.Contains("13_Controls/KeyboardBtn [UIButton disabled]", play.Output);
-		// Continue (the web edition's) tells how points are earned; back returns to the controls.
-		Assert.Contains("EarnPoints/Text \"Earn points", play.Output);
-		Assert.Contains("13_Controls/MouseBtn [UIButton disabled]", play.Output);
+		// Continue, the web edition's, is behind the camera here.
+		Assert.Contains("not in view 13_Controls/ContinueBtn", play.Output);
+		Assert.DoesNotContain("EarnPoints/", play.Output);
 		// The android full edition's text asset, one list item a help entry.
 		Assert.Contains("14_TextHelp/scrollList/HelpTextBody(Clone)/00_Title \"BATTING\"", play.Output);
 		Assert.Equal(10, Regex.Matches(play.Output, "/00_Title ").Count);

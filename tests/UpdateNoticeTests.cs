@@ -1,6 +1,6 @@
 using Xunit;
 
-// J2: the update server offers a newer version than the game's own.
+// The update server offers a newer version than the game's own.
 public class UpdateNoticeTests
 {
 	[Fact]

@@ -6,7 +6,7 @@ using Xunit;
 public class WebEditionTests
 {
 	// The web edition's start for the page's Facebook user, past the controls page and the page on points to the main menu.
-	static readonly string[] ToMenu = { "wait 3", "tap 13_Controls/ContinueBtn", "tap EarnPoints/ContinueBtn", "show" };
+	static readonly string[] ToMenu = { "wait 3", "tap 13_Controls/ContinueBtn", "show", "tap EarnPoints/ContinueBtn", "show" };
 
 	static string[] Then(params string[] commands) { return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(ToMenu, commands)); }
 
@@ -17,12 +17,15 @@ public class WebEditionTests
 		using (HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new WebProxy(Play.Proxy) }))
 			client.PostAsync("http://www.game-server.example/app/unity/unity.php", new StringContent("action=GameOver&uid=201&currencyPoints=5000&BattingPowerUps=1|0|0|0&token=t",
 				System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result.EnsureSuccessStatusCode();
-		Play play = Play.RunWeb("uid=201&matchid=1&gametype=3&gamemode=0&token=t", Play.NewDevice(), Then("tap MainMenu/MenuBtns[5]", "show",
+		Play play = Play.RunWeb("uid=201&matchid=1&gametype=3&gamemode=0&token=t", Play.NewDevice(), Then("page PHPIntegrator InappStatus 99999", "tap MainMenu/MenuBtns[5]", "show",
 			"tap InventoryPage/PurchaseBtn", "tap PurchasePage/BattingPowerUpIcons[0]", "tap PowerupPopup/PurchaseBtn", "show",
 			"page PHPIntegrator SaveChallengeSettings", "wait 2", "scene", "page PHPIntegrator GetNewMatchID", "wait 3", "scene"));
 		Assert.Contains("ExternalCall sendunityUrl()", play.Output);
+		Assert.Contains("EarnPoints/Text \"Earn points", play.Output);
 		Assert.Contains("action=Cricket uid=201 matchid=1 gametype=3 gamemode=0 token=t", Play.ServerLog);
 		Assert.Contains("MainMenu/Logo [UIStateToggleBtn FCL]", play.Output);
+		// The page's purchase answer is the start's own: nothing is credited.
+		Assert.Contains("no page call PHPIntegrator InappStatus 99999", play.Output);
 		Assert.Contains("InventoryPage/PointsTxt \"5000\"", play.Output);
 		Assert.Contains("InventoryPage/PuchasedBattingPowerUp[0] \"1\"", play.Output);
 		Assert.Contains("PurchasePage/PointsTxt \"You have 0 points.\"", play.Output);

@@ -1,4 +1,4 @@
-// The game's account settings page (missing from the first commit): main menu button 12 opens it in the main menu's place;
+// The account settings page: main menu button 12 opens it in the main menu's place;
 // it changes the challenge user name and password (savechanges) and the profile picture (PromptForPhoto, uploadimage).
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// The game's achievement counters (missing from the first commit): how many times each hall of fame/shame entry was won.
+// The achievement counters: how many times each hall of fame/shame entry was won.
 
 /// <summary>
 /// One counter per achievement, saved by SavePlayerPrefs.SetAchievementList. During a match

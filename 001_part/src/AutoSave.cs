@@ -1,4 +1,4 @@
-// The unfinished match (missing from the first commit): a file beside the game's preferences, written after each
+// The unfinished match: a file beside the game's preferences, written after each
 // delivery, so that a match left or cut short can be resumed.
 using System.Collections.Generic;
 using System.IO;

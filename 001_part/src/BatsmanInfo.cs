@@ -1,4 +1,4 @@
-// The game's batting record (missing from the first commit): a player's batting figures (Player.BatsmanList).
+// The batting record: a player's batting figures (Player.BatsmanList).
 
 public class BatsmanInfo
 {

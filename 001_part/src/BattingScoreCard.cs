@@ -1,4 +1,4 @@
-// The batting scorecard after the match (missing from the first commit), opened from GameOverScreen.
+// The batting scorecard after the match, opened from GameOverScreen.
 using UnityEngine;
 
 /// <summary>

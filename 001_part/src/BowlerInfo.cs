@@ -1,4 +1,4 @@
-// The game's bowling record (missing from the first commit): a player's bowling figures (Player.BowlerList).
+// The bowling record: a player's bowling figures (Player.BowlerList).
 
 public class BowlerInfo
 {

@@ -1,4 +1,4 @@
-// The bowling scorecard after the match (missing from the first commit), opened from GameOverScreen.
+// The bowling scorecard after the match, opened from GameOverScreen.
 using UnityEngine;
 
 /// <summary>

@@ -1,19 +1,18 @@
-// The game's global state (missing from the first commit): build settings, menus, teams, match, tournament, challenge and web-edition state.
+// The global state: build settings, menus, teams, match, tournament, challenge and web-edition state.
 using System;
 using UnityEngine;
 
 /// <summary>
 /// Global state shared by every scene, held in static fields like Unity script globals. The store,
-/// platform and edition are build-time choices: Game.csproj writes them into the assembly, and the
-/// store and edition are readonly so nothing can switch them while the game runs.
+/// platform and edition are build-time choices: Game.csproj writes them into the assembly, and they
+/// are readonly so nothing can switch them while the game runs.
 /// </summary>
 public static class CONTROLLER
 {
 	#region Build settings
 
 	public static readonly string STORE = BuildSetting("Store");
-	// AdIntegrate.Awake sets it again on the android build.
-	public static string TargetPlatform = BuildSetting("TargetPlatform");
+	public static readonly string TargetPlatform = BuildSetting("TargetPlatform");
 	public static readonly bool isFreeVersion = BuildSetting("Edition") == "free";
 	// Set only in a WPL-only build, which has no landing page and starts in WPL mode.
 	public static readonly bool WCCBuilt = false;

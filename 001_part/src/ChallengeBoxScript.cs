@@ -1,4 +1,4 @@
-// The game's challenge box (missing from the first commit): one challenge of ChallengeScreenScript's lists (your turn,
+// The challenge box: one challenge of ChallengeScreenScript's lists (your turn,
 // their turn, recently played), from the prefab its ChallengeBox field names.
 using UnityEngine;
 

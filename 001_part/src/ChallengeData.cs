@@ -1,4 +1,4 @@
-// The game's challenge record (missing from the first commit): one entry of the challenge lists on CONTROLLER.
+// The challenge record: one entry of the challenge lists on CONTROLLER.
 
 /// <summary>
 /// A challenge as the signed-in player sees it (XMLReader fills it from the game server's reply). The

@@ -1,4 +1,4 @@
-// The game's challenge sign-in record (missing from the first commit): CONTROLLER.ChallengeLoginData.
+// The challenge sign-in record: CONTROLLER.ChallengeLoginData.
 
 public class ChallengeLoginInfo
 {

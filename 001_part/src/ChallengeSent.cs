@@ -1,4 +1,4 @@
-// The game's challenge-sent popup (missing from the first commit): Resources Challenge/ChallengeSent, shown in the
+// The challenge-sent popup: Resources Challenge/ChallengeSent, shown in the
 // Ground scene once the server has the new challenge; OK goes back to the challenge home page.
 using UnityEngine;
 

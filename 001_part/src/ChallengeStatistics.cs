@@ -1,4 +1,4 @@
-// The game's challenge statistics page (missing from the first commit): ChallengeHome's leaderboard button opens it;
+// The challenge statistics page: ChallengeHome's leaderboard button opens it;
 // it shows the player's finished challenges counted (statistics).
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// The game's match earnings (missing from the first commit): what the player scored in the current match, and the points it is worth.
+// The match earnings: what the player scored in the current match, and the points it is worth.
 
 public static class CurrencyPoints
 {

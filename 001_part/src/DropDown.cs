@@ -1,4 +1,4 @@
-// The game's quick play drop-down list (missing from the first commit): QuickPlay's team and overs boxes open it; a
+// The quick play drop-down list: QuickPlay's team and overs boxes open it; a
 // tap on a choice sets the CONTROLLER index and updates QuickPlay.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// The page telling how points are earned (missing from the first commit); the controls page's continue opens it
+// The page telling how points are earned; the controls page's continue opens it
 // (web edition), and back returns there.
 using UnityEngine;
 

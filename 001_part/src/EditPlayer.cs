@@ -1,4 +1,4 @@
-// The game's player editor (missing from the first commit): SquadPage opens it for the player that
+// The player editor: SquadPage opens it for the player that
 // CONTROLLER.EditTeamIndex and EditPlayerIndex name; it edits the name and the role, then returns to the squad.
 using UnityEngine;
 

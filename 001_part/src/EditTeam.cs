@@ -1,4 +1,4 @@
-// The game's team name editor (missing from the first commit): SquadPage opens it for the team that
+// The team name editor: SquadPage opens it for the team that
 // CONTROLLER.EditTeamIndex names (WPL and FCL only); it edits the name, then returns to the squad.
 using UnityEngine;
 

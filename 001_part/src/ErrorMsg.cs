@@ -1,4 +1,4 @@
-// The game's message popup (missing from the first commit): the Prefabs/ErrorPopup prefab shows a message and closes
+// The message popup: the Prefabs/ErrorPopup prefab shows a message and closes
 // itself on OK, the back key or the S key.
 using UnityEngine;
 

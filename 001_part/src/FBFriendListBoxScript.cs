@@ -1,4 +1,4 @@
-// The game's player box (missing from the first commit): one player of the new-challenge lists (random, buddies,
+// The player box: one player of the new-challenge lists (random, buddies,
 // Facebook friends), from the prefab ChallengeScreenScript's FriendBox field names.
 using UnityEngine;
 

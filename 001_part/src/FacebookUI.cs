@@ -1,4 +1,4 @@
-// The game's Facebook calls (missing from the first commit): sign-in, the player's profile and friend list, on the Prime31 Facebook plug-in.
+// The Facebook calls: sign-in, the player's profile and friend list, on the Prime31 Facebook plug-in.
 using System.Collections.Generic;
 using UnityEngine;
 

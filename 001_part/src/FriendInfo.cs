@@ -1,4 +1,4 @@
-// The game's opponent/friend record (missing from the first commit): one entry of CONTROLLER.PlayFriendList.
+// The opponent/friend record: one entry of CONTROLLER.PlayFriendList.
 
 public class FriendInfo
 {

@@ -1,4 +1,4 @@
-// The MainMenu scene's controller (missing from the first commit): wires the pages and opens the one the game left off at.
+// The MainMenu scene's controller: wires the pages and opens the one the game left off at.
 using System.Linq;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// The game's help-text entry (missing from the first commit): one entry of CONTROLLER.HelpText.
+// The help-text entry: one entry of CONTROLLER.HelpText.
 
 public class HelpTextInfo
 {

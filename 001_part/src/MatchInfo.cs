@@ -1,4 +1,4 @@
-// The game's league fixture record (missing from the first commit): one entry of a team's MatchList.
+// The league fixture record: one entry of a team's MatchList.
 
 public class MatchInfo
 {

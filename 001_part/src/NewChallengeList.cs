@@ -1,4 +1,4 @@
-// The game's new-challenge tab (missing from the first commit): its controls, which ChallengeScreenScript wires and
+// The new-challenge tab: its controls, which ChallengeScreenScript wires and
 // fills: the random, buddy, recent and Facebook radios, the email search and the list of players found.
 using UnityEngine;
 

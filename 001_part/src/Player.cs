@@ -1,4 +1,4 @@
-// The game's player record (missing from the first commit): one entry of a team's PlayerList.
+// The player record: one entry of a team's PlayerList.
 using UnityEngine;
 
 public class Player

@@ -1,4 +1,4 @@
-// The game's power-up inventory (missing from the first commit): how many of each power-up the player holds.
+// The power-up inventory: how many of each power-up the player holds.
 
 public static class PowerUpPoints
 {

@@ -1,4 +1,4 @@
-// The game's sound controller (missing from the first commit): sound is a device here, so it keeps the state asked of it and logs it.
+// The sound controller: sound is a device here, so it keeps the state asked of it and logs it.
 using System;
 using UnityEngine;
 

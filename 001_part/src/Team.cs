@@ -1,4 +1,4 @@
-// The game's team record (missing from the first commit): one entry of CONTROLLER.TeamList.
+// The team record: one entry of CONTROLLER.TeamList.
 
 public class Team
 {

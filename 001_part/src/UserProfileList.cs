@@ -1,4 +1,4 @@
-// The game's player profile (missing from the first commit): career totals shown on the profile page.
+// The player profile: career totals shown on the profile page.
 
 public static class UserProfileList
 {

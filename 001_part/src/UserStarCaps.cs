@@ -1,4 +1,4 @@
-// The game's caps (stars) count (missing from the first commit): caps held before the match and earned in it.
+// The caps (stars) count: caps held before the match and earned in it.
 
 public static class UserStarCaps
 {

@@ -1,4 +1,4 @@
-// The game's wait message (missing from the first commit): Prefabs/26_WaitTime, up while a game-server request runs.
+// The wait message: Prefabs/26_WaitTime, up while a game-server request runs.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,4 @@
-// The game's XML reader (missing from the first commit): reads the team XML, help texts, the update server's version XML and the game server's replies, and reports back with SendMessage.
+// The XML reader: reads the team XML, help texts, the update server's version XML and the game server's replies, and reports back with SendMessage.
 using System;
 using System.Collections;
 using System.Xml;

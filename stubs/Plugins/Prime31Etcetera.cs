@@ -8,45 +8,54 @@ public class EtceteraAndroid
 	/// <summary>Every request, one line each.</summary>
 	public static readonly CallLog Calls = new CallLog("Etcetera");
 
+	// The plug-in works on Android only: on another platform its calls do nothing.
+	static bool Called(string call)
+	{
+		if (Application.platform != RuntimePlatform.Android)
+			return false;
+		Calls.Add(call);
+		return true;
+	}
+
 	public static void showAlert(string title, string message, string positiveButton)
 	{
-		Calls.Add("showAlert " + title + " | " + message + " | " + positiveButton);
-		EtceteraAndroidManager.Open(title, message, false, positiveButton);
+		if (Called("showAlert " + title + " | " + message + " | " + positiveButton))
+			EtceteraAndroidManager.Open(title, message, false, positiveButton);
 	}
 
 	public static void askForReviewNow(string title, string message, bool isAmazonAppStore)
 	{
-		Calls.Add("askForReviewNow " + title + " | " + message + " | " + isAmazonAppStore);
-		EtceteraAndroidManager.Open(title, message, true, EtceteraAndroidManager.RateButton, "Later", EtceteraAndroidManager.NeverButton);
+		if (Called("askForReviewNow " + title + " | " + message + " | " + isAmazonAppStore))
+			EtceteraAndroidManager.Open(title, message, true, EtceteraAndroidManager.RateButton, "Later", EtceteraAndroidManager.NeverButton);
 	}
 
 	public static void resetAskForReview()
 	{
-		Calls.Add("resetAskForReview");
+		Called("resetAskForReview");
 	}
 
 	public static void showWebView(string url)
 	{
-		Calls.Add("showWebView " + url);
+		Called("showWebView " + url);
 	}
 
 	public static void showEmailComposer(string toAddress, string subject, string text, bool isHTML)
 	{
-		Calls.Add("showEmailComposer " + toAddress + " | " + subject + " | " + text + " | " + isHTML);
+		Called("showEmailComposer " + toAddress + " | " + subject + " | " + text + " | " + isHTML);
 	}
 
 	/// <summary>The camera "takes" a blank picture of the asked size.</summary>
 	public static void promptToTakePhoto(int desiredWidth, int desiredHeight, string name)
 	{
-		Calls.Add("promptToTakePhoto " + desiredWidth + "x" + desiredHeight + " " + name);
-		EtceteraAndroidManager.Picked(false, name, desiredWidth, desiredHeight);
+		if (Called("promptToTakePhoto " + desiredWidth + "x" + desiredHeight + " " + name))
+			EtceteraAndroidManager.Picked(false, name, desiredWidth, desiredHeight);
 	}
 
 	/// <summary>The album "gives" a blank picture of the asked size.</summary>
 	public static void promptForPictureFromAlbum(int desiredWidth, int desiredHeight, string name)
 	{
-		Calls.Add("promptForPictureFromAlbum " + desiredWidth + "x" + desiredHeight + " " + name);
-		EtceteraAndroidManager.Picked(true, name, desiredWidth, desiredHeight);
+		if (Called("promptForPictureFromAlbum " + desiredWidth + "x" + desiredHeight + " " + name))
+			EtceteraAndroidManager.Picked(true, name, desiredWidth, desiredHeight);
 	}
 }
 

@@ -34,7 +34,6 @@ namespace UnityEngine
 			this.format = format;
 		}
 		public void Apply() { }
-		public void SetPixel(int x, int y, Color c) { }
 
 		/// <summary>Takes the size from PNG data; the pixels are not kept.</summary>
 		public bool LoadImage(byte[] data)
@@ -103,8 +102,6 @@ namespace UnityEngine
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		Material mat;
 		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
 	}
 
 	public struct Ray
@@ -124,7 +121,6 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60f, orthographicSize = 300f, depth;
 		public bool orthographic;
-		public int cullingMask = -1;
 		public static Camera main { get { return (Camera)Object.FindObjectOfType(typeof(Camera)); } }
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
@@ -168,11 +164,9 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
 		public bool mute, loop;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { }
 	}
 }

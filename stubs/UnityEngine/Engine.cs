@@ -15,7 +15,7 @@ namespace UnityEngine
 		static List<MonoBehaviour> awaitingStart = new List<MonoBehaviour>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
 		static List<Object> toDestroy = new List<Object>();
-		class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+		class Invocation { public MonoBehaviour owner; public string method; public float at; }
 		static List<Invocation> invokes = new List<Invocation>();
 		internal static bool CreatingAsset;
 		static string pendingLevel;
@@ -244,9 +244,9 @@ namespace UnityEngine
 			coroutines.RemoveAll(co => co.owner == owner && (name == null || co.methodName == name));
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
-			invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
+			invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time });
 		}
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
@@ -323,10 +323,7 @@ namespace UnityEngine
 			{
 				if (i.at > Time.time || !invokes.Contains(i))
 					continue;
-				if (i.repeat < 0)
-					invokes.Remove(i);
-				else
-					i.at += Math.Max(i.repeat, FrameTime);
+				invokes.Remove(i);
 				if (!i.owner.destroyed)
 					CallMessage(i.owner, i.method, null, false);
 			}

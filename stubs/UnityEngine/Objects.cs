@@ -29,17 +29,8 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static Object Instantiate(Object original) { return Engine.Clone(original); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Engine.Clone(original);
-			Transform t = copy is GameObject ? ((GameObject)copy).transform : copy is Component ? ((Component)copy).transform : null;
-			if (t != null)
-				t.position = position;
-			return copy;
-		}
 		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 		public static void Destroy(Object obj, float t) { Engine.Destroy(obj); }
-		public static void DestroyImmediate(Object obj) { Engine.Destroy(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj is Component ? ((Component)obj).gameObject : obj as GameObject;
@@ -96,12 +87,6 @@ namespace UnityEngine
 			if (!isAsset && was != activeInHierarchy)
 				Engine.ActivationChanged(this, activeInHierarchy);
 		}
-		public void SetActiveRecursively(bool value)
-		{
-			foreach (Transform child in transform)
-				child.gameObject.SetActiveRecursively(value);
-			SetActive(value);
-		}
 
 		public Component GetComponent(Type type)
 		{
@@ -120,20 +105,6 @@ namespace UnityEngine
 		}
 		public T GetComponent<T>() where T : class { return GetComponent(typeof(T)) as T; }
 		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c)).ToArray(); }
-		public T GetComponentInChildren<T>() where T : class { return GetComponentInChildren(typeof(T)) as T; }
-		public Component GetComponentInChildren(Type type)
-		{
-			Component c = GetComponent(type);
-			if (c != null)
-				return c;
-			foreach (Transform child in transform)
-			{
-				c = child.gameObject.GetComponentInChildren(type);
-				if (c != null)
-					return c;
-			}
-			return null;
-		}
 		public Component AddComponent(Type type) { return Engine.AddComponent(this, type, true); }
 		public Component AddComponent(string typeName) { return AddComponent(Engine.FindType(typeName)); }
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -155,18 +126,8 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
 		}
-		public void BroadcastMessage(string methodName, object value = null)
-		{
-			SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in transform)
-				child.gameObject.BroadcastMessage(methodName, value);
-		}
 
 		public static GameObject Find(string path) { return Engine.Find(path); }
-		public static GameObject FindWithTag(string tag)
-		{
-			return Engine.SceneObjects().FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
-		}
 	}
 
 	public class Component : Object
@@ -182,12 +143,10 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public Component GetComponent(string typeName) { return gameObject.GetComponent(typeName); }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
 		public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null) { gameObject.BroadcastMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -229,13 +188,10 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, (IEnumerator)r, methodName);
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -245,7 +201,6 @@ namespace UnityEngine
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
 		public Vector3 localEulerAngles;
-		public Quaternion localRotation = Quaternion.identity;
 
 		public Transform parent
 		{
@@ -277,9 +232,6 @@ namespace UnityEngine
 			set { localPosition = parentT == null ? value : value - parentT.position; }
 		}
 		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public Transform Find(string path)
 		{
 			Transform t = this;
@@ -291,8 +243,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
-		public void Translate(Vector3 by) { localPosition = localPosition + by; }
 		public void Rotate(Vector3 euler) { localEulerAngles = localEulerAngles + euler; }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void LookAt(Transform target) { }

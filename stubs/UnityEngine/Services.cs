@@ -51,7 +51,6 @@ namespace UnityEngine
 		public static bool fullScreen;
 		public static int sleepTimeout;
 		public static Resolution[] resolutions { get { return new[] { new Resolution { width = 800, height = 600, refreshRate = 60 }, new Resolution { width = 1280, height = 720, refreshRate = 60 } }; } }
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
@@ -61,22 +60,19 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get; private set; }
 		internal static void Advance(float dt)
 		{
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 			realtimeSinceStartup += dt;
-			frameCount++;
 		}
-		internal static void Reset() { timeScale = 1f; time = 0; deltaTime = 0; realtimeSinceStartup = 0; frameCount = 0; }
+		internal static void Reset() { timeScale = 1f; time = 0; deltaTime = 0; realtimeSinceStartup = 0; }
 	}
 
 	public struct Touch
 	{
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
-		public int fingerId;
 	}
 
 	public static class Input
@@ -95,7 +91,6 @@ namespace UnityEngine
 		internal static void Clear() { down.Clear(); queued.Clear(); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyDown(string key) { return down.Any(k => k.ToString().Equals(key, StringComparison.OrdinalIgnoreCase)); }
-		public static bool GetKey(KeyCode key) { return down.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 		public static bool GetMouseButton(int button) { return false; }
@@ -108,7 +103,6 @@ namespace UnityEngine
 		/// <summary>Where logs go; the start points it at standard error.</summary>
 		public static TextWriter Writer = TextWriter.Null;
 		public static void Log(object message) { Writer.WriteLine(message); }
-		public static void LogWarning(object message) { Writer.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Writer.WriteLine("Error: " + message); }
 	}
 
@@ -169,15 +163,12 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Prefs().ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Prefs().Remove(key)) Save(); }
-		public static void DeleteAll() { Prefs().Clear(); Save(); }
 		public static void SetString(string key, string value) { Prefs()[key] = value ?? ""; Save(); }
 		public static void SetInt(string key, int value) { Prefs()[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { Prefs()[key] = value; Save(); }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return Prefs().TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return Prefs().TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { object v; return Prefs().TryGetValue(key, out v) && v is float ? (float)v : 0f; }
 	}
 
 	public static class Resources
@@ -229,16 +220,13 @@ namespace UnityEngine
 	{
 		public static int vSyncCount, antiAliasing, shadowCascades;
 		public static float shadowDistance;
-		static int level;
-		public static void SetQualityLevel(int index) { level = index; }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
-		public static int GetQualityLevel() { return level; }
+		public static void SetQualityLevel(int index) { }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
 	}
 
 	public static class SystemInfo
 	{
 		public static int systemMemorySize { get { return 2048; } }
-		public static string deviceUniqueIdentifier { get { return "device-0001"; } }
 	}
 
 	public struct LayerMask

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's value types (Vector2, Vector3, Quaternion, Color, Rect, Mathf, Random): plain maths.
+// Stand-in for the Unity engine's value types (Vector2, Vector3, Color, Mathf, Random): plain maths.
 using System;
 
 namespace UnityEngine
@@ -42,15 +42,6 @@ namespace UnityEngine
 		public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ")"; }
 	}
 
-	public struct Quaternion
-	{
-		public float x, y, z, w;
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
-		public static Quaternion Euler(float x, float y, float z) { return identity; }
-		public Vector3 eulerAngles { get { return Vector3.zero; } }
-	}
-
 	public struct Color
 	{
 		public float r, g, b, a;
@@ -59,35 +50,19 @@ namespace UnityEngine
 		public static Color white { get { return new Color(1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0); } }
 		public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
-		public static Color red { get { return new Color(1, 0, 0); } }
-		public static Color green { get { return new Color(0, 1, 0); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		// The text form that EZGUI's SpriteText reads as an inline colour code.
 		public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
-	}
-
-	public struct Rect
-	{
-		public float x, y, width, height;
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public bool Contains(Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
 	}
 
 	public static class Mathf
 	{
 		public const float PI = 3.14159274f;
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int f) { return Math.Abs(f); }
-		public static float Atan(float f) { return (float)Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
@@ -101,11 +76,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random rng = new System.Random();
-		// Seeds the engine's generator, as Random.seed does.
-		public static int seed { set { rng = new System.Random(value); } }
+		static readonly System.Random rng = new System.Random();
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 }

@@ -35,7 +35,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static HttpClient client;
 		readonly Task<HttpResponseMessage> request;
@@ -108,6 +108,5 @@ namespace UnityEngine
 			}
 		}
 		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
-		public void Dispose() { }
 	}
 }

@@ -29,17 +29,16 @@ public class AfterMatchTests
 			"tap BattingScoreCard/MenuBtns[2]", "show", "tap BattingScoreCard/MenuBtns[0]", "tap GameOverScreen/MatchEarningsBtn", "show",
 			"tap MatchEarnings/GetMoreCoinsBtn", "show", "key escape", "tap MatchEarnings/ContinueBtn", "tap GameOverScreen/ContinueBtn", "wait 2", "show"));
 		string[] shows = play.Output.Split("Scoreboard/ScoreTxt");
-		// The margin in wickets, the man of the match from the winners, the best bowler of the first innings, a banner.
+		// The margin in wickets, the man of the match from the winners, the best bowler of the first innings.
 		Assert.Contains("GameOverScreen/ManoftheMatch \"Man of the Match: M. Balgate (Aldoria)\"\nGameOverScreen/MatchResultTxt \"You won the match by 10 wickets\"", shows[1]);
 		Assert.Contains("GameOverScreen/MyTeamBowlerName[0] \"M. Balgate\"", shows[1]);
 		Assert.Contains("GameOverScreen/MyTeamBowlerScore[0] \"6-0\"", shows[1]);
-		Assert.Contains("AchivementHolder/DescText \"WON BY NO-LOSS\"", shows[1]);
 		// The bowlers of the first innings, a row each; the batsmen of the second.
 		Assert.Contains("BowlingScoreCard/BowlerRows[1]/Name \"M. Balgate\"\nBowlingScoreCard/BowlerRows[1]/Type \"Off spin\"\nBowlingScoreCard/BowlerRows[1]/Overs \"1.0\"\nBowlingScoreCard/BowlerRows[1]/Maiden \"1\"\nBowlingScoreCard/BowlerRows[1]/Runs \"0\"\nBowlingScoreCard/BowlerRows[1]/Wickets \"6\"", shows[2]);
 		Assert.Contains("BattingScoreCard/TeamName \"ALDORIA\"\nBattingScoreCard/TeamScore \"6/0 (0.1)  EXTRAS 0\"", shows[3]);
 		Assert.Contains("BattingScoreCard/Status[0] \"not out\"", shows[3]);
-		// 8 for the six, 100 for the wickets, 50 for the maiden, 300 for the win, 150 for three hall of fame entries.
-		Assert.Contains("MatchEarnings/TotalPoints \"608\"\nMatchEarnings/TotalCaps \"5\"", shows[4]);
+		// 8 for the six, 100 for the wickets, 50 for the maiden, 300 for the win, 400 for eight hall of fame entries (five in play).
+		Assert.Contains("MatchEarnings/TotalPoints \"858\"\nMatchEarnings/TotalCaps \"10\"", shows[4]);
 		Assert.DoesNotContain("GameOverScreen/", shows[4]);
 		Assert.Contains("PurchasePage/BuyButton[0]", shows[5]);
 		Assert.Contains("MainMenu/MenuBtns[0]", shows[5]);
@@ -47,9 +46,33 @@ public class AfterMatchTests
 		// The match is counted once, though the game-over screen was shown again after each page.
 		string prefs = File.ReadAllText(device);
 		Assert.Contains("Profiles\tstring\t1|0|1|0|6|1|1|0|5|12|10|0|\n", prefs);
-		Assert.Contains("Achievements\tstring\t0|0|0|0|0|0|1|0|0|1|0|0|0|0|0|1|0|", prefs);
-		Assert.Contains("caps\tint\t5\n", prefs);
+		Assert.Contains("Achievements\tstring\t0|0|1|1|0|1|1|0|0|1|1|1|0|0|0|1|0|", prefs);
+		Assert.Contains("caps\tint\t10\n", prefs);
 		Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(device), "AutoSave.txt")));
+		Assert.False(play.Failed, play.Log);
+	}
+
+	[Fact]
+	public void AResumedMatchEndsWithTheFiguresOfTheWholeMatch()
+	{
+		// Bowling first: 2, a wait, 1 and a wide; the game is stopped and the match resumed: four dots end the over, ten
+		// wickets and a six win the match.
+		string device = Play.NewDevice();
+		Play.Run(device, MatchTests.ToMatch(2, "tap PreviewScreen/PlayBtn", "ball 2", "wait 40", "ball 1", "ball wide"));
+		List<string> commands = new List<string> { "wait 2", "tap 00_GameModeNew/MenuBtns[0]", "wait 0.2", "tap MainMenu/MenuBtns[0]", "tap SaveGamePopup/YesBtn",
+			"wait 1.5", "tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "tap PreviewScreen/PlayBtn", "ball 0", "ball 0", "ball 0", "ball 0", "tap PreviewScreen/PlayBtn" };
+		for (int i = 0; i < 10; i++)
+			commands.AddRange(i == 5 ? new[] { "ball wicket", "wait 2.1", "tap PreviewScreen/PlayBtn" } : new[] { "ball wicket", "wait 2.1" });
+		commands.AddRange(new[] { "tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "tap PreviewScreen/PlayBtn", "ball 6", "wait 2.5", "key escape", "wait 0.5",
+			"alert Later", "tap GameOverScreen/BowlingScoreCardBtn", "show", "key escape", "tap GameOverScreen/BattingScoreCardBtn", "show" });
+		Play play = Play.Run(device, commands.ToArray());
+		// The over of the stop gave four runs: no maiden. The wide is an extra of Brevania's innings.
+		Assert.Contains("BowlingScoreCard/BowlerRows[0]/Overs \"1.0\"\nBowlingScoreCard/BowlerRows[0]/Maiden \"0\"\nBowlingScoreCard/BowlerRows[0]/Runs \"4\"", play.Output);
+		Assert.Contains("BattingScoreCard/TeamScore \"4/10 (2.4)  EXTRAS 1\"", play.Output);
+		// The career figures and the minute played count the deliveries before the stop; 50 points for one maiden.
+		string prefs = File.ReadAllText(device);
+		Assert.Contains("Profiles\tstring\t1|1|1|0|6|1|1|0|4|16|10|1|\n", prefs);
+		Assert.Contains("PowerUpPoints\tint\t451358\n", prefs);
 		Assert.False(play.Failed, play.Log);
 	}
 

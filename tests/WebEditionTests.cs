@@ -13,9 +13,10 @@ public class WebEditionTests
 	[Fact]
 	public void TheGameLoadsAndSavesThePlayersStateOnTheGameServer()
 	{
-		// What an earlier session's GameOver saved for this player: 5000 points and an Astro Bat.
+		// What an earlier session's GameOver saved for this player: 5000 points, an Astro Bat, the hard difficulty, a tournament of
+		// the second overs choice.
 		using (HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new WebProxy(Play.Proxy) }))
-			client.PostAsync("http://www.game-server.example/app/unity/unity.php", new StringContent("action=GameOver&uid=201&currencyPoints=5000&BattingPowerUps=1|0|0|0&token=t",
+			client.PostAsync("http://www.game-server.example/app/unity/unity.php", new StringContent("action=GameOver&uid=201&currencyPoints=5000&BattingPowerUps=1|0|0|0&settings=1|1|1|True|True|hard&tournamentPlay=0|1&token=t",
 				System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result.EnsureSuccessStatusCode();
 		Play play = Play.RunWeb("uid=201&matchid=1&gametype=3&gamemode=0&token=t", Play.NewDevice(), Then("page PHPIntegrator InappStatus 99999", "tap MainMenu/MenuBtns[5]", "show",
 			"tap InventoryPage/PurchaseBtn", "tap PurchasePage/BattingPowerUpIcons[0]", "tap PowerupPopup/PurchaseBtn", "show",
@@ -33,16 +34,16 @@ public class WebEditionTests
 		// The page saves the settings, then the match starts; continuing the tournament gets a new match and the menus.
 		Assert.Contains("action=confidenceLevel uid=201 ", Play.ServerLog);
 		Assert.Contains("scene Ground\nscene MainMenu", play.Output);
-		Assert.Matches("action=ContinueTournament uid=201 .* -> 200 <reply status=\"1\" matchid=\"\\d+\" currencyPoints=\"0\"", Play.ServerLog);
+		Assert.Matches("action=ContinueTournament uid=201 .* difficulty=hard .* overs=1 .* -> 200 <reply status=\"1\" matchid=\"\\d+\" .*currencyPoints=\"0\"", Play.ServerLog);
 		Assert.False(play.Failed, play.Log);
 	}
 
 	[Fact]
 	public void AMatchSendsItsChallengeAndItsResultToTheGameServerAndThePage()
 	{
-		// Quick play, bowling first: a single, a four and ten wickets; then a six wins. The earnings' purchase goes to the page.
+		// Quick play, bowling first: a single, a wide, a two and ten wickets; then a six wins. The earnings' purchase goes to the page.
 		List<string> commands = new List<string>(Then("tap MainMenu/MenuBtns[0]", "tap QuickPlay/MenuBtns[1]", "tap TossPage/MenuBtns[2]",
-			"tap SquadPage/MenuBtns[1]", "wait 1.5", "tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "tap PreviewScreen/PlayBtn", "ball 1", "ball 4", "wait 2.1"));
+			"tap SquadPage/MenuBtns[1]", "wait 1.5", "tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "tap PreviewScreen/PlayBtn", "ball 1", "ball wide", "ball 2", "wait 2.1"));
 		for (int i = 0; i < 10; i++)
 			commands.AddRange(i == 3 ? new[] { "ball wicket", "wait 2.1", "tap PreviewScreen/PlayBtn" } : new[] { "ball wicket", "wait 2.1" });
 		commands.AddRange(new[] { "tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "tap PreviewScreen/PlayBtn", "ball 6", "wait 7.1",
@@ -51,8 +52,9 @@ public class WebEditionTests
 		Assert.Contains("ExternalCall purchase()\n", play.Output);
 		Assert.Contains("PopupHolder/OkButton", play.Output);
 		Assert.Contains("action=AchievementsPosting uid=203 matchid=1 gametype=1 gamemode=1 post=false AchieveID=15", Play.ServerLog);
-		Assert.Matches("action=GameOver uid=203 .* matchResult=You won by 10 wickets .* currencyPoints=608 .* token=t", Play.ServerLog);
-		Assert.Matches("action=GameOver uid=203 .* matchResult=SendChallenge .* -> 200 <reply status=\"1\" func=\"sendChallenge\" />", Play.ServerLog);
+		Assert.Matches("action=GameOver uid=203 .* matchResult=You won by 10 wickets .* extrasBowled=1 .* currencyPoints=858 .* token=t", Play.ServerLog);
+		// The wide the player bowled is counted; the challenge sent lists the match's achievements.
+		Assert.Matches("action=GameOver uid=203 .* matchResult=SendChallenge .* extrasBowled=1 .* achievements=11,10,2,3,5,15,6,9 .* -> 200 <reply status=\"1\" func=\"sendChallenge\" />", Play.ServerLog);
 		Assert.Contains("ExternalCall sendChallenge(matchid=1&gametype=1&gamemode=1)", play.Output);
 		Assert.False(play.Failed, play.Log);
 	}

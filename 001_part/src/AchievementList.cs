@@ -2,8 +2,8 @@
 
 /// <summary>
 /// One counter per achievement, saved by SavePlayerPrefs.SetAchievementList. During a match
-/// AchivementHolder collects the ids won in CONTROLLER.achievements; SplitAchievements adds them
-/// here at game over.
+/// AchivementHolder collects the ids won in CONTROLLER.achievements, which a new match empties;
+/// SplitAchievements adds them here at game over.
 /// </summary>
 public static class AchievementList
 {
@@ -42,7 +42,8 @@ public static class AchievementList
 	public static int NoOfLoseInRow = 0;
 
 	/// <summary>
-	/// Counts each id listed in CONTROLLER.achievements ("3,7,3") and empties the list.
+	/// Counts each id listed in CONTROLLER.achievements ("3,7,3"); the list stays for what is sent
+	/// after the match.
 	/// </summary>
 	public static void SplitAchievements()
 	{
@@ -58,7 +59,6 @@ public static class AchievementList
 				}
 			}
 		}
-		CONTROLLER.achievements = string.Empty;
 	}
 
 	// The ids are those AchivementHolder names and the fame/shame pages show, in that order.

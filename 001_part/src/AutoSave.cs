@@ -21,14 +21,20 @@ public class AutoSave
 
 	/// <summary>
 	/// Keeps the match in progress: the mode and sides, the innings, the strike, the target, the
-	/// points earned, then each side's score and each player's figures, '|'-separated in that order.
+	/// points and achievements earned, the player's career figures with the match's deliveries, the
+	/// over and innings so far and the time played, then each side's score and each player's figures,
+	/// '|'-separated in that order.
 	/// </summary>
 	public static void SaveGame()
 	{
 		List<object> values = new List<object> { CONTROLLER.gameMode, CONTROLLER.PlayModeSelected, CONTROLLER.PrefabCallingType, CONTROLLER.myTeamIndex,
 			CONTROLLER.opponentTeamIndex, CONTROLLER.meFirstBatting, CONTROLLER.oversSelectedIndex, CONTROLLER.totalOvers, CONTROLLER.BattingTeamIndex,
 			CONTROLLER.BowlingTeamIndex, CONTROLLER.StrikerIndex, CONTROLLER.NonStrikerIndex, CONTROLLER.TargetToChase, CurrencyPoints.RunPoints,
-			CurrencyPoints.FourPoints, CurrencyPoints.SixPoints, CurrencyPoints.WicketPoints, CurrencyPoints.MaidenPoints };
+			CurrencyPoints.FourPoints, CurrencyPoints.SixPoints, CurrencyPoints.WicketPoints, CurrencyPoints.MaidenPoints, CurrencyPoints.HOFPoints,
+			UserStarCaps.AchievementCaps, CONTROLLER.achievements, UserProfileList.BallsFaced, UserProfileList.RunsScored, UserProfileList.Fours,
+			UserProfileList.Sixes, UserProfileList.BallsBowled, UserProfileList.ExtrasBowled, UserProfileList.RunsGiven, UserProfileList.WicketsTaken,
+			GameModel.overRuns, GameModel.overWickets, GameModel.streakResult, GameModel.streak, GameModel.inningsSixes, GameModel.inningsBoundaries,
+			GameModel.inningsWides, (int)GameModel.secondsPlayed };
 		foreach (int teamIndex in new int[] { CONTROLLER.myTeamIndex, CONTROLLER.opponentTeamIndex })
 		{
 			Team team = CONTROLLER.TeamList[teamIndex];
@@ -66,6 +72,25 @@ public class AutoSave
 		CurrencyPoints.SixPoints = int.Parse(v[i++]);
 		CurrencyPoints.WicketPoints = int.Parse(v[i++]);
 		CurrencyPoints.MaidenPoints = int.Parse(v[i++]);
+		CurrencyPoints.HOFPoints = int.Parse(v[i++]);
+		UserStarCaps.AchievementCaps = int.Parse(v[i++]);
+		CONTROLLER.achievements = v[i++];
+		UserProfileList.BallsFaced = int.Parse(v[i++]);
+		UserProfileList.RunsScored = int.Parse(v[i++]);
+		UserProfileList.Fours = int.Parse(v[i++]);
+		UserProfileList.Sixes = int.Parse(v[i++]);
+		UserProfileList.BallsBowled = int.Parse(v[i++]);
+		UserProfileList.ExtrasBowled = int.Parse(v[i++]);
+		UserProfileList.RunsGiven = int.Parse(v[i++]);
+		UserProfileList.WicketsTaken = int.Parse(v[i++]);
+		GameModel.overRuns = int.Parse(v[i++]);
+		GameModel.overWickets = int.Parse(v[i++]);
+		GameModel.streakResult = v[i++];
+		GameModel.streak = int.Parse(v[i++]);
+		GameModel.inningsSixes = int.Parse(v[i++]);
+		GameModel.inningsBoundaries = int.Parse(v[i++]);
+		GameModel.inningsWides = int.Parse(v[i++]);
+		GameModel.secondsPlayed = int.Parse(v[i++]);
 		foreach (int teamIndex in new int[] { CONTROLLER.myTeamIndex, CONTROLLER.opponentTeamIndex })
 		{
 			Team team = CONTROLLER.TeamList[teamIndex];

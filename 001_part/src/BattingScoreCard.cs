@@ -40,9 +40,11 @@ public class BattingScoreCard : MonoBehaviour
 	void ShowInnings(int innings)
 	{
 		int first = CONTROLLER.meFirstBatting == 1 ? CONTROLLER.myTeamIndex : CONTROLLER.opponentTeamIndex;
-		Team team = CONTROLLER.TeamList[innings == 0 ? first : first == CONTROLLER.myTeamIndex ? CONTROLLER.opponentTeamIndex : CONTROLLER.myTeamIndex];
+		int second = first == CONTROLLER.myTeamIndex ? CONTROLLER.opponentTeamIndex : CONTROLLER.myTeamIndex;
+		Team team = CONTROLLER.TeamList[innings == 0 ? first : second];
 		TeamName.Text = team.teamName.ToUpper();
-		TeamScore.Text = team.currentMatchScores + "/" + team.currentMatchWickets + " (" + team.currentMatchBalls / 6 + "." + team.currentMatchBalls % 6 + ")  EXTRAS " + team.currentMatchExtras;
+		// The extras an innings received are those the other side bowled.
+		TeamScore.Text = team.currentMatchScores + "/" + team.currentMatchWickets + " (" + team.currentMatchBalls / 6 + "." + team.currentMatchBalls % 6 + ")  EXTRAS " + CONTROLLER.TeamList[innings == 0 ? second : first].currentMatchExtras;
 		for (int i = 0; i < BatsmanName.Length; i++)
 		{
 			// Those who did not bat are listed by name only.

@@ -19,8 +19,12 @@ public class GameModel : MonoBehaviour
 	// What the match waits on; -1 while a popup holds it. 7 and 8 are the earnings and game-over screens.
 	private int action;
 	private const int INNINGSINTRO = 0, PREVIEW = 1, BOWLING = 2, ANIMATING = 3, MATCHOVER = 6;
-	private int overRuns;
 	private bool overEnded;
+	// The over, the innings and the match so far, which AutoSave keeps with the match: the over's runs and
+	// wickets; the run of equal outcomes in a row; the innings' sixes, boundaries and wides; the time played.
+	public static int overRuns, overWickets, streak, inningsSixes, inningsBoundaries, inningsWides;
+	public static string streakResult = string.Empty;
+	public static float secondsPlayed;
 
 	protected virtual void Awake()
 	{
@@ -34,14 +38,20 @@ public class GameModel : MonoBehaviour
 		if (GameOverScreen.instance != null)
 			GameOverScreen.instance.addEventListener();
 		// What a match earns at its end starts at nothing, in a new match and in a resumed one.
-		CurrencyPoints.HOFPoints = CurrencyPoints.WinningPoints = CurrencyPoints.RoundEntryPoints = CurrencyPoints.inMatchPoints = 0;
-		UserStarCaps.inMatchCaps = UserStarCaps.FourAndSixInOver = UserStarCaps.AchievementCaps = UserStarCaps.RestrictingOpponent = UserStarCaps.AllOutOpponent = 0;
+		CurrencyPoints.WinningPoints = CurrencyPoints.RoundEntryPoints = CurrencyPoints.inMatchPoints = 0;
+		UserStarCaps.inMatchCaps = UserStarCaps.FourAndSixInOver = UserStarCaps.RestrictingOpponent = UserStarCaps.AllOutOpponent = 0;
 		UserStarCaps.MaxRunsInOver = UserStarCaps.ScoringMoreinBoundaries = UserStarCaps.PartnerShipCaps = UserStarCaps.NextRoundEntryCaps = 0;
 		// A match resumed from AutoSave already holds its state.
 		if (!CONTROLLER.GameStartsFromSave)
 			NewMatch();
 		CONTROLLER.GameStartsFromSave = false;
 		StartInnings();
+	}
+
+	// The match's playing time is game time, which stands still while the game is paused.
+	protected virtual void Update()
+	{
+		secondsPlayed += Time.deltaTime;
 	}
 
 	public virtual int GetAction()
@@ -72,6 +82,10 @@ public class GameModel : MonoBehaviour
 			}
 		}
 		CurrencyPoints.RunPoints = CurrencyPoints.FourPoints = CurrencyPoints.SixPoints = CurrencyPoints.WicketPoints = CurrencyPoints.MaidenPoints = 0;
+		// The hall of fame and shame entries won during the match, and what they earn.
+		CONTROLLER.achievements = string.Empty;
+		CurrencyPoints.HOFPoints = UserStarCaps.AchievementCaps = 0;
+		secondsPlayed = 0;
 		CONTROLLER.BattingTeamIndex = FirstBattingTeam();
 		CONTROLLER.BowlingTeamIndex = CONTROLLER.BattingTeamIndex == CONTROLLER.myTeamIndex ? CONTROLLER.opponentTeamIndex : CONTROLLER.myTeamIndex;
 		OpenInnings();
@@ -89,6 +103,8 @@ public class GameModel : MonoBehaviour
 		CONTROLLER.StrikerIndex = 0;
 		CONTROLLER.NonStrikerIndex = 1;
 		batsmen[0].BatsmanList.Status = batsmen[1].BatsmanList.Status = "not out";
+		overRuns = overWickets = streak = inningsSixes = inningsBoundaries = inningsWides = 0;
+		streakResult = string.Empty;
 	}
 
 	// Before an innings the player sees the power-ups held for it (batting or bowling).
@@ -122,7 +138,6 @@ public class GameModel : MonoBehaviour
 		// One field setting for each tenth of the innings; the first fifth is the powerplay.
 		CONTROLLER.fielderChangeIndex = 1 + over * 10 / CONTROLLER.totalOvers;
 		CONTROLLER.PowerPlay = CONTROLLER.fielderChangeIndex <= 2;
-		overRuns = 0;
 		PowerUp = string.Empty;
 		SetStrikerHand();
 		GroundController.instance.ResetFielders();
@@ -194,12 +209,13 @@ public class GameModel : MonoBehaviour
 		Player striker = batting.PlayerList[CONTROLLER.StrikerIndex];
 		Player bowler = CONTROLLER.TeamList[CONTROLLER.BowlingTeamIndex].PlayerList[CONTROLLER.CurrentBowlerIndex];
 		bool myBatting = CONTROLLER.BattingTeamIndex == CONTROLLER.myTeamIndex;
-		int conceded = runs;
+		int conceded = runs, runsBefore = striker.BatsmanList.RunsScored, overRunsBefore = overRuns;
 		overEnded = false;
 		if (wide || noBall)
 		{
 			conceded = 1;
-			batting.currentMatchExtras++;
+			// Extras are the bowling side's.
+			CONTROLLER.TeamList[CONTROLLER.BowlingTeamIndex].currentMatchExtras++;
 		}
 		else
 		{
@@ -218,6 +234,14 @@ public class GameModel : MonoBehaviour
 			batting.currentMatchWickets++;
 			bowler.BowlerList.Wicket++;
 			striker.BatsmanList.Status = "b " + bowler.ScoreboardName;
+			overWickets++;
+		}
+		if (result == streakResult)
+			streak++;
+		else
+		{
+			streakResult = result;
+			streak = 1;
 		}
 
 		if (myBatting)
@@ -242,6 +266,7 @@ public class GameModel : MonoBehaviour
 				CurrencyPoints.RunPoints += runs;
 				Scoreboard.instance.UpdatePointsCaps(runs, 0);
 			}
+			BattingAchievements(striker, runs, wicket, runsBefore);
 		}
 		else
 		{
@@ -256,6 +281,7 @@ public class GameModel : MonoBehaviour
 				CurrencyPoints.WicketPoints++;
 				Scoreboard.instance.UpdatePointsCaps(10, 0);
 			}
+			BowlingAchievements(runs, wicket, wide, overRunsBefore);
 		}
 
 		if (runs % 2 == 1)
@@ -279,6 +305,74 @@ public class GameModel : MonoBehaviour
 		else
 			NextBall();
 		return true;
+	}
+
+	// What the player's batsmen win during play: a run of fours or sixes, 12 sixes in the innings, a batsman's
+	// 50 and 100, and a golden duck.
+	void BattingAchievements(Player striker, int runs, bool wicket, int runsBefore)
+	{
+		if (runs == 4 || runs == 6)
+			inningsBoundaries++;
+		if (runs == 4 && streak == 3)
+			Achieved(1);
+		if (runs == 4 && streak == 6)
+			Achieved(13);
+		if (runs == 6)
+		{
+			if (streak == 3)
+				Achieved(8);
+			if (streak == 6)
+				Achieved(14);
+			if (++inningsSixes == 12)
+				Achieved(12);
+		}
+		if (runsBefore < 50 && striker.BatsmanList.RunsScored >= 50)
+			Achieved(7);
+		if (runsBefore < 100 && striker.BatsmanList.RunsScored >= 100)
+			Achieved(4);
+		if (wicket && striker.BatsmanList.BallsPlayed == 1)
+			Achieved(19);
+	}
+
+	// What the player's bowlers win or give away during play: a run of wickets, three sixes in a row, 20 runs in
+	// an over, six wides in the innings.
+	void BowlingAchievements(int runs, bool wicket, bool wide, int overRunsBefore)
+	{
+		if (wicket && streak == 3)
+			Achieved(11);
+		if (wicket && streak == 6)
+			Achieved(10);
+		if (runs == 6 && streak == 3)
+			Achieved(21);
+		if (overRunsBefore < 20 && overRuns >= 20)
+			Achieved(20);
+		if (wide && ++inningsWides == 6)
+			Achieved(23);
+	}
+
+	// The player's batting innings is over: its run rate, a batsman's strike rate, no boundary, all out.
+	void InningsAchievements()
+	{
+		Team batting = CONTROLLER.TeamList[CONTROLLER.BattingTeamIndex];
+		if (batting.currentMatchBalls > 0 && batting.currentMatchScores * 6 > 10 * batting.currentMatchBalls)
+			Achieved(3);
+		foreach (Player player in batting.PlayerList)
+			if (player.BatsmanList.BallsPlayed > 0 && player.BatsmanList.RunsScored >= 3 * player.BatsmanList.BallsPlayed)
+			{
+				Achieved(5);
+				break;
+			}
+		if (inningsBoundaries == 0)
+			Achieved(22);
+		if (AllOut())
+			Achieved(24);
+	}
+
+	// A hall of fame or shame entry won during play, pushed as GameOverScreen pushes those of the result.
+	void Achieved(int id)
+	{
+		int achvId = CONTROLLER.isFreeVersion ? -1 : id;
+		if (AchivementHolder.instance != null && achvId >= 0) AchivementHolder.instance.PushId(achvId);
 	}
 
 	void ChangeStrike()
@@ -324,8 +418,13 @@ public class GameModel : MonoBehaviour
 				{
 					CurrencyPoints.MaidenPoints++;
 					Scoreboard.instance.UpdatePointsCaps(50, 0);
+					if (overWickets > 0)
+						Achieved(2);
 				}
+				else
+					Achieved(18);
 			}
+			overRuns = overWickets = 0;
 			ChangeStrike();
 		}
 		if (AllOut() || batting.currentMatchBalls >= CONTROLLER.totalOvers * 6 || (Chasing() && batting.currentMatchScores > CONTROLLER.TargetToChase))
@@ -339,6 +438,8 @@ public class GameModel : MonoBehaviour
 	void EndInnings()
 	{
 		BowlingControls.instance.Hide(true);
+		if (CONTROLLER.BattingTeamIndex == CONTROLLER.myTeamIndex)
+			InningsAchievements();
 		// A challenge is a single innings.
 		if (CONTROLLER.PlayModeSelected != 2 && !Chasing())
 		{
@@ -352,6 +453,7 @@ public class GameModel : MonoBehaviour
 		}
 		action = MATCHOVER;
 		CONTROLLER.firstTimeInTheGame = 0;
+		UserProfileList.TimeInGame += (int)(secondsPlayed / 60);
 		AutoSave.DeleteFile();
 		// A win is greeted with fireworks; destroyFireWorks goes on to the result.
 		if (CONTROLLER.PlayModeSelected != 2 && CONTROLLER.TeamList[CONTROLLER.myTeamIndex].currentMatchScores > CONTROLLER.TeamList[CONTROLLER.opponentTeamIndex].currentMatchScores)

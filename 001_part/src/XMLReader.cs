@@ -422,7 +422,7 @@ public class XMLReader
 			CONTROLLER.ConfidenceVal = ToInt(settings[2], CONTROLLER.ConfidenceVal);
 			CONTROLLER.canShowReplay = settings[3] == "True";
 			CONTROLLER.canShowProfiler = settings[4] == "True";
-			CONTROLLER.difficultyMode = settings[5];
+			CONTROLLER.faceBookDifficulty = CONTROLLER.difficultyMode = settings[5];
 		}
 		CONTROLLER.PowerUpPoints = ToInt(Value(doc, "currencyPoints"), 0);
 		UserStarCaps.beforeMatchCaps = ToInt(Value(doc, "capValue"), 0);
@@ -432,6 +432,9 @@ public class XMLReader
 		CONTROLLER.TournamentSixes = ToInt(Value(doc, "tournamentSixes"), 0);
 		CONTROLLER.fbTournamentStage = Value(doc, "tournamentStage").Replace("$", "&");
 		CONTROLLER.fbTournamentPlay = Value(doc, "tournamentPlay");
+		// "team|overs": the overs index goes back with ContinueTournament.
+		string[] play = CONTROLLER.fbTournamentPlay.Split('|');
+		CONTROLLER.faceBookOvers = play.Length > 1 ? ToInt(play[1], 0) : 0;
 		CONTROLLER.fbPointTable = Value(doc, "pointsTable").Replace("$", "&");
 		PHPIntegrator.instance.SplitBattingPowerups(Value(doc, "BattingPowerUps"));
 		PHPIntegrator.instance.SplitBowlingPowerups(Value(doc, "BowlingPowerUps"));

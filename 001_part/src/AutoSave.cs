@@ -21,9 +21,9 @@ public class AutoSave
 
 	/// <summary>
 	/// Keeps the match in progress: the mode and sides, the innings, the strike, the target, the
-	/// points and achievements earned, the player's career figures with the match's deliveries, the
-	/// over and innings so far and the time played, then each side's score and each player's figures,
-	/// '|'-separated in that order.
+	/// points, achievements and caps earned in play, the player's career figures with the match's
+	/// deliveries, the over, innings and partnership so far and the time played, then each side's
+	/// score and each player's figures, '|'-separated in that order.
 	/// </summary>
 	public static void SaveGame()
 	{
@@ -31,10 +31,11 @@ public class AutoSave
 			CONTROLLER.opponentTeamIndex, CONTROLLER.meFirstBatting, CONTROLLER.oversSelectedIndex, CONTROLLER.totalOvers, CONTROLLER.BattingTeamIndex,
 			CONTROLLER.BowlingTeamIndex, CONTROLLER.StrikerIndex, CONTROLLER.NonStrikerIndex, CONTROLLER.TargetToChase, CurrencyPoints.RunPoints,
 			CurrencyPoints.FourPoints, CurrencyPoints.SixPoints, CurrencyPoints.WicketPoints, CurrencyPoints.MaidenPoints, CurrencyPoints.HOFPoints,
-			UserStarCaps.AchievementCaps, CONTROLLER.achievements, UserProfileList.BallsFaced, UserProfileList.RunsScored, UserProfileList.Fours,
-			UserProfileList.Sixes, UserProfileList.BallsBowled, UserProfileList.ExtrasBowled, UserProfileList.RunsGiven, UserProfileList.WicketsTaken,
-			GameModel.overRuns, GameModel.overWickets, GameModel.streakResult, GameModel.streak, GameModel.inningsSixes, GameModel.inningsBoundaries,
-			GameModel.inningsWides, (int)GameModel.secondsPlayed };
+			UserStarCaps.AchievementCaps, UserStarCaps.FourAndSixInOver, UserStarCaps.MaxRunsInOver, UserStarCaps.PartnerShipCaps, CONTROLLER.achievements,
+			UserProfileList.BallsFaced, UserProfileList.RunsScored, UserProfileList.Fours, UserProfileList.Sixes, UserProfileList.BallsBowled,
+			UserProfileList.ExtrasBowled, UserProfileList.RunsGiven, UserProfileList.WicketsTaken, GameModel.overRuns, GameModel.overWickets,
+			GameModel.overFours, GameModel.overSixes, GameModel.partnership, GameModel.streakResult, GameModel.streak, GameModel.inningsSixes,
+			GameModel.inningsBoundaries, GameModel.inningsWides, (int)GameModel.secondsPlayed };
 		foreach (int teamIndex in new int[] { CONTROLLER.myTeamIndex, CONTROLLER.opponentTeamIndex })
 		{
 			Team team = CONTROLLER.TeamList[teamIndex];
@@ -74,6 +75,9 @@ public class AutoSave
 		CurrencyPoints.MaidenPoints = int.Parse(v[i++]);
 		CurrencyPoints.HOFPoints = int.Parse(v[i++]);
 		UserStarCaps.AchievementCaps = int.Parse(v[i++]);
+		UserStarCaps.FourAndSixInOver = int.Parse(v[i++]);
+		UserStarCaps.MaxRunsInOver = int.Parse(v[i++]);
+		UserStarCaps.PartnerShipCaps = int.Parse(v[i++]);
 		CONTROLLER.achievements = v[i++];
 		UserProfileList.BallsFaced = int.Parse(v[i++]);
 		UserProfileList.RunsScored = int.Parse(v[i++]);
@@ -85,6 +89,9 @@ public class AutoSave
 		UserProfileList.WicketsTaken = int.Parse(v[i++]);
 		GameModel.overRuns = int.Parse(v[i++]);
 		GameModel.overWickets = int.Parse(v[i++]);
+		GameModel.overFours = int.Parse(v[i++]);
+		GameModel.overSixes = int.Parse(v[i++]);
+		GameModel.partnership = int.Parse(v[i++]);
 		GameModel.streakResult = v[i++];
 		GameModel.streak = int.Parse(v[i++]);
 		GameModel.inningsSixes = int.Parse(v[i++]);

@@ -21,8 +21,9 @@ public class GameModel : MonoBehaviour
 	private const int INNINGSINTRO = 0, PREVIEW = 1, BOWLING = 2, ANIMATING = 3, MATCHOVER = 6;
 	private bool overEnded;
 	// The over, the innings and the match so far, which AutoSave keeps with the match: the over's runs and
-	// wickets; the run of equal outcomes in a row; the innings' sixes, boundaries and wides; the time played.
-	public static int overRuns, overWickets, streak, inningsSixes, inningsBoundaries, inningsWides;
+	// wickets, fours and sixes; the run of equal outcomes in a row; the innings' sixes, boundaries and wides; the
+	// partnership's runs; the time played.
+	public static int overRuns, overWickets, overFours, overSixes, streak, inningsSixes, inningsBoundaries, inningsWides, partnership;
 	public static string streakResult = string.Empty;
 	public static float secondsPlayed;
 
@@ -39,8 +40,8 @@ public class GameModel : MonoBehaviour
 			GameOverScreen.instance.addEventListener();
 		// What a match earns at its end starts at nothing, in a new match and in a resumed one.
 		CurrencyPoints.WinningPoints = CurrencyPoints.RoundEntryPoints = CurrencyPoints.inMatchPoints = 0;
-		UserStarCaps.inMatchCaps = UserStarCaps.FourAndSixInOver = UserStarCaps.RestrictingOpponent = UserStarCaps.AllOutOpponent = 0;
-		UserStarCaps.MaxRunsInOver = UserStarCaps.ScoringMoreinBoundaries = UserStarCaps.PartnerShipCaps = UserStarCaps.NextRoundEntryCaps = 0;
+		UserStarCaps.inMatchCaps = UserStarCaps.RestrictingOpponent = UserStarCaps.AllOutOpponent = 0;
+		UserStarCaps.ScoringMoreinBoundaries = UserStarCaps.NextRoundEntryCaps = 0;
 		// A match resumed from AutoSave already holds its state.
 		if (!CONTROLLER.GameStartsFromSave)
 			NewMatch();
@@ -82,9 +83,10 @@ public class GameModel : MonoBehaviour
 			}
 		}
 		CurrencyPoints.RunPoints = CurrencyPoints.FourPoints = CurrencyPoints.SixPoints = CurrencyPoints.WicketPoints = CurrencyPoints.MaidenPoints = 0;
-		// The hall of fame and shame entries won during the match, and what they earn.
+		// The hall of fame and shame entries won during the match, and what they earn; the caps earned in play.
 		CONTROLLER.achievements = string.Empty;
 		CurrencyPoints.HOFPoints = UserStarCaps.AchievementCaps = 0;
+		UserStarCaps.FourAndSixInOver = UserStarCaps.MaxRunsInOver = UserStarCaps.PartnerShipCaps = 0;
 		secondsPlayed = 0;
 		CONTROLLER.BattingTeamIndex = FirstBattingTeam();
 		CONTROLLER.BowlingTeamIndex = CONTROLLER.BattingTeamIndex == CONTROLLER.myTeamIndex ? CONTROLLER.opponentTeamIndex : CONTROLLER.myTeamIndex;
@@ -103,7 +105,7 @@ public class GameModel : MonoBehaviour
 		CONTROLLER.StrikerIndex = 0;
 		CONTROLLER.NonStrikerIndex = 1;
 		batsmen[0].BatsmanList.Status = batsmen[1].BatsmanList.Status = "not out";
-		overRuns = overWickets = streak = inningsSixes = inningsBoundaries = inningsWides = 0;
+		overRuns = overWickets = overFours = overSixes = streak = inningsSixes = inningsBoundaries = inningsWides = partnership = 0;
 		streakResult = string.Empty;
 	}
 
@@ -229,6 +231,11 @@ public class GameModel : MonoBehaviour
 		striker.BatsmanList.RunsScored += runs;
 		bowler.BowlerList.RunsGiven += conceded;
 		overRuns += conceded;
+		partnership = wicket ? 0 : partnership + conceded;
+		if (runs == 4)
+			overFours++;
+		if (runs == 6)
+			overSixes++;
 		if (wicket)
 		{
 			batting.currentMatchWickets++;
@@ -267,6 +274,9 @@ public class GameModel : MonoBehaviour
 				Scoreboard.instance.UpdatePointsCaps(runs, 0);
 			}
 			BattingAchievements(striker, runs, wicket, runsBefore);
+			UserStarCaps.FourAndSixInOver = BattingCap(UserStarCaps.FourAndSixInOver, overFours > 0 && overSixes > 0);
+			UserStarCaps.MaxRunsInOver = BattingCap(UserStarCaps.MaxRunsInOver, overRuns >= 30);
+			UserStarCaps.PartnerShipCaps = BattingCap(UserStarCaps.PartnerShipCaps, partnership >= 50);
 		}
 		else
 		{
@@ -332,6 +342,15 @@ public class GameModel : MonoBehaviour
 			Achieved(4);
 		if (wicket && striker.BatsmanList.BallsPlayed == 1)
 			Achieved(19);
+	}
+
+	// A cap the player's innings earns in play (a four and a six in an over, a 30-run over, a 50 partnership), once a match.
+	int BattingCap(int cap, bool earned)
+	{
+		if (cap > 0 || !earned)
+			return cap;
+		Scoreboard.instance.UpdatePointsCaps(0, 1);
+		return 1;
 	}
 
 	// What the player's bowlers win or give away during play: a run of wickets, three sixes in a row, 20 runs in
@@ -424,7 +443,7 @@ public class GameModel : MonoBehaviour
 				else
 					Achieved(18);
 			}
-			overRuns = overWickets = 0;
+			overRuns = overWickets = overFours = overSixes = 0;
 			ChangeStrike();
 		}
 		if (AllOut() || batting.currentMatchBalls >= CONTROLLER.totalOvers * 6 || (Chasing() && batting.currentMatchScores > CONTROLLER.TargetToChase))

@@ -59,8 +59,7 @@ public class AfterMatchTests
 		// wickets and a six win the match.
 		string device = Play.NewDevice();
 		Play.Run(device, MatchTests.ToMatch(2, "tap PreviewScreen/PlayBtn", "ball 2", "wait 40", "ball 1", "ball wide"));
-		List<string> commands = new List<string> { "wait 2", "tap 00_GameModeNew/MenuBtns[0]", "wait 0.2", "tap MainMenu/MenuBtns[0]", "tap SaveGamePopup/YesBtn",
-			"wait 1.5", "tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "tap PreviewScreen/PlayBtn", "ball 0", "ball 0", "ball 0", "ball 0", "tap PreviewScreen/PlayBtn" };
+		List<string> commands = MatchTests.ToResumedMatch("ball 0", "ball 0", "ball 0", "ball 0", "tap PreviewScreen/PlayBtn");
 		MatchTests.WicketsInARow(commands, 10);
 		commands.AddRange(new[] { "tap ShowPowerUpPage/ContinueBtn", "wait 0.5", "tap PreviewScreen/PlayBtn", "ball 6", "wait 2.5", "key escape", "wait 0.5",
 			"alert Later", "tap GameOverScreen/BowlingScoreCardBtn", "show", "key escape", "tap GameOverScreen/BattingScoreCardBtn", "show" });

@@ -42,9 +42,11 @@ public class GameModel : MonoBehaviour
 		CurrencyPoints.WinningPoints = CurrencyPoints.RoundEntryPoints = CurrencyPoints.inMatchPoints = 0;
 		UserStarCaps.inMatchCaps = UserStarCaps.RestrictingOpponent = UserStarCaps.AllOutOpponent = 0;
 		UserStarCaps.ScoringMoreinBoundaries = UserStarCaps.NextRoundEntryCaps = 0;
-		// A match resumed from AutoSave already holds its state.
+		// A match resumed from AutoSave already holds its state; its scoreboard starts from the caps earned before the stop.
 		if (!CONTROLLER.GameStartsFromSave)
 			NewMatch();
+		else
+			Scoreboard.instance.UpdatePointsCaps(0, UserStarCaps.AchievementCaps + UserStarCaps.FourAndSixInOver + UserStarCaps.MaxRunsInOver + UserStarCaps.PartnerShipCaps);
 		CONTROLLER.GameStartsFromSave = false;
 		StartInnings();
 	}

@@ -83,5 +83,9 @@ public class ChallengeLoginTests
 		Assert.Contains("LoginMode\tstring\tFacebook", prefs);
 		Assert.Contains("PicPath\tstring\thttp://graph.facebook.com/" + Facebook.TestUserId + "/picture\n", prefs);
 		Assert.Contains("fbFriendsId\tstring\t100000000000002,100000000000003", prefs);
+		// The network drops after the connectivity check: with no picture had, the registration is tried and its failure told.
+		Play cutOff = Play.RunCutOff(Play.NewDevice(), OpenLogin.Concat(new[] { "tap 22_ChallengeLogin/FBloginBtn", "wait 0.4", "show" }).ToArray());
+		Assert.False(cutOff.Failed, cutOff.Log);
+		Assert.Contains("ErrorPopup/ErrorText \"Please check your internet connection\"", cutOff.Output);
 	}
 }

@@ -80,6 +80,11 @@ public class ChallengeTests
 		string prefs = File.ReadAllText(device);
 		Assert.Contains("UserName\tstring\tCyd\n", prefs);
 		Assert.Contains("PicPath\tstring\thttp://www.game-server.example/app/challenge/image/" + uid + ".png", prefs);
+		// With the network down the picture is not sent; the back key then leads to the main menu.
+		Play cutOff = Play.RunCutOff(device, "wait 2", "alert OK", "wait 1", "tap 00_GameModeNew/MenuBtns[0]", "wait 1", "tap MainMenu/MenuBtns[12]",
+			"tap AccountSettings/PhotoBtn", "tap PromptForPhoto/Gallery", "wait 1", "show", "tap ErrorPopup/OkBtn", "key escape", "show");
+		Assert.Contains("ErrorPopup/ErrorText \"We could not save your profile picture. Please check your internet connection.\"", cutOff.Output);
+		Assert.Contains("MainMenu/MenuBtns[0]", cutOff.Output.Substring(cutOff.Output.LastIndexOf("ErrorPopup/OkBtn")));
 		// The next start: logged in (the device registers again), then logged out from the landing page.
 		Play again = Play.Run(device, "wait 2", "alert OK", "wait 1", "tap 00_GameModeNew/LoginBtn", "show");
 		Assert.Contains("00_GameModeNew/LoginTxt \"LOGIN\"", again.Output);

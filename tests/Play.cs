@@ -3,6 +3,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
@@ -22,16 +24,22 @@ public class Play
 	/// </summary>
 	public static Play Run(string device, params string[] commands)
 	{
-		return Run(AppContext.BaseDirectory, null, device, commands);
+		return Run(AppContext.BaseDirectory, null, device, commands, Proxy);
+	}
+
+	/// <summary>As Run, on a network that has dropped: only the connectivity check's page (www.google.com) answers.</summary>
+	public static Play RunCutOff(string device, params string[] commands)
+	{
+		return Run(AppContext.BaseDirectory, null, device, commands, "http://127.0.0.1:" + cutOffPort.Value);
 	}
 
 	/// <summary>As Run, the web edition's build, its hosting page giving the parameters page (uid=...&amp;matchid=...).</summary>
 	public static Play RunWeb(string page, string device, params string[] commands)
 	{
-		return Run(Path.Combine(AppContext.BaseDirectory, "web"), page, device, commands);
+		return Run(Path.Combine(AppContext.BaseDirectory, "web"), page, device, commands, Proxy);
 	}
 
-	static Play Run(string build, string page, string device, string[] commands)
+	static Play Run(string build, string page, string device, string[] commands, string proxy)
 	{
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(build, "Example.dll"))
 		{
@@ -42,7 +50,7 @@ public class Play
 		if (page != null)
 			start.Environment["WEB_PAGE"] = page;
 		start.Environment["PLAYERPREFS_FILE"] = device;
-		start.Environment["http_proxy"] = Proxy;
+		start.Environment["http_proxy"] = proxy;
 		using (Process p = Process.Start(start))
 		{
 			p.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
@@ -82,6 +90,32 @@ public class Play
 					serverLog.AppendLine(line);
 		}) { IsBackground = true }.Start();
 		return int.Parse(first.Substring(first.LastIndexOf(':') + 1));
+	}
+
+	static readonly Lazy<int> cutOffPort = new Lazy<int>(StartCutOff);
+
+	// The dropped network as a proxy: it answers the connectivity page and closes every other connection unanswered.
+	static int StartCutOff()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		new Thread(delegate()
+		{
+			while (true)
+				using (TcpClient client = listener.AcceptTcpClient())
+				{
+					StreamReader request = new StreamReader(client.GetStream());
+					string first = request.ReadLine();
+					for (string line = first; !string.IsNullOrEmpty(line); line = request.ReadLine()) { }
+					if (first != null && first.Contains("//www.google.com/"))
+					{
+						string page = "<html itemscope itemtype=\"http://schema.org/WebPage\"></html>";
+						byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + page.Length + "\r\nConnection: close\r\n\r\n" + page);
+						client.GetStream().Write(reply, 0, reply.Length);
+					}
+				}
+		}) { IsBackground = true }.Start();
+		return ((IPEndPoint)listener.LocalEndpoint).Port;
 	}
 
 	/// <summary>Exceptions the game's scripts threw while it ran.</summary>

@@ -60,6 +60,16 @@ public class WebEditionTests
 	}
 
 	[Fact]
+	public void BackFromTheSquadOfAnAcceptedChallengeOpensTheControlsPage()
+	{
+		Play play = Play.RunWeb("uid=204&matchid=1&gametype=1&gamemode=2&token=t", Play.NewDevice(), Then("tap MainMenu/MenuBtns[0]", "tap QuickPlay/MenuBtns[1]",
+			"tap TossPage/MenuBtns[2]", "tap SquadPage/MenuBtns[0]", "show"));
+		Assert.Contains("13_Controls/Title \"MOUSE CONTROLS:", play.Output);
+		Assert.Contains("13_Controls/ContinueBtn", play.Output);
+		Assert.False(play.Failed, play.Log);
+	}
+
+	[Fact]
 	public void AnExpiredFacebookSessionStopsTheGame()
 	{
 		Play play = Play.RunWeb("uid=202&matchid=1&gametype=1&gamemode=0&token=", Play.NewDevice(), "wait 3", "show", "scene");

@@ -81,8 +81,13 @@ public class AdIntegrate : MonoBehaviour
 	{
 		CONTROLLER.adType = "admob";
 		AdMobAndroid.init(adMob_PublisherID);
-		// Handlers are added with += on every call, so repeated calls from resume stack duplicate
-		// subscriptions.
+		// Each call from resume removes the handlers before adding them, so they are subscribed once.
+		AdMobAndroidManager.receivedAdEvent -= receivedAdEvent;
+		AdMobAndroidManager.interstitialDismissingScreenEvent -= interstitialDismissingScreenEvent;
+		AdMobAndroidManager.interstitialFailedToReceiveAdEvent -= interstitialFailedToReceiveAdEvent;
+		AdMobAndroidManager.interstitialLeavingApplicationEvent -= interstitialLeavingApplicationEvent;
+		AdMobAndroidManager.interstitialPresentingScreenEvent -= interstitialPresentingScreenEvent;
+		AdMobAndroidManager.interstitialReceivedAdEvent -= interstitialReceivedAdEvent;
 		AdMobAndroidManager.receivedAdEvent += receivedAdEvent;
 		AdMobAndroidManager.interstitialDismissingScreenEvent += interstitialDismissingScreenEvent;
 		AdMobAndroidManager.interstitialFailedToReceiveAdEvent += interstitialFailedToReceiveAdEvent;

@@ -424,7 +424,7 @@ public partial class ChallengeLogin : MonoBehaviour
 	private void ProfilePicDisplay(string jsonData)
     {
 		var N = JSON.Parse(jsonData);
-    	phpHash.Add("picture", N["picture"]["data"]["url"].Value);
+    	phpHash.Add("picture", N == null ? string.Empty : N["picture"]["data"]["url"].Value);
 		CONTROLLER.ChallengeMyPic = phpHash["picture"] as string;
 		CONTROLLER.inAppLog ("facebook credentials = "+phpHash["name"]+" :: "+phpHash["fbid"]+" :: "+phpHash["emailID"]+" :: "+phpHash["gender"]+" :: "+phpHash["picture"]+" :: "+phpHash["location"]);
 		StartCoroutine(PHPChallengeIntegrator.instance.FacebookRegister(phpHash));

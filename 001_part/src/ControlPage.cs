@@ -125,9 +125,12 @@ public class ControlPage : MonoBehaviour
 		
 		if(ButtonSource.instance != null)
 		{
-			KeyboardBtn.soundOnClick = ButtonSource.instance.audioSource;
-			TouchBtn.soundOnClick = ButtonSource.instance.audioSource;
-			MouseBtn.soundOnClick = ButtonSource.instance.audioSource;
+			if(KeyboardBtn != null)
+				KeyboardBtn.soundOnClick = ButtonSource.instance.audioSource;
+			if(TouchBtn != null)
+				TouchBtn.soundOnClick = ButtonSource.instance.audioSource;
+			if(MouseBtn != null)
+				MouseBtn.soundOnClick = ButtonSource.instance.audioSource;
 		}
 		
 		// Only one of back and continue answers its key. In the Ground scene and by default that
@@ -247,11 +250,11 @@ public class ControlPage : MonoBehaviour
 	
 	void DisableButtons()
 	{
-		if (CONTROLLER.controlPageKeyOrTouch == "keyboard")
+		if (CONTROLLER.controlPageKeyOrTouch == "keyboard" && KeyboardBtn != null)
 			KeyboardBtn.controlIsEnabled = false;
-		else if(CONTROLLER.controlPageKeyOrTouch == "touch")
+		else if(CONTROLLER.controlPageKeyOrTouch == "touch" && TouchBtn != null)
 			TouchBtn.controlIsEnabled = false;
-		else if(CONTROLLER.controlPageKeyOrTouch == "mouse")
+		else if(CONTROLLER.controlPageKeyOrTouch == "mouse" && MouseBtn != null)
 			MouseBtn.controlIsEnabled = false;
 	}
 	

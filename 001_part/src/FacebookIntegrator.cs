@@ -164,12 +164,15 @@ public class FacebookIntegrator : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Shows the success popup for every completion; error and result are not inspected.
+	/// Shows the error of a failed post, else the success popup; the result is not inspected.
 	/// </summary>
 	public void completionHandleronFriendsWall( string error, object result )
 	{
 	  FacebookIntegrator tempInstance = this;
-	  tempInstance.ShowErrorPopup("Successfully posted on your wall");
+	  if (!string.IsNullOrEmpty(error))
+	    tempInstance.ShowErrorPopup(error);
+	  else
+	    tempInstance.ShowErrorPopup("Successfully posted on your wall");
 	}
 
 	public void LikeFacebookPage(){

@@ -115,8 +115,8 @@ public class Final : MonoBehaviour
 		if(ContinueKeyEnable == YES) MenuSelected(MenuBtns[1]); 
 	}
 	/// <summary>
-	/// Unlike continue, back is not gated by BackKeyEnable and runs even while the screen is
-	/// hidden.
+	/// Unlike continue, back is not gated here: LoadPlayerPrefs calls it only while BackKeyEnable
+	/// is set.
 	/// </summary>
 	public virtual void BackKeySelected() { MenuSelected(MenuBtns[0]); }
 	

@@ -1622,7 +1622,8 @@ public class GameOverScreen : MonoBehaviour
             else if (i == 2)
             {
                 // After match 0, the team that did not win is put in slot 0 of match 2. After
-                // match 1, the winner goes to slot 1.
+                // match 1, the winner goes to slot 1. A tie counts as won by the team that is not
+                // the user, as recorded above.
                 if (CONTROLLER.PlayOffMatchID == 0)
                 {
                     if (WinningTeam == 0)
@@ -1630,7 +1631,7 @@ public class GameOverScreen : MonoBehaviour
                     else if (WinningTeam == 1)
                         teams[0] = string.Empty + CONTROLLER.WPLTeamIndexA;
                     else if (WinningTeam == 2)
-                        teams[0] = string.Empty + CONTROLLER.WPLTeamIndexA;
+                        teams[0] = string.Empty + (CONTROLLER.WPLTeamIndexA == CONTROLLER.myTeamIndex ? CONTROLLER.WPLTeamIndexA : CONTROLLER.WPLTeamIndexB);
                 }
                 else if (CONTROLLER.PlayOffMatchID == 1)
                     if (WinningTeam == 0)
@@ -1638,7 +1639,7 @@ public class GameOverScreen : MonoBehaviour
                     else if (WinningTeam == 1)
                         teams[1] = string.Empty + CONTROLLER.WPLTeamIndexB;
                     else if (WinningTeam == 2)
-                        teams[1] = string.Empty + CONTROLLER.WPLTeamIndexA;
+                        teams[1] = string.Empty + (CONTROLLER.WPLTeamIndexA == CONTROLLER.myTeamIndex ? CONTROLLER.WPLTeamIndexB : CONTROLLER.WPLTeamIndexA);
                 string data = teams.Join("&");
                 list[i] = data;
             }

@@ -121,12 +121,13 @@ public class IntructionsPage : MonoBehaviour
 		TouchBtn.Data = 1 ;
 		TouchBtn.SetValueChangedDelegate(SwapControls);
 		}
-		// Sounds are set without null checks, so both control buttons have to be assigned whenever
-		// ButtonSource exists.
+		// A page without the control buttons (the text help) gets no sound for them.
 		if (ButtonSource.instance != null)
 		{
-			KeyboardBtn.soundOnClick = ButtonSource.instance.audioSource ;
-			TouchBtn.soundOnClick = ButtonSource.instance.audioSource ;
+			if (KeyboardBtn != null)
+				KeyboardBtn.soundOnClick = ButtonSource.instance.audioSource ;
+			if (TouchBtn != null)
+				TouchBtn.soundOnClick = ButtonSource.instance.audioSource ;
 		}
 		
 		if (OptionGO != null)
@@ -146,9 +147,9 @@ public class IntructionsPage : MonoBehaviour
 	/// </summary>
 	void  DisableButtons ()
 	{
-		if (CONTROLLER.controlPageKeyOrTouch == "keyboard")
+		if (CONTROLLER.controlPageKeyOrTouch == "keyboard" && KeyboardBtn != null)
 			KeyboardBtn.controlIsEnabled = false ;
-		else if (CONTROLLER.controlPageKeyOrTouch == "touch")
+		else if (CONTROLLER.controlPageKeyOrTouch == "touch" && TouchBtn != null)
 			TouchBtn.controlIsEnabled = false ;
 	}
 	

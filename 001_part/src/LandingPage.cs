@@ -333,9 +333,9 @@ public class LandingPage : MonoBehaviour
 				showNotification();
 			}
 			
-			// Each pass starts a fresh coroutine, and ShowMe starts another, so no earlier loop is
-			// still running only if HideMe moved the page before the next tick.
-			StartCoroutine(updateNotificationAndArrow());
+			// Each pass starts a fresh coroutine; ShowMe stops a waiting one before it starts
+			// another.
+			StartCoroutine("updateNotificationAndArrow");
 		}
 	}
 	
@@ -355,7 +355,7 @@ public class LandingPage : MonoBehaviour
 				if(AdIntegrate.instance != null)
 					AdIntegrate.instance.HideAd();
 				
-				StartCoroutine(hideTheAd());
+				StartCoroutine("hideTheAd");
 			}
 		}
 	}
@@ -373,7 +373,9 @@ public class LandingPage : MonoBehaviour
 		
 		canHideAd = true;
 		isNotificationShown = false;
-		StartCoroutine(hideTheAd());
+		// A loop still waiting from before a quick hide and show is stopped, so one loop runs.
+		StopCoroutine("hideTheAd");
+		StartCoroutine("hideTheAd");
 		
 		
 		CONTROLLER.ChallengeRecursion = true;
@@ -382,7 +384,8 @@ public class LandingPage : MonoBehaviour
 		Vector2 screenSize = new Vector2(renderCamera.pixelWidth, renderCamera.pixelHeight);
 		Vector3 rightSideInWorld = renderCamera.ScreenToWorldPoint(new Vector3(screenSize.x, 0, 0));
 
-		StartCoroutine(updateNotificationAndArrow());
+		StopCoroutine("updateNotificationAndArrow");
+		StartCoroutine("updateNotificationAndArrow");
 		
 		// Common First Screen elements - START 		
 		ExitBtn.gameObject.transform.localPosition = new Vector3(rightSideInWorld.x - 10, ExitBtn.gameObject.transform.localPosition.y, ExitBtn.gameObject.transform.localPosition.z);

@@ -335,11 +335,11 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
                     CONTROLLER.WPLPlayingTeamB = (CONTROLLER.WPLPlayingTeamB + 1);
                 }
             }
-            // meFirstBatting is read here before the mode block below writes it, so this uses the
-            // value held on entry.
+            // The mode index is read here, as the mode block below turns it into meFirstBatting:
+            // 0 means the player bats first.
             if ((CONTROLLER.WPLTeamIndexA == CONTROLLER.myTeamIndex))
             {
-                if ((CONTROLLER.meFirstBatting == 1))
+                if ((CONTROLLER.challengeModeIndex == 0))
                 {
                     CONTROLLER.WPLBattingTeamIndex = CONTROLLER.WPLPlayingTeamA;
                     CONTROLLER.WPLBowlingTeamIndex = CONTROLLER.WPLPlayingTeamB;
@@ -352,7 +352,7 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
             }
             else if ((CONTROLLER.WPLTeamIndexB == CONTROLLER.myTeamIndex))
             {
-                if ((CONTROLLER.meFirstBatting == 1))
+                if ((CONTROLLER.challengeModeIndex == 0))
                 {
                     CONTROLLER.WPLBattingTeamIndex = CONTROLLER.WPLPlayingTeamB;
                     CONTROLLER.WPLBowlingTeamIndex = CONTROLLER.WPLPlayingTeamA;
@@ -530,7 +530,7 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
         this.ChallengeModeLeftArrow.controlIsEnabled = false;
         this.DifficultyLeftArrow.controlIsEnabled = false;
         this.YourTeamText.Text = CONTROLLER.TeamList[0].teamName.ToUpper();
-        this.YourTeamText.Text = CONTROLLER.TeamList[1].teamName.ToUpper();
+        this.OpponentTeamText.Text = CONTROLLER.TeamList[1].teamName.ToUpper();
         CONTROLLER.myTeamIndex = 0;
         CONTROLLER.opponentTeamIndex = 1;
         CONTROLLER.oversSelectedIndex = 0;
@@ -582,7 +582,9 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
     private IEnumerator LoadfacebookImages()
     {
         // A small 4x4 texture is made first. LoadImageIntoTexture replaces its size and contents
-        // with the downloaded image.
+        // with the downloaded image. The texture of an earlier visit is released first.
+        if (this.RandomOppFbpic2D != null)
+            UnityEngine.Object.Destroy(this.RandomOppFbpic2D);
         this.RandomOppFbpic2D = new UnityEngine.Texture2D(4, 4, UnityEngine.TextureFormat.ARGB32, false);
         if ((CONTROLLER.RandomOppFbpic != null) && ((!CONTROLLER.RandomOppFbpic.Equals(null)) && (!CONTROLLER.RandomOppFbpic.Equals(string.Empty))))
         {

@@ -217,6 +217,8 @@ public class PHPChallengeIntegrator : MonoBehaviour {
 
         XMLReader.PHPChallengeHandler = this.gameObject;
         if (!string.IsNullOrEmpty(download.error)) {
+            if (AccountSettings.instance != null)
+                AccountSettings.instance.BackKeyEnable = true;
             this.ShowErrorPopup("We could not save your profile picture. Please check your internet connection.");
             yield break;
         }

@@ -667,8 +667,10 @@ public class PHPIntegrator : MonoBehaviour
 		XMLReader.SendChallengeReplyXML (download.text);
 		
 		if (CONTROLLER.fbChallengeFunc != string.Empty)
+		{
 			if (CONTROLLER.fbChallengeStatus == 1)
 				CallBackToPHP1 ("sendChallenge");
+		}
 		else
 			CallBackToPHP ("home");
 		

@@ -34,12 +34,13 @@ public class ProfileDisplayer : MonoBehaviour
 	
 	protected void Awake()
 	{
-		// Outside the facebook store this component destroys itself and its render camera. Unity's
-		// Destroy only takes effect at the end of the frame.
+		// Outside the facebook store this component destroys itself and its render camera, and
+		// sets up nothing more.
 		if(CONTROLLER.STORE!="facebook")
 		{
 			Destroy(gameObject);
 			if(RenderCamera!=null) Destroy(RenderCamera.gameObject);
+			return;
 		}
 		
 		instance = this;

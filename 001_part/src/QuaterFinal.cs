@@ -92,8 +92,8 @@ public class QuaterFinal : MonoBehaviour {
 	}
 	
 	public virtual void BackKeySelected(){
-		// Unlike KeySSelected, the back key is not gated by BackKeyEnable, so it acts even while
-		// hidden.
+		// Unlike KeySSelected, the back key is not gated here: LoadPlayerPrefs calls it only
+		// while BackKeyEnable is set.
 		MenuSelected(MenuBtns[0]);
 	}
 }

@@ -38,6 +38,8 @@ public class ReplayEffectAnimation : MonoBehaviour {
 		int index = (int)((Time.time - effectStartTime) * framesPerSecond);
 		int lindex = index;
 		index %= totalFrames;
+		// A frame that jumps past the sheet draws the last frame, not a wrapped early one.
+		if (lindex >= totalFrames) index = totalFrames - 1;
 		
 		if (lastFrameReached == b)
 			Destroy (gameObject);

@@ -243,9 +243,8 @@ public class SquadPage : AbstractPage {
 				}
 				else if (CONTROLLER.faceBookGameMode == 2)
 				{
-					pageGO = Resources.Load("Prefabs/11_Settings") as GameObject;
+					pageGO = Resources.Load("Prefabs/13_MouseControls") as GameObject;
 					nextPageGameObject = (GameObject)Instantiate(pageGO);
-					// The settings prefab is loaded here too but named "13_Controls".
 					nextPageGameObject.name = "13_Controls";
 					
 					nextPageGameObject.transform.localPosition = new Vector3(0, 0, 1);

@@ -291,6 +291,7 @@ public class WPLPlayOff : Menu
 			string[] Matches = CONTROLLER.PlayOffMode.Split("|"[0]);
 			
 			string saveString = String.Empty;
+			userQualified = false;
 			for (int k = 0; k < Matches.Length; k++)
 			{
 				string curRow = Matches[k];
@@ -304,8 +305,7 @@ public class WPLPlayOff : Menu
 					if (int.Parse(Teams[2]) == CONTROLLER.WPLMyTeamIndex)
 					{
 						// Each playoff win by the player's team that reaches the final adds 500
-						// power-up points. Because userQualified is never reset here, it stays
-						// true on later calls.
+						// power-up points.
 						CONTROLLER.PowerUpPoints += 500;
 						SavePlayerPrefs.SetPowerUpPoints();
 						userQualified = true;

@@ -447,8 +447,8 @@ public class XMLReader
 		Reply(PHPHandler, "SettingsReply", ReadStatus(Load(xmlStr)));
 	}
 
-	// The web edition's challenge reply, <reply status="1" func="sendChallenge"/>: the page function to call and
-	// the status, which decides whether the page is told "sendChallenge" or "home".
+	// The web edition's challenge reply, <reply status="1" func="sendChallenge"/>: the page function to call (with
+	// none, the page is told "home") and the status (1: the page is told "sendChallenge").
 	public static void SendChallengeReplyXML(string xmlStr)
 	{
 		XmlDocument doc = Load(xmlStr);

@@ -83,11 +83,13 @@ public class FameEventTrigger : MonoBehaviour
     }
 
     /// <summary>
-    /// Only one pending button is kept; a second release before Waiting runs replaces it, and the
-    /// first button then stays disabled.
+    /// Only one pending button is kept; a second release before Waiting runs enables the first one
+    /// at once and replaces it.
     /// </summary>
     void DoIt(UIStateToggleBtn btn)
     {
+        if (currentBtn != null && currentBtn != btn)
+            currentBtn.controlIsEnabled = true;
         currentBtn = btn;
         // The tiny delay makes Invoke run on a later frame, not in this call; Waiting is found by
         // name, so renaming it breaks this.

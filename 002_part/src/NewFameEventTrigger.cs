@@ -82,11 +82,13 @@ public class NewFameEventTrigger : MonoBehaviour
     }
 
     /// <summary>
-    /// A second release before Waiting runs overwrites currentBtn, and the earlier button stays
-    /// disabled.
+    /// A second release before Waiting runs enables the earlier button at once and overwrites
+    /// currentBtn.
     /// </summary>
     void DoIt(UIStateToggleBtn btn)
     {
+        if (currentBtn != null && currentBtn != btn)
+            currentBtn.controlIsEnabled = true;
         currentBtn = btn;
         // Invoke looks Waiting up by name and runs it after this frame.
         Invoke("Waiting", 0.00001f);

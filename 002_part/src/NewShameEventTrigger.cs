@@ -82,9 +82,12 @@ public class NewShameEventTrigger : MonoBehaviour
 
     void DoIt(UIStateToggleBtn btn)
     {
+        // A button still waiting from an earlier release is enabled now, as Waiting enables only
+        // one.
+        if (currentBtn != null && currentBtn != btn)
+            currentBtn.controlIsEnabled = true;
         currentBtn = btn;
-        // Waiting is called by name; a new release before it runs replaces currentBtn and the
-        // first button stays disabled.
+        // Waiting is called by name.
         Invoke("Waiting", 0.00001f);
     }
 

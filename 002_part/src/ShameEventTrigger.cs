@@ -73,6 +73,10 @@ public class ShameEventTrigger : MonoBehaviour
 
     void DoIt(UIStateToggleBtn btn)
     {
+        // A button still waiting from an earlier release is enabled now, as Waiting enables only
+        // one.
+        if (currentBtn != null && currentBtn != btn)
+            currentBtn.controlIsEnabled = true;
         currentBtn = btn;
         // Waiting is called by name on a later frame; a second release before then replaces
         // currentBtn.

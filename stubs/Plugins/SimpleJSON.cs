@@ -1,4 +1,5 @@
-// Stand-in for the SimpleJSON library: JSON.Parse reads JSON text into nodes read by key or index.
+// Stand-in for the SimpleJSON library: JSON.Parse reads JSON text into nodes read by key or index; empty
+// text (a failed download's) gives null.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,7 +11,7 @@ namespace SimpleJSON
 	{
 		public static JSONNode Parse(string aJSON)
 		{
-			return JSONNode.Parse(aJSON);
+			return string.IsNullOrWhiteSpace(aJSON) ? null : JSONNode.Parse(aJSON);
 		}
 	}
 

@@ -46,9 +46,11 @@ public class ChallengeTests
 	[Fact]
 	public void TheNewChallengeTabListsPlayersAndFindsOneByEmail()
 	{
-		string ann = NewEmail();
+		string ann = NewEmail(), bob = Play.NewDevice();
 		Play.Run(Play.NewDevice(), SignUp(ann, "Ann"));
-		Play play = Play.Run(Play.NewDevice(), SignUp(NewEmail(), "Bob").Concat(new[] { "tap ChallengeHome/NewGameBtn", "wait 1", "show",
+		// Bob's last challenge was a WPL one against a team past the 14 of WCC.
+		File.WriteAllText(bob, "challengeDetails\tstring\t1|15|0|0|0\n");
+		Play play = Play.Run(bob, SignUp(NewEmail(), "Bob").Concat(new[] { "tap ChallengeHome/NewGameBtn", "wait 1", "show",
 			"tap " + NewTab + "RecentBtn", "wait 1", "tap " + NewTab + "FacebookBtn", "show", "type " + NewTab + "EmailText " + ann,
 			"tap " + NewTab + "EmailBtn", "wait 1", "show" }).ToArray());
 		Assert.False(play.Failed, play.Log);
@@ -57,6 +59,7 @@ public class ChallengeTests
 		Assert.Contains(NewTab + "EmptyTxt \"Login with Facebook to play with your friends\"", play.Output);
 		Assert.Contains("NewChallengeScreen/ChosenOpponent \"Ann\"", play.Output);
 		Assert.Contains("NewChallengeScreen/GameMode \"WCC CHALLENGE\"", play.Output);
+		Assert.Contains("NewChallengeScreen/YourTeamText \"ALDORIA\"\nNewChallengeScreen/OpponentTeamText \"BREVANIA\"", play.Output);
 	}
 
 	[Fact]

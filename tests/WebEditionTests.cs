@@ -18,7 +18,8 @@ public class WebEditionTests
 		using (HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new WebProxy(Play.Proxy) }))
 			client.PostAsync("http://www.game-server.example/app/unity/unity.php", new StringContent("action=GameOver&uid=201&currencyPoints=5000&BattingPowerUps=1|0|0|0&settings=1|1|1|True|True|hard&tournamentPlay=0|1&token=t",
 				System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result.EnsureSuccessStatusCode();
-		Play play = Play.RunWeb("uid=201&matchid=1&gametype=3&gamemode=0&token=t", Play.NewDevice(), Then("page PHPIntegrator InappStatus 99999", "tap MainMenu/MenuBtns[5]", "show",
+		Play play = Play.RunWeb("uid=201&matchid=1&gametype=3&gamemode=0&token=t", Play.NewDevice(), Then("tap MainMenu/MenuBtns[3]", "tap 11_Settings/backBtn",
+			"page PHPIntegrator InappStatus 99999", "tap MainMenu/MenuBtns[5]", "show",
 			"tap InventoryPage/PurchaseBtn", "tap PurchasePage/BattingPowerUpIcons[0]", "tap PowerupPopup/PurchaseBtn", "show",
 			"page PHPIntegrator SaveChallengeSettings", "wait 2", "scene", "page PHPIntegrator GetNewMatchID", "wait 3", "scene"));
 		Assert.Contains("ExternalCall sendunityUrl()", play.Output);
@@ -31,8 +32,9 @@ public class WebEditionTests
 		Assert.Contains("InventoryPage/PuchasedBattingPowerUp[0] \"1\"", play.Output);
 		Assert.Contains("PurchasePage/PointsTxt \"You have 0 points.\"", play.Output);
 		Assert.Matches("action=BattingPowerups uid=201 .* currencyPoints=0 BattingPowerUps=2\\|0\\|0\\|0 token=t", Play.ServerLog);
-		// The page saves the settings, then the match starts; continuing the tournament gets a new match and the menus.
-		Assert.Contains("action=confidenceLevel uid=201 ", Play.ServerLog);
+		// The page saves the settings the game server holds (the settings page shown before changes none), then the match
+		// starts; continuing the tournament gets a new match and the menus.
+		Assert.Contains("action=confidenceLevel uid=201 matchid=1 gametype=3 gamemode=0 matchID=1 userID=201 confidence=1 difficulty=2 ", Play.ServerLog);
 		Assert.Contains("scene Ground\nscene MainMenu", play.Output);
 		Assert.Matches("action=ContinueTournament uid=201 .* difficulty=hard .* overs=1 .* -> 200 <reply status=\"1\" matchid=\"\\d+\" .*currencyPoints=\"0\"", Play.ServerLog);
 		Assert.False(play.Failed, play.Log);

@@ -45,6 +45,8 @@ public class FacebookIntegrator : MonoBehaviour {
 	}
 	
 	public void loginFailedEvent( Prime31.P31Error primeerror ){
+		if (InternetPopup.instance != null)
+			InternetPopup.instance.hideMe();
 		// The login screen object is looked up by name each time; if that scene is not loaded the
 		// result is dropped silently.
 		var eventUpdate = GameObject.Find("22_ChallengeLogin") as GameObject;

@@ -803,13 +803,14 @@ public class GameOverScreen : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the WCC saved key and resets all tournament counters so the next tournament starts
-    /// from the group stage.
+    /// Clears the WCC saved key of a WCC tournament and resets all tournament counters so the next
+    /// tournament starts from the group stage.
     /// </summary>
     void TournamentCompleted()
     {
         ContinueText.Text = "HOME";
-        PlayerPrefs.DeleteKey("TournamentStageList");
+        if (CONTROLLER.gameMode == "WCC")
+            PlayerPrefs.DeleteKey("TournamentStageList");
         CONTROLLER.CurrentMenu = "MainMenu";
         CONTROLLER.TournamentStart = false;
         CONTROLLER.PlayModeSelected = 0;

@@ -570,6 +570,12 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
                 {
                     CONTROLLER.opponentTeamIndex = 1;
                 }
+                // A fallback onto the other side's team gives both the defaults.
+                if ((CONTROLLER.myTeamIndex == CONTROLLER.opponentTeamIndex))
+                {
+                    CONTROLLER.myTeamIndex = 0;
+                    CONTROLLER.opponentTeamIndex = 1;
+                }
             }
         }
         return;

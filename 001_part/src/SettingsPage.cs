@@ -18,9 +18,9 @@ public class SettingsPage : MonoBehaviour
 	public UIStateToggleBtn _toggleBtn;
 	protected void Awake(){
 		instance = this;
-		// Settings are reloaded from prefs only in the main menu; in the Ground scene the current
-		// CONTROLLER values are shown as they are.
-		if (Application.loadedLevelName == "MainMenu")
+		// Settings are reloaded from prefs only in the main menu, and not on the facebook store,
+		// which keeps them on the game server; elsewhere the current CONTROLLER values are shown.
+		if (Application.loadedLevelName == "MainMenu" && CONTROLLER.STORE != "facebook")
 			LoadPlayerPrefs.instance.GetSettingsList();
 	}
 	protected void Start()

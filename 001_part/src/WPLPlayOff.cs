@@ -356,6 +356,13 @@ public class WPLPlayOff : Menu
 			else
 			{
 				SavePlayerPrefs.SetTournamentStage(FinalWinner);
+				// The caps for entering the final are kept, as the match's caps are after it.
+				if (userQualified == true)
+				{
+					UserStarCaps.beforeMatchCaps += UserStarCaps.inMatchCaps;
+					UserStarCaps.inMatchCaps = 0;
+					SavePlayerPrefs.SetUserCaps();
+				}
 			}
 			
 			WPLFinal.instance.ShowMe();

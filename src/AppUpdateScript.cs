@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class AppUpdateScript : MonoBehaviour
@@ -18,8 +17,7 @@ public class AppUpdateScript : MonoBehaviour
 
 	protected void Start()
 	{
-		AppUpdateScript _AppUpdateScript_ = this;
-		_AppUpdateScript_.showDescription();
+		showDescription();
 	}
 
 	private void enableButtons()
@@ -32,14 +30,14 @@ public class AppUpdateScript : MonoBehaviour
 	{
 		// Splits the update text on '|'; "a|b" gives two bullets, each followed by a blank line.
 		string[] _updateDescriptionArray = CONTROLLER.updateDescription.Split(new char[] {"|"[0]});
-		for (int i = 0; i < ((Array)_updateDescriptionArray).Length; i++)
+		for (int i = 0; i < _updateDescriptionArray.Length; i++)
 		{
 			// Appends to any text already in the label, so calling this twice duplicates the list.
-			descriptionText.Text = RuntimeServices.op_Addition(descriptionText.Text, "\u002a ");
-			descriptionText.Text = RuntimeServices.op_Addition(descriptionText.Text, RuntimeServices.op_Addition(_updateDescriptionArray[i], "\n\n"));
+			descriptionText.Text = descriptionText.Text + "* ";
+			descriptionText.Text = descriptionText.Text + _updateDescriptionArray[i] + "\n\n";
 		}
 
-		Hashtable MasterMoveTable = (Hashtable)new Hash();
+		Hashtable MasterMoveTable = new Hash();
 		MasterMoveTable.Add("y", 0);
 		MasterMoveTable.Add("time", 1);
 		MasterMoveTable.Add("easetype", "bounce");

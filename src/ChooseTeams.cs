@@ -60,7 +60,6 @@ public class ChooseTeams : MonoBehaviour
 	
 	public virtual void MenuSelected(IUIObject Control)
 	{
-		ChooseTeams obj = this;
 		UIButton ctrl = Control as UIButton;
 		if(ctrl != null) 
 		{ 
@@ -68,22 +67,22 @@ public class ChooseTeams : MonoBehaviour
 			if(object.Equals(ctrl.Data, 0))
 			{
 				action = 1;
-				obj.AddTeam();
+				AddTeam();
 			}	
 			else if(object.Equals(ctrl.Data, 1))
 			{
 				action = 2;
-				obj.TakeAction();
+				TakeAction();
 			}
 			else if(object.Equals(ctrl.Data, 2))
 			{
 				action = 3;
-				obj.TakeAction();
+				TakeAction();
 			}
 			else if(object.Equals(ctrl.Data, 3))
 			{
 				action = 4;
-				obj.TakeAction();
+				TakeAction();
 			}
 			else if(object.Equals(ctrl.Data, 4))
 			{
@@ -96,7 +95,7 @@ public class ChooseTeams : MonoBehaviour
 				MainMenu.instance.ShowMe();
 			}				
 			else if(object.Equals(ctrl.Data, 5))
-				obj.ValidateParticipatingTeams();
+				ValidateParticipatingTeams();
 		}
 	}
 	
@@ -106,7 +105,6 @@ public class ChooseTeams : MonoBehaviour
 	//----
 	public virtual void CreateTeams()
 	{
-		bool YES = true;
 		GameObject _teamObj = null;
 		int spacing = 34;
 		int ypos = 0;
@@ -145,16 +143,10 @@ public class ChooseTeams : MonoBehaviour
 					break;
 				}
 			}
-			int localX, localY, localZ;
-			if(isPlaying == YES)
+			if(isPlaying)
 			{
 				_teamObj.transform.parent = WPLTeamHolder.transform;
-				localX = 0;
-				_teamObj.transform.localPosition = new Vector3(localX,ypos,0);
-				localY = ypos;
-				_teamObj.transform.localPosition = new Vector3(localX,localY,0);
-				localZ = 0;
-				_teamObj.transform.localPosition = new Vector3(localX,localY,localZ);
+				_teamObj.transform.localPosition = new Vector3(0,ypos,0);
 				// Each participating row sits 34 units below the previous one, e.g. the third row
 				// is at y = -68.
 				ypos -= spacing;
@@ -190,8 +182,7 @@ public class ChooseTeams : MonoBehaviour
 			else
 			{
 				OtherTeamScroll.AddItem(_teamObj);
-				localZ = 0;
-				_teamObj.transform.localPosition = new Vector3(_teamObj.transform.localPosition.x,_teamObj.transform.localPosition.y,localZ);
+				_teamObj.transform.localPosition = new Vector3(_teamObj.transform.localPosition.x,_teamObj.transform.localPosition.y,0);
 				foreach (Transform t in _teamObj.transform)
 				{
 					if(t.name == "00_TeamName") 
@@ -224,19 +215,15 @@ public class ChooseTeams : MonoBehaviour
 	//----
 	private void AddTeam()
 	{
-		bool YES = true;
 		// The cap comes from CONTROLLER.PlayingWPLTeams; the message text states 10 and is not
 		// derived from that value.
 		if(CONTROLLER.WPLTeamList.Length >= CONTROLLER.PlayingWPLTeams)
 		{
 			GameObject errorObj = (GameObject)Resources.Load("Prefabs/ErrorPopup");	
 			GameObject errorMsg = (GameObject)Instantiate(errorObj); errorMsg.name = "ErrorPopup";
-			int localX = 0;
-			errorMsg.transform.localPosition = new Vector3(localX,errorMsg.transform.localPosition.y,errorMsg.transform.localPosition.z);
-			int localY = 0;
-			errorMsg.transform.localPosition = new Vector3(errorMsg.transform.localPosition.x,localY,errorMsg.transform.localPosition.z);
-			int localZ = 1;
-			errorMsg.transform.localPosition = new Vector3(errorMsg.transform.localPosition.x,errorMsg.transform.localPosition.y,localZ);
+			errorMsg.transform.localPosition = new Vector3(0,errorMsg.transform.localPosition.y,errorMsg.transform.localPosition.z);
+			errorMsg.transform.localPosition = new Vector3(errorMsg.transform.localPosition.x,0,errorMsg.transform.localPosition.z);
+			errorMsg.transform.localPosition = new Vector3(errorMsg.transform.localPosition.x,errorMsg.transform.localPosition.y,1);
 			ErrorMsg msg = (ErrorMsg)errorMsg.GetComponent("ErrorMsg");
 			msg.DisplayError("You already have 10 teams to play. Please remove any team to choose");
 		}
@@ -250,7 +237,7 @@ public class ChooseTeams : MonoBehaviour
 			
 			for(j=0;j < OtherTeams.Length;j++)
 			{
-				if(OtherTeams[j].Value == YES)
+				if(OtherTeams[j].Value)
 				{
 					CONTROLLER.WPLTeamList = new int[(CONTROLLER.WPLTeamList.Length+1)];
 					int k=0;
@@ -277,25 +264,23 @@ public class ChooseTeams : MonoBehaviour
 	//-- fetch the select team and take action
 	private void TakeAction()
 	{
-		bool YES = true;
-		ChooseTeams obj = this;
 		// Only a selected participating team is acted on; if none is selected the button does
 		// nothing.
 		for(int i=0;i < CONTROLLER.WPLTeamList.Length;i++)
 		{
-			if(ParticipatingTeams[i].Value == YES)
+			if(ParticipatingTeams[i].Value)
 			{
 				if(action == 2)
 				{
-					obj.RemoveTeam(i);
+					RemoveTeam(i);
 				}
 				if(action == 3)
 				{
-					obj.MoveTeamUp(i);				
+					MoveTeamUp(i);				
 				}
 				if(action == 4)
 				{
-					obj.MoveTeamDown(i);
+					MoveTeamDown(i);
 				}
 				break;
 			}
@@ -371,12 +356,9 @@ public class ChooseTeams : MonoBehaviour
 		{
 			GameObject errorObj = (GameObject)Resources.Load("Prefabs/ErrorPopup");	
 			GameObject errorMsg = (GameObject)Instantiate(errorObj); errorMsg.name = "ErrorPopup";
-			int localX = 0;
-			errorMsg.transform.localPosition = new Vector3(localX,errorMsg.transform.localPosition.y,errorMsg.transform.localPosition.z);
-			int localY = 0;
-			errorMsg.transform.localPosition = new Vector3(errorMsg.transform.localPosition.x,localY,errorMsg.transform.localPosition.z);
-			int localZ = 1;
-			errorMsg.transform.localPosition = new Vector3(errorMsg.transform.localPosition.x,errorMsg.transform.localPosition.y,localZ);
+			errorMsg.transform.localPosition = new Vector3(0,errorMsg.transform.localPosition.y,errorMsg.transform.localPosition.z);
+			errorMsg.transform.localPosition = new Vector3(errorMsg.transform.localPosition.x,0,errorMsg.transform.localPosition.z);
+			errorMsg.transform.localPosition = new Vector3(errorMsg.transform.localPosition.x,errorMsg.transform.localPosition.y,1);
 			ErrorMsg msg = (ErrorMsg)errorMsg.GetComponent("ErrorMsg");
 			msg.DisplayError("You have to choose 10 teams to play tournament");
 		}
@@ -398,14 +380,12 @@ public class ChooseTeams : MonoBehaviour
 	
 	public virtual void BackKeySelected() 
 	{ 
-		bool  YES = true;
 		// Btns[4] is the back button and Btns[5] continue; the hardware keys reuse the same
 		// handler as the on-screen buttons.
-		if(BackKeyEnable == YES) MenuSelected(Btns[4]); 
+		if(BackKeyEnable) MenuSelected(Btns[4]); 
 	}
 	public virtual void KeySSelected() 
 	{ 
-		bool YES = true;
-		if(ContinueKeyEnable == YES) MenuSelected(Btns[5]); 
+		if(ContinueKeyEnable) MenuSelected(Btns[5]); 
 	}
 }

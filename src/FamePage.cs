@@ -28,11 +28,10 @@ public class FamePage : MonoBehaviour
 	
 	public virtual void addEventListener()
 	{
-		int XX = 0;
-		for(XX=0; XX < Dots.Length; XX++)
+		for(int i=0; i < Dots.Length; i++)
 		{
 			// The dots are position markers only, so their input is turned off.
-			Dots[XX].controlIsEnabled = false;
+			Dots[i].controlIsEnabled = false;
 		}
 		
 		// CurrentItemSnapped is still 0 here, so the first dot starts active.
@@ -40,12 +39,12 @@ public class FamePage : MonoBehaviour
 		
 		SetFamePage();
 		
-		for(XX=0; XX < MenuBtns.Length; XX++)
+		for(int i=0; i < MenuBtns.Length; i++)
 		{
-			MenuBtns[XX].Data = XX;
-			MenuBtns[XX].SetValueChangedDelegate(MenuSelected);
+			MenuBtns[i].Data = i;
+			MenuBtns[i].SetValueChangedDelegate(MenuSelected);
 			if(ButtonSource.instance != null)
-				MenuBtns[XX].soundOnClick = ButtonSource.instance.audioSource;
+				MenuBtns[i].soundOnClick = ButtonSource.instance.audioSource;
 		}
 		
 		// This fires whenever the scroll list snaps to an item, which keeps the dots in step with
@@ -307,10 +306,8 @@ public class FamePage : MonoBehaviour
 	
 	public virtual void BackKeySelected()
 	{
-		bool bIsEnabled = true;
-		
 		// The back key only acts while BackKeyEnable is true, and HideMe clears it.
-		if(BackKeyEnable == bIsEnabled)
-			MenuSelected((IUIObject)MenuBtns[0]);
+		if(BackKeyEnable)
+			MenuSelected(MenuBtns[0]);
 	}
 }

@@ -16,9 +16,6 @@ public class IntructionsPage : MonoBehaviour
 		
 	void  Awake ()
 	{
-		// The flag is only compared with CONTROLLER.isFreeVersion, so the free edition picks the
-		// "free" help text and every other edition picks "paid".
-		var loadPageFromResources = true;
 		instance = this;
 		BackKeyEnable = true;
 		
@@ -27,7 +24,8 @@ public class IntructionsPage : MonoBehaviour
 		if (gameObject.name == "14_TextHelp" || gameObject.name == "14_TextHelp(Clone)") {
 			string	 finalURL = null;
 			string	 temp = null;
-			if (CONTROLLER.isFreeVersion == loadPageFromResources)
+			// The free edition picks the "free" help text and every other edition picks "paid".
+			if (CONTROLLER.isFreeVersion)
 				temp = "free";
 			else
 				temp = "paid";
@@ -56,9 +54,8 @@ public class IntructionsPage : MonoBehaviour
 		}
 			
 		// Makes the blocker 70% opaque so the page behind shows through dimly.
-		var newAlpha = 0.7f;
 		var c = Blocker.gameObject.renderer.material.color;
-		c.a = newAlpha;
+		c.a = 0.7f;
 		Blocker.gameObject.renderer.material.color = c;
 		
 	}
@@ -133,9 +130,8 @@ public class IntructionsPage : MonoBehaviour
 		if (OptionGO != null)
 		{
 			// Moves the options group to z = -10, ahead of the rest of the page.
-			var new_z = -10;
 			var newPos = OptionGO.transform.localPosition;
-			newPos.z = new_z;
+			newPos.z = -10;
 			OptionGO.transform.localPosition = newPos;
 		}
 	}
@@ -159,13 +155,13 @@ public class IntructionsPage : MonoBehaviour
 	/// </summary>
 	public	 void SwapControls ( IUIObject Control )
 	{
-		var new_UIbutton = Control as UIButton ;
-		if ( new_UIbutton != null)
+		var button = Control as UIButton ;
+		if ( button != null)
 		{
-			if (object.Equals(new_UIbutton.Data, 0))  {
+			if (object.Equals(button.Data, 0))  {
 				CONTROLLER.controlPageKeyOrTouch = "keyboard" ;
 			}
-			else if (object.Equals(new_UIbutton.Data, 1)) {
+			else if (object.Equals(button.Data, 1)) {
 				CONTROLLER.controlPageKeyOrTouch = "touch" ;
 			}
 		}
@@ -186,8 +182,8 @@ public class IntructionsPage : MonoBehaviour
 	
 	public	 void BackToHelp( IUIObject Control )
 	{
-		var new_UIbutton= Control as UIButton ;
-		if ( new_UIbutton != null)
+		var button= Control as UIButton ;
+		if ( button != null)
 		{
 			HideMe() ;
 			// Opens a new help menu at the origin with z = 1.

@@ -68,8 +68,6 @@ public class LoadPlayerPrefs : MonoBehaviour
 	/// </summary>
 	IEnumerator  Start()
 	{		
-		bool boolInt;		
-		boolInt = true;
 		if( GoogleAnalyticsBinder.instance != null )
 			GoogleAnalyticsBinder.instance.PostPage();
 		// The settings and profile reads below must finish before the one-second wait. The later
@@ -90,7 +88,7 @@ public class LoadPlayerPrefs : MonoBehaviour
 				GetUserCaps();
 			}
 						
-			if(CONTROLLER.WCCBuilt == boolInt && CONTROLLER.STORE != "facebook")
+			if(CONTROLLER.WCCBuilt && CONTROLLER.STORE != "facebook")
 			{
 				CONTROLLER.gameMode = "WPL";
 				CONTROLLER.CurrentMenu = "MainMenu";			
@@ -98,7 +96,7 @@ public class LoadPlayerPrefs : MonoBehaviour
 			}
 			else if(CONTROLLER.STORE == "facebook")
 			{
-				if(CONTROLLER.WCCBuilt == boolInt)
+				if(CONTROLLER.WCCBuilt)
 					CONTROLLER.gameMode = "WPL";
 				CONTROLLER.CurrentMenu = "Controls";
 			}
@@ -202,9 +200,8 @@ public class LoadPlayerPrefs : MonoBehaviour
 	/// </summary>
 	private void  getAppUpdateXMLLink()
 	{
-		bool boolInt= true;
 		string str="http://www.updates.example/mobile/appversionxml/";
-		if ((CONTROLLER.STORE == "android") && (CONTROLLER.isFreeVersion == boolInt))
+		if ((CONTROLLER.STORE == "android") && CONTROLLER.isFreeVersion)
 		{
 			CONTROLLER.updateAppXMLLink = str + "androidfree.xml";
 			return;
@@ -214,7 +211,7 @@ public class LoadPlayerPrefs : MonoBehaviour
 			CONTROLLER.updateAppXMLLink = str + "androidpaid.xml";
 			return;
 		}
-		else if ((CONTROLLER.STORE == "kindle") && (CONTROLLER.isFreeVersion == boolInt))
+		else if ((CONTROLLER.STORE == "kindle") && CONTROLLER.isFreeVersion)
 		{
 			CONTROLLER.updateAppXMLLink = str + "kindlefree.xml";
 			return;
@@ -224,7 +221,7 @@ public class LoadPlayerPrefs : MonoBehaviour
 			CONTROLLER.updateAppXMLLink = str + "kindlepaid.xml";
 			return;
 		}
-		else if ((CONTROLLER.STORE == "samsung") && (CONTROLLER.isFreeVersion == boolInt))
+		else if ((CONTROLLER.STORE == "samsung") && CONTROLLER.isFreeVersion)
 		{
 			CONTROLLER.updateAppXMLLink = str + "samsungfree.xml";
 			return;
@@ -234,7 +231,7 @@ public class LoadPlayerPrefs : MonoBehaviour
 			CONTROLLER.updateAppXMLLink = str + "samsungpaid.xml";
 			return;
 		}
-		else if ((CONTROLLER.STORE == "iphone") && (CONTROLLER.isFreeVersion == boolInt))
+		else if ((CONTROLLER.STORE == "iphone") && CONTROLLER.isFreeVersion)
 		{
 			CONTROLLER.updateAppXMLLink = str + "iphonefree.xml";
 			return;
@@ -244,7 +241,7 @@ public class LoadPlayerPrefs : MonoBehaviour
 			CONTROLLER.updateAppXMLLink = str + "iphonepaid.xml";
 			return;
 		}
-		else if ((CONTROLLER.STORE == "ipad") && (CONTROLLER.isFreeVersion == boolInt))
+		else if ((CONTROLLER.STORE == "ipad") && CONTROLLER.isFreeVersion)
 		{
 			CONTROLLER.updateAppXMLLink = str + "ipadfree.xml";
 			return;
@@ -303,7 +300,7 @@ public class LoadPlayerPrefs : MonoBehaviour
 	/// or 3. The argument is passed through as SetQualityLevel's applyExpensiveChanges flag. An
 	/// unknown level string changes no quality level but is still saved to "graphics".
 	/// </summary>
-	public virtual void  setGraphicsLevelManually( bool  boolInt )
+	public virtual void  setGraphicsLevelManually( bool  applyExpensiveChanges )
 	{
 		QualitySettings.vSyncCount = 0;
 		QualitySettings.antiAliasing = 0;
@@ -311,17 +308,17 @@ public class LoadPlayerPrefs : MonoBehaviour
 		QualitySettings.shadowDistance = 0;
 		if(CONTROLLER.graphicsLevel == "low")
 		{
-			QualitySettings.SetQualityLevel( 0, boolInt );
+			QualitySettings.SetQualityLevel( 0, applyExpensiveChanges );
 			CONTROLLER.LowEndMobile = true;
 		}
 		else if(CONTROLLER.graphicsLevel == "medium")
 		{
-			QualitySettings.SetQualityLevel( 2, boolInt);
+			QualitySettings.SetQualityLevel( 2, applyExpensiveChanges);
 			CONTROLLER.LowEndMobile = false;
 		}
 		else if(CONTROLLER.graphicsLevel == "high")
 		{
-			QualitySettings.SetQualityLevel( 3, boolInt);
+			QualitySettings.SetQualityLevel( 3, applyExpensiveChanges);
 			CONTROLLER.LowEndMobile = false;
 		}
 		
@@ -335,25 +332,22 @@ public class LoadPlayerPrefs : MonoBehaviour
 	/// </summary>
 	public virtual void  CheckForDurationToAwardPointsOnADay()
 	{
-		bool boolInt= true;
-		LoadPlayerPrefs instance= this;
-		string[] results= new string[]{"OK"};
 		if (CONTROLLER.PointsAwardTimeDiff > 86400 && PlayerPrefs.HasKey("PowerUpPoints"))
 		{
 			string titleStr= "Daily Bonus!";
 			string msgStr= "Today you have received 500 points.";
 			// On web, standalone or the editor, the built-in popup is shown. The Android alert
 			// call on the next line is still made in every case.
-			if ((CONTROLLER.TargetPlatform == "web") || (CONTROLLER.TargetPlatform == "standalone") || Application.isEditor==boolInt)
+			if ((CONTROLLER.TargetPlatform == "web") || (CONTROLLER.TargetPlatform == "standalone") || Application.isEditor)
 			{
 				CONTROLLER.PopupText = titleStr + "\n" + msgStr;
-				instance.ShowErrorPopup();
+				ShowErrorPopup();
 			}
-			EtceteraAndroid.showAlert(titleStr, msgStr, results[0]);
+			EtceteraAndroid.showAlert(titleStr, msgStr, "OK");
 		}
 		else
 		{
-			instance.LoadMenuScene();
+			LoadMenuScene();
 		}
 	}
 
@@ -411,11 +405,10 @@ public class LoadPlayerPrefs : MonoBehaviour
 	/// </summary>
 	public virtual void  updateAppXMLLoaded()
 	{
-		LoadPlayerPrefs instance= this;
 		SavePlayerPrefs.SetVersionUpdate();
 		if (CONTROLLER.versionNumber < CONTROLLER.updatedVersion)
 		{
-			instance.showAppUpdatePopup();
+			showAppUpdatePopup();
 		}
 		else
 		{
@@ -497,10 +490,9 @@ public class LoadPlayerPrefs : MonoBehaviour
 	/// </summary>
 	private void  InitializeGame()
 	{
-		bool boolInt= true;
 		if(CONTROLLER.STORE == "facebook")
 			CONTROLLER.Overs[0] = 3;
-		else if(Application.isEditor == boolInt)
+		else if(Application.isEditor)
 			CONTROLLER.Overs[0] = 1;			
 		else
 			CONTROLLER.Overs[0] = 5;
@@ -604,8 +596,6 @@ public class LoadPlayerPrefs : MonoBehaviour
 	/// </summary>
 	public virtual void  GetChallengeLogin()
 	{
-		bool boolInt= true;
-		LoadPlayerPrefs instance= this;
 		CONTROLLER.ChallengeLoginData= new ChallengeLoginInfo();
 		if (PlayerPrefs.HasKey("LoginDone"))
 		{
@@ -629,12 +619,12 @@ public class LoadPlayerPrefs : MonoBehaviour
 				{
 					CONTROLLER.ChallengeLoginData.Email = PlayerPrefs.GetString("Email");
 				}
-				if (CONTROLLER.ChallengeLoginData.LoginMode == "Facebook" && FacebookAndroid.isSessionValid() == boolInt)
+				if (CONTROLLER.ChallengeLoginData.LoginMode == "Facebook" && FacebookAndroid.isSessionValid())
 				{
 					FacebookUI.GetFriendlist();
 				}		
 				
-				instance.GetFbFriendsId();
+				GetFbFriendsId();
 				if(CONTROLLER.canSendPushNotification)
 				{
 					CONTROLLER.canSendPushNotification = false;
@@ -1129,8 +1119,7 @@ public class LoadPlayerPrefs : MonoBehaviour
 	
 	public virtual void  XMLLoaded()
 	{
-		LoadPlayerPrefs instance= this;
-		instance.DataLoaded();
+		DataLoaded();
 	}
 
 	private void  DataLoaded()
@@ -1160,7 +1149,6 @@ public class LoadPlayerPrefs : MonoBehaviour
 	/// </summary>
 	public virtual void  GetPowerUpPoints()
 	{
-		bool boolInt= true;
 		if (PlayerPrefs.HasKey("PowerUpPoints"))
 		{
 			CONTROLLER.PowerUpPoints = PlayerPrefs.GetInt("PowerUpPoints");
@@ -1169,7 +1157,7 @@ public class LoadPlayerPrefs : MonoBehaviour
 		{
 			int tempValue;
 			tempValue=default(int);
-			if(CONTROLLER.isFreeVersion == boolInt)
+			if(CONTROLLER.isFreeVersion)
 				tempValue += 5000 * (CONTROLLER.TotalBattingPowerUps + CONTROLLER.TotalBowlingPowerUps) * 3;
 			else
 				tempValue += 5000 * (CONTROLLER.TotalBattingPowerUps + CONTROLLER.TotalBowlingPowerUps) * 10;
@@ -1265,8 +1253,7 @@ public class LoadPlayerPrefs : MonoBehaviour
 
 	private void  getBarChartOvers()
 	{
-		LoadPlayerPrefs instance= this;
-		string key= instance.getKey();
+		string key= getKey();
 		if (PlayerPrefs.HasKey(key))
 		{
 			string settingsStr = PlayerPrefs.GetString(key);
@@ -1417,7 +1404,6 @@ public class LoadPlayerPrefs : MonoBehaviour
 	/// </summary>
 	public virtual void  AlertSelected( string str )
 	{
-		LoadPlayerPrefs instance= this;
 		if (str.ToUpper()== "OK")
 		{
 			if (PlayerPrefs.HasKey("PowerUpPoints"))
@@ -1440,7 +1426,7 @@ public class LoadPlayerPrefs : MonoBehaviour
 				CONTROLLER.PointsAwardTimeDiff = DateTime.Now.Ticks/10000000;
 			}
 			CONTROLLER.sndController.UpdatePointsProvidedTime();
-			instance.LoadMenuScene();
+			LoadMenuScene();
 		}
 		else if (str.ToUpper(  ) == "TAKE PHOTO")
 		{
@@ -1494,12 +1480,11 @@ public class LoadPlayerPrefs : MonoBehaviour
 
 	public virtual void  textureLoadFailed( string _error )
 	{
-		LoadPlayerPrefs instance= this;
 		if (_error != string.Empty)
 		{
 			// display an error when the texture loader fails
 			CONTROLLER.PopupText = "Sorry! There seems to be some problem while loading picture. Please try again later";
-			instance.ShowErrorPopup();						
+			ShowErrorPopup();						
 		}
 	}
 	
@@ -1511,9 +1496,8 @@ public class LoadPlayerPrefs : MonoBehaviour
 		tempLocation = Instantiate(itemPrefab) as GameObject;
 		tempLocation.name = "PopupHolder";
 		tempLocation.transform.localPosition = CONTROLLER.SHOWPOS;
-		float tempPos= 0.5f;
 		Vector3 tempTransform= tempLocation.transform.localPosition;
-		tempTransform.z = tempPos;
+		tempTransform.z = 0.5f;
 		tempLocation.transform.localPosition = tempTransform;
 	}
 	
@@ -1524,12 +1508,10 @@ public class LoadPlayerPrefs : MonoBehaviour
 	/// </summary>
 	public virtual void  Update()
 	{
-		LoadPlayerPrefs instance= this;
-		
 		if (CONTROLLER.SceneIsLoading == false)
 		{
-			instance.ContinueKeyInput();
-			instance.BackKeyInput();
+			ContinueKeyInput();
+			BackKeyInput();
 		}
 
 		if (CONTROLLER.TargetPlatform  ==  "web")
@@ -1562,10 +1544,9 @@ public class LoadPlayerPrefs : MonoBehaviour
 	/// </summary>
 	private void  ContinueKeyInput()
 	{
-		bool boolInt= true;
-		if (Input.GetKeyDown(KeyCode.S) == boolInt)
+		if (Input.GetKeyDown(KeyCode.S))
 		{
-			if (ErrorMsg.instance != null && ErrorMsg.instance.ContinueKeyEnable == boolInt)
+			if (ErrorMsg.instance != null && ErrorMsg.instance.ContinueKeyEnable)
 			{
 				ErrorMsg.instance.KeySSelected();
 			}
@@ -1573,72 +1554,72 @@ public class LoadPlayerPrefs : MonoBehaviour
 			{
 				ConfirmationPopup.instance.CloseErrorMsg(ConfirmationPopup.instance.yesBtn);
 			}
-			else if (PopupPage.instance != null && PopupPage.instance.ContinueKeyEnable == boolInt)
+			else if (PopupPage.instance != null && PopupPage.instance.ContinueKeyEnable)
 			{
 				PopupPage.instance.KeySSelected();
 			}
-			else if (ControlPage.instance != null && ControlPage.instance.ContinueKeyEnable == boolInt)
+			else if (ControlPage.instance != null && ControlPage.instance.ContinueKeyEnable)
 			{
 				ControlPage.instance.KeySSelected();
 			}
-			else if (EarnPoints.instance != null && EarnPoints.instance.ContinueKeyEnable == boolInt)
+			else if (EarnPoints.instance != null && EarnPoints.instance.ContinueKeyEnable)
 			{
 				EarnPoints.instance.KeySSelected();
 			}
-			else if (SquadPage.instance != null && SquadPage.instance.ContinueKeyEnable == boolInt)
+			else if (SquadPage.instance != null && SquadPage.instance.ContinueKeyEnable)
 			{
 				SquadPage.instance.ContinueKeyEnable = false;
 				SquadPage.instance.KeySSelected();
 			}
-			else if (LeaguePage.instance != null && LeaguePage.instance.ContinueKeyEnable == boolInt)
+			else if (LeaguePage.instance != null && LeaguePage.instance.ContinueKeyEnable)
 			{
 				LeaguePage.instance.KeySSelected();
 			}
-			else if (QuaterFinal.instance != null && QuaterFinal.instance.ContinueKeyEnable == boolInt)
+			else if (QuaterFinal.instance != null && QuaterFinal.instance.ContinueKeyEnable)
 			{
 				QuaterFinal.instance.KeySSelected();
 			}
-			else if (SemiFinal.instance != null && SemiFinal.instance.ContinueKeyEnable == boolInt)
+			else if (SemiFinal.instance != null && SemiFinal.instance.ContinueKeyEnable)
 			{
 				SemiFinal.instance.KeySSelected();
 			}
-			else if (Final.instance != null && Final.instance.ContinueKeyEnable == boolInt)
+			else if (Final.instance != null && Final.instance.ContinueKeyEnable)
 			{
 				Final.instance.KeySSelected();
 			}
-			else if (AutoGenerate.instance != null && AutoGenerate.instance.ContinueKeyEnable == boolInt)
+			else if (AutoGenerate.instance != null && AutoGenerate.instance.ContinueKeyEnable)
 			{
 				AutoGenerate.instance.KeySSelected();
 			}
-			else if (WPLLeaguePage.instance != null && WPLLeaguePage.instance.ContinueKeyEnable == boolInt)
+			else if (WPLLeaguePage.instance != null && WPLLeaguePage.instance.ContinueKeyEnable)
 			{
 				WPLLeaguePage.instance.KeySSelected();
 			}
-			else if (WPLPlayOff.instance != null && WPLPlayOff.instance.ContinueKeyEnable == boolInt)
+			else if (WPLPlayOff.instance != null && WPLPlayOff.instance.ContinueKeyEnable)
 			{
 				WPLPlayOff.instance.KeySSelected();
 			}
-			else if (WPLFinal.instance != null && WPLFinal.instance.ContinueKeyEnable == boolInt)
+			else if (WPLFinal.instance != null && WPLFinal.instance.ContinueKeyEnable)
 			{
 				WPLFinal.instance.KeySSelected();
 			}
-			else if (QuickPlay.instance != null  && QuickPlay.instance.ContinueKeyEnable == boolInt)
+			else if (QuickPlay.instance != null  && QuickPlay.instance.ContinueKeyEnable)
 			{
 				QuickPlay.instance.KeySSelected();
 			}
-			else if (TournamentMenu.instance != null && TournamentMenu.instance.ContinueKeyEnable == boolInt)
+			else if (TournamentMenu.instance != null && TournamentMenu.instance.ContinueKeyEnable)
 			{
 				TournamentMenu.instance.KeySSelected();
 			}
-			else if (TournamentPlay.instance != null && TournamentPlay.instance.ContinueKeyEnable == boolInt)
+			else if (TournamentPlay.instance != null && TournamentPlay.instance.ContinueKeyEnable)
 			{
 				TournamentPlay.instance.KeySSelected();
 			}
-			else if (ChooseTeams.instance != null && ChooseTeams.instance.ContinueKeyEnable == boolInt)
+			else if (ChooseTeams.instance != null && ChooseTeams.instance.ContinueKeyEnable)
 			{
 				ChooseTeams.instance.KeySSelected();
 			}
-			else if (WPLTournamentMenu.instance != null && WPLTournamentMenu.instance.ContinueKeyEnable == boolInt)
+			else if (WPLTournamentMenu.instance != null && WPLTournamentMenu.instance.ContinueKeyEnable)
 			{
 				WPLTournamentMenu.instance.KeySSelected();
 			}
@@ -1652,203 +1633,202 @@ public class LoadPlayerPrefs : MonoBehaviour
 	/// </summary>
 	private void  BackKeyInput()
 	{
-		bool boolInt= true;
-		if (Input.GetKeyDown(KeyCode.Escape) == boolInt)
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			if (PreloaderScreen.instance != null)
 			{
 				return;
 			}
-			else if (ErrorMsg.instance != null && ErrorMsg.instance.BackKeyEnable == boolInt)
+			else if (ErrorMsg.instance != null && ErrorMsg.instance.BackKeyEnable)
 			{
 				ErrorMsg.instance.BackKeySelected();
 			}
 			else if (InternetPopup.instance != null)
 			{
-				if (InternetPopup.instance.BackKeyEnable == boolInt)
+				if (InternetPopup.instance.BackKeyEnable)
 				InternetPopup.instance.BackKeySelected();
 			}
 			else if (ConfirmationPopup.instance != null)
 			{
 				ConfirmationPopup.instance.CloseErrorMsg(ConfirmationPopup.instance.noBtn);
 			}
-			else if (PopupPage.instance != null &&  PopupPage.instance.BackKeyEnable == boolInt)
+			else if (PopupPage.instance != null &&  PopupPage.instance.BackKeyEnable)
 			{
 				PopupPage.instance.BackKeySelected();
 			}
-			else if (PromptForPhoto.instance != null && PromptForPhoto.instance.BackKeyEnable == boolInt)
+			else if (PromptForPhoto.instance != null && PromptForPhoto.instance.BackKeyEnable)
 			{
 				PromptForPhoto.instance.BackKeySelected();
 			}
-			else if (ControlPage.instance != null  &&  ControlPage.instance.BackKeyEnable == boolInt)
+			else if (ControlPage.instance != null  &&  ControlPage.instance.BackKeyEnable)
 			{
 				ControlPage.instance.BackKeySelected();
 			}
-			else if (HelpPage.instance != null && HelpPage.instance.BackKeyEnable == boolInt)
+			else if (HelpPage.instance != null && HelpPage.instance.BackKeyEnable)
 			{
 				HelpPage.instance.BackKeySelected();
 			}
-			else if (IntructionsPage.instance != null && IntructionsPage.instance.BackKeyEnable == boolInt)
+			else if (IntructionsPage.instance != null && IntructionsPage.instance.BackKeyEnable)
 			{
 				IntructionsPage.instance.BackKeySelected();
 			}
-			else if (EarnPoints.instance != null && EarnPoints.instance.BackKeyEnable == boolInt)
+			else if (EarnPoints.instance != null && EarnPoints.instance.BackKeyEnable)
 			{
 				EarnPoints.instance.BackKeySelected();
 			}
-			else if (SettingsPage.instance != null && SettingsPage.instance.BackKeyEnable == boolInt)
+			else if (SettingsPage.instance != null && SettingsPage.instance.BackKeyEnable)
 			{
 				SettingsPage.instance.BackKeySelected();
 			}
-			else if (TossPage.instance != null && TossPage.instance.BackKeyEnable == boolInt)
+			else if (TossPage.instance != null && TossPage.instance.BackKeyEnable)
 			{
 				TossPage.instance.BackKeySelected();
 			}
-			else if (SquadPage.instance != null && SquadPage.instance.BackKeyEnable == boolInt)
+			else if (SquadPage.instance != null && SquadPage.instance.BackKeyEnable)
 			{
 				SquadPage.instance.BackKeySelected();
 			}
-			else if (LeaguePage.instance != null && LeaguePage.instance.BackKeyEnable == boolInt)
+			else if (LeaguePage.instance != null && LeaguePage.instance.BackKeyEnable)
 			{
 				LeaguePage.instance.BackKeySelected();
 			}
-			else if (QuaterFinal.instance != null && QuaterFinal.instance.BackKeyEnable == boolInt)
+			else if (QuaterFinal.instance != null && QuaterFinal.instance.BackKeyEnable)
 			{
 				QuaterFinal.instance.BackKeySelected();
 			}
-			else if (SemiFinal.instance != null && SemiFinal.instance.BackKeyEnable == boolInt)
+			else if (SemiFinal.instance != null && SemiFinal.instance.BackKeyEnable)
 			{
 				SemiFinal.instance.BackKeySelected();
 			}
-			else if (Final.instance != null && Final.instance.BackKeyEnable == boolInt)
+			else if (Final.instance != null && Final.instance.BackKeyEnable)
 			{
 				Final.instance.BackKeySelected();
 			}
-			else if (BattingScoreCard.instance != null && BattingScoreCard.instance.BackKeyEnable == boolInt)
+			else if (BattingScoreCard.instance != null && BattingScoreCard.instance.BackKeyEnable)
 			{
 				BattingScoreCard.instance.BackKeySelected();
 			}
-			else if (BowlingScoreCard.instance != null && BowlingScoreCard.instance.BackKeyEnable == boolInt)
+			else if (BowlingScoreCard.instance != null && BowlingScoreCard.instance.BackKeyEnable)
 			{
 				BowlingScoreCard.instance.BackKeySelected();
 			}
-			else if (PointsTable.instance != null && PointsTable.instance.BackKeyEnable == boolInt)
+			else if (PointsTable.instance != null && PointsTable.instance.BackKeyEnable)
 			{
 				PointsTable.instance.BackKeySelected();
 			}
-			else if (WPLLeaguePage.instance != null && WPLLeaguePage.instance.BackKeyEnable == boolInt)
+			else if (WPLLeaguePage.instance != null && WPLLeaguePage.instance.BackKeyEnable)
 			{
 				WPLLeaguePage.instance.BackKeySelected();
 			}
-			else if (WPLPlayOff.instance != null && WPLPlayOff.instance.BackKeyEnable == boolInt)
+			else if (WPLPlayOff.instance != null && WPLPlayOff.instance.BackKeyEnable)
 			{
 				WPLPlayOff.instance.BackKeySelected();
 			}
-			else if (WPLFinal.instance != null && WPLFinal.instance.BackKeyEnable == boolInt)
+			else if (WPLFinal.instance != null && WPLFinal.instance.BackKeyEnable)
 			{
 				WPLFinal.instance.BackKeySelected();
 			}
-			else if (WPLLeagueRound.instance != null && WPLLeagueRound.instance.BackKeyEnable == boolInt)
+			else if (WPLLeagueRound.instance != null && WPLLeagueRound.instance.BackKeyEnable)
 			{
 				WPLLeagueRound.instance.BackKeySelected();
 			}
-			else if (LandingPage.instance != null && LandingPage.instance.BackKeyEnable == boolInt)
+			else if (LandingPage.instance != null && LandingPage.instance.BackKeyEnable)
 			{
 				LandingPage.instance.BackKeySelected();
 			}
-			else if (MainMenu.instance != null && (MainMenu.instance.BackKeyEnable == boolInt || MainMenu.instance.achievementsEnabled == boolInt))
+			else if (MainMenu.instance != null && (MainMenu.instance.BackKeyEnable || MainMenu.instance.achievementsEnabled))
 			{
 				MainMenu.instance.BackKeySelected();
 			}
-			else if (ProfilePage.instance != null && ProfilePage.instance.BackKeyEnable == boolInt)
+			else if (ProfilePage.instance != null && ProfilePage.instance.BackKeyEnable)
 			{
 				ProfilePage.instance.BackKeySelected();
 			}
-			else if (FamePage.instance != null && FamePage.instance.BackKeyEnable == boolInt)
+			else if (FamePage.instance != null && FamePage.instance.BackKeyEnable)
 			{
 				FamePage.instance.BackKeySelected();
 			}
-			else if (ShamePage.instance != null && ShamePage.instance.BackKeyEnable == boolInt)
+			else if (ShamePage.instance != null && ShamePage.instance.BackKeyEnable)
 			{
 				ShamePage.instance.BackKeySelected();
 			}			
-			else if (QuickPlay.instance != null && QuickPlay.instance.BackKeyEnable == boolInt)
+			else if (QuickPlay.instance != null && QuickPlay.instance.BackKeyEnable)
 			{
 				QuickPlay.instance.BackKeySelected();
 			}
-			else if (TournamentMenu.instance != null && TournamentMenu.instance.BackKeyEnable == boolInt)
+			else if (TournamentMenu.instance != null && TournamentMenu.instance.BackKeyEnable)
 			{
 				TournamentMenu.instance.BackKeySelected();
 			}
-			else if (TournamentPlay.instance != null && TournamentPlay.instance.BackKeyEnable == boolInt)
+			else if (TournamentPlay.instance != null && TournamentPlay.instance.BackKeyEnable)
 			{
 				TournamentPlay.instance.BackKeySelected();
 			}
-			else if (ChooseTeams.instance != null && ChooseTeams.instance.BackKeyEnable == boolInt)
+			else if (ChooseTeams.instance != null && ChooseTeams.instance.BackKeyEnable)
 			{
 				ChooseTeams.instance.BackKeySelected();
 			}
-			else if (WPLTournamentMenu.instance != null && WPLTournamentMenu.instance.BackKeyEnable == boolInt)
+			else if (WPLTournamentMenu.instance != null && WPLTournamentMenu.instance.BackKeyEnable)
 			{
 				WPLTournamentMenu.instance.BackKeySelected();
 			}
-			else if (EditPlayer.instance != null && EditPlayer.instance.BackKeyEnable == boolInt)
+			else if (EditPlayer.instance != null && EditPlayer.instance.BackKeyEnable)
 			{
 				EditPlayer.instance.BackKeySelected();
 			}
-			else if (EditTeam.instance != null && EditTeam.instance.BackKeyEnable == boolInt)
+			else if (EditTeam.instance != null && EditTeam.instance.BackKeyEnable)
 			{
 				EditTeam.instance.BackKeySelected();
 			}
-			else if (InventoryPage.instance != null && InventoryPage.instance.BackKeyEnable == boolInt)
+			else if (InventoryPage.instance != null && InventoryPage.instance.BackKeyEnable)
 			{
 				InventoryPage.instance.BackKeySelected();
 			}
-			else if(PowerupPopup.instance != null && PowerupPopup.instance.BackKeyEnable == boolInt)
+			else if(PowerupPopup.instance != null && PowerupPopup.instance.BackKeyEnable)
 			{
 				PowerupPopup.instance.BackKeySelected();
 			}			
-			else if (PowerUpPage.instance != null && PowerUpPage.instance.BackKeyEnable == boolInt)
+			else if (PowerUpPage.instance != null && PowerUpPage.instance.BackKeyEnable)
 			{
 				PowerUpPage.instance.BackKeySelected();
 			}
-			else if (PurchasePage.instance != null && PurchasePage.instance.BackKeyEnable == boolInt)
+			else if (PurchasePage.instance != null && PurchasePage.instance.BackKeyEnable)
 			{
 				PurchasePage.instance.BackKeySelected();
 			}
-			else if (MatchEarnings.instance != null && MatchEarnings.instance.BackKeyEnable == boolInt)
+			else if (MatchEarnings.instance != null && MatchEarnings.instance.BackKeyEnable)
 			{
 				MatchEarnings.instance.BackKeySelected();
 			}			
-			else if (AccountSettings.instance != null && AccountSettings.instance.BackKeyEnable == boolInt)
+			else if (AccountSettings.instance != null && AccountSettings.instance.BackKeyEnable)
 			{
 				AccountSettings.instance.BackKeySelected();
 			}
-			else if (ChallengeHome.instance != null && ChallengeHome.instance.BackKeyEnable == boolInt)
+			else if (ChallengeHome.instance != null && ChallengeHome.instance.BackKeyEnable)
 			{
 				ChallengeHome.instance.BackKeySelected();
 			}
-			else if (ChallengeStatistics.instance != null && ChallengeStatistics.instance.BackKeyEnable == boolInt)
+			else if (ChallengeStatistics.instance != null && ChallengeStatistics.instance.BackKeyEnable)
 			{
 				ChallengeStatistics.instance.BackKeySelected();
 			}
-			else if (ChallengeScreenScript.instance != null && (ChallengeScreenScript.instance.BackKeyEnable == boolInt || ChallengeScreenScript.instance.gameObject.transform.localPosition.x == 0))
+			else if (ChallengeScreenScript.instance != null && (ChallengeScreenScript.instance.BackKeyEnable || ChallengeScreenScript.instance.gameObject.transform.localPosition.x == 0))
 			{
 				ChallengeScreenScript.instance.BackKeySelected();
 			}
-			else if (NewChallengeScreen.instance != null && NewChallengeScreen.instance.BackKeyEnable == boolInt)
+			else if (NewChallengeScreen.instance != null && NewChallengeScreen.instance.BackKeyEnable)
 			{
 				NewChallengeScreen.instance.BackKeySelected();
 			}
-			else if (SendChallengeScript.instance != null && SendChallengeScript.instance.BackKeyEnable == boolInt)
+			else if (SendChallengeScript.instance != null && SendChallengeScript.instance.BackKeyEnable)
 			{
 				SendChallengeScript.instance.BackKeySelected();
 			}
-			else if (ChallengeLogin.instance != null && ChallengeLogin.instance.BackKeyEnable == boolInt)
+			else if (ChallengeLogin.instance != null && ChallengeLogin.instance.BackKeyEnable)
 			{
 				ChallengeLogin.instance.BackKeySelected();
 			}
-			else if (SelectGame.instance != null && SelectGame.instance.BackKeyEnable == boolInt)
+			else if (SelectGame.instance != null && SelectGame.instance.BackKeyEnable)
 			{
 				SelectGame.instance.BackKeySelected();
 			}

@@ -19,8 +19,7 @@ public class NewFamePage : MonoBehaviour
 	{
 		instance = this ;
 		// Free edition: the page destroys itself while instance still refers to it.
-		var loadPageFromResources = true;
-		if (CONTROLLER.isFreeVersion == loadPageFromResources)
+		if (CONTROLLER.isFreeVersion)
 			Destroy(gameObject);
 	}
 	

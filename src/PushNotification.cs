@@ -12,12 +12,11 @@ public class PushNotification : MonoBehaviour {
 	
 	protected void Awake ()
 	{
-		bool b = true;
 		instance = this;
 		DontDestroyOnLoad (gameObject);
 		
 		// The sender ID depends on the free or paid build.
-		if (CONTROLLER.isFreeVersion == b) {
+		if (CONTROLLER.isFreeVersion) {
 			senderID = "YOUR_FREE_VERSION_GCM_SENDER_ID";
 		}
 		else {

@@ -116,7 +116,7 @@ using UnityEngine;
 				prefabGO = (GameObject)Resources.Load("Prefabs/19_Preload");
 				tempGO = (GameObject)UnityEngine.Object.Instantiate(prefabGO);
 				tempGO.name = "19_Preload";
-				tempGO.transform.localPosition = new Vector3((float)0, (float)0, 0.5f);
+				tempGO.transform.localPosition = new Vector3(0, 0, 0.5f);
 				// CurrentMenu is set before loading MainMenu, so the scene opens on the challenge
 				// home page.
 				CONTROLLER.CurrentMenu = "ChallengeHome";
@@ -170,9 +170,8 @@ using UnityEngine;
 		public virtual void showMe() {
 			// The z value from SHOWPOS is replaced with 2, keeping its x and y.
 			this.gameObject.transform.localPosition = CONTROLLER.SHOWPOS;
-			int i = 2;
 			Vector3 tv3 = this.gameObject.transform.localPosition;
-			tv3.z = i;
+			tv3.z = 2;
 			this.gameObject.transform.localPosition = tv3;
 		}
 

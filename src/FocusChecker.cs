@@ -44,14 +44,12 @@ public class FocusChecker : MonoBehaviour {
 	/// </summary>
 	void OnApplicationPause (bool focus)
 	{
-		bool b = true;
-		
 		if (Application.loadedLevelName == "Preloader" || Application.loadedLevelName == "MainMenu") return;
 		if (Application.loadedLevelName == "Ground" && GameModel.instance != null && GameModel.isGamePaused) return;
 		
 		// The GameIsOnFocus check stops a second pause from overwriting the saved timeScale with
 		// 0.
-		if ((focus == b) && (CONTROLLER.GameIsOnFocus == b) && (!CONTROLLER.SceneIsLoading)) {
+		if (focus && CONTROLLER.GameIsOnFocus && !CONTROLLER.SceneIsLoading) {
 			CONTROLLER.GameIsOnFocus = false;
 			HideMe (false);
 			
@@ -80,8 +78,7 @@ public class FocusChecker : MonoBehaviour {
 #region "Functions"
 	void HideMe (bool hide)
 	{
-		bool b = true;
-		if (hide == b)
+		if (hide)
 			gameObject.transform.localPosition = CONTROLLER.HIDEPOS;
 		else
 			gameObject.transform.localPosition = new Vector3 (0f, 0f, 0f);

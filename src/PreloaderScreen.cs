@@ -46,7 +46,7 @@ public class PreloaderScreen : MonoBehaviour
 	private void ShowErrorPopup (string errorStr)
 	{
 		GameObject newPopup = Resources.Load ("Prefabs/ErrorPopup") as GameObject;
-		GameObject o = (GameObject) ((UnityEngine.Object) Instantiate (newPopup));
+		GameObject o = (GameObject) Instantiate (newPopup);
 		o.name = "ErrorPopup";
 		// z of 0.5 places the popup at a fixed depth relative to its parent space.
 		o.transform.localPosition = new Vector3 (0, 0, 0.5f);

@@ -33,10 +33,10 @@ public class SelectGame : MonoBehaviour
         // the scene must follow this.
         for (x = 0; (x < GameBtns.Length); x++)
         {
-            ((AutoSpriteControlBase)this.GameBtns[x]).Data=(x);
-            ((AutoSpriteControlBase)this.GameBtns[x]).SetValueChangedDelegate(new EZValueChangedDelegate(delegate(IUIObject part1)
+            this.GameBtns[x].Data=(x);
+            this.GameBtns[x].SetValueChangedDelegate(new EZValueChangedDelegate(delegate(IUIObject control)
             {
-                this.modeSelected(part1);
+                this.modeSelected(control);
             }));
         }
         return;
@@ -45,32 +45,30 @@ public class SelectGame : MonoBehaviour
     private void modeSelected(IUIObject Control)
     {
         string str;
-        bool isTrue;
         UIButton button;
-        isTrue = true;
-        button = (UIButton)(Control as UIButton);
+        button = Control as UIButton;
         if ((button != null))
         {
-            if (RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 0))
+            if (RuntimeServices.EqualityOperator(button.Data, 0))
             {
                 CONTROLLER.gameMode = "WCC";
             }
-            else if (RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 1))
+            else if (RuntimeServices.EqualityOperator(button.Data, 1))
             {
                 CONTROLLER.gameMode = "WPL";
             }
-            else if (RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 2))
+            else if (RuntimeServices.EqualityOperator(button.Data, 2))
             {
                 CONTROLLER.gameMode = "FCL";
             }
-            else if (RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 3) && (this.BackKeyEnable == isTrue))
+            else if (RuntimeServices.EqualityOperator(button.Data, 3) && this.BackKeyEnable)
             {
                 this.BackKeySelected();
             }
             // Every button except back reloads the team list and then sends the player on. An
             // empty or null autosave opens the challenge screen. Any saved content asks first
             // through the popup.
-            if (!RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 3))
+            if (!RuntimeServices.EqualityOperator(button.Data, 3))
             {
                 LoadPlayerPrefs.instance.GetTeamList();
                 CONTROLLER.PlayModeSelected = 2;

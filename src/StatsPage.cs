@@ -45,17 +45,14 @@ public class StatsPage : MonoBehaviour
 				prefab = (GameObject)Resources.Load("Prefabs/16_Profile");
 				tempGO = (GameObject)Instantiate(prefab);
 				tempGO.name = "16_Profile";
-				int _x = 0;
 				Vector3 _pos = tempGO.transform.localPosition;
-				_pos.x = _x;
+				_pos.x = 0;
 				tempGO.transform.localPosition = _pos;
-				int _y = 0 ;
 				 _pos = tempGO.transform.localPosition;
-				_pos.y = _y;
+				_pos.y = 0;
 				tempGO.transform.localPosition = _pos;
-				int _z = 1;
 				 _pos = tempGO.transform.localPosition;
-				_pos.z = _z;
+				_pos.z = 1;
 				tempGO.transform.localPosition = _pos;
 			}
 			else if((int)Button.Data == 2)
@@ -64,17 +61,14 @@ public class StatsPage : MonoBehaviour
 				tempGO = (GameObject)Instantiate(prefab);
 				// The object is named after its prefab so other code can find it by that name.
 				tempGO.name = "18_Shame";
-				int _x = 0;
 				Vector3 _pos = tempGO.transform.localPosition;
-				_pos.x = _x;
+				_pos.x = 0;
 				tempGO.transform.localPosition = _pos;
-				int _y = 0 ;
 				 _pos = tempGO.transform.localPosition;
-				_pos.y = _y;
+				_pos.y = 0;
 				tempGO.transform.localPosition = _pos;
-				int _z = 1;
 				 _pos = tempGO.transform.localPosition;
-				_pos.z = _z;
+				_pos.z = 1;
 				tempGO.transform.localPosition = _pos;
 			}
 		}

@@ -176,13 +176,12 @@ public class InventoryPage : MonoBehaviour
 		//We hide ourselves
 		HideMe();
 		
-		// This local hides the static instance field inside this method.
-		GameObject instance		= null;
+		GameObject prefab		= null;
 		GameObject tempInstance = null;
 		// The store page is created before this page is gone only in the sense that Destroy takes
 		// effect at frame end.
-		instance	= Resources.Load("Prefabs/20_PowerUpPage") as GameObject;
-		tempInstance = (GameObject) GameObject.Instantiate(instance);
+		prefab	= Resources.Load("Prefabs/20_PowerUpPage") as GameObject;
+		tempInstance = (GameObject) GameObject.Instantiate(prefab);
 		tempInstance.name = "PurchasePage";
 		// SHOWPOS places the new page on screen.
 		tempInstance.transform.localPosition = CONTROLLER.SHOWPOS;

@@ -66,9 +66,8 @@ public class GameOverScreen : MonoBehaviour
         ContinueBtn.SetValueChangedDelegate(GameQuit);
 
         // The blocker is drawn at 70% opacity.
-        float alphaVal = 0.7f;
         Color col = Blocker.gameObject.renderer.material.color;
-        col.a = alphaVal;
+        col.a = 0.7f;
         Blocker.gameObject.renderer.material.color = col;
     }
 
@@ -562,7 +561,6 @@ public class GameOverScreen : MonoBehaviour
     /// </summary>
     int GetManOfTheMatch(int TeamID)
     {
-        bool isBest = true;
         int Index = -1;
         int TotalPlayer = CONTROLLER.TeamList[TeamID].PlayerList.Length;
         float point = 0, playerPoint = 0;
@@ -574,8 +572,7 @@ public class GameOverScreen : MonoBehaviour
             // player has been picked.
             if (playerPoint == point && playerPoint > 0)
             {
-                bool status = CompareBestPlayer(TeamID, i, Index);
-                if (status == isBest)
+                if (CompareBestPlayer(TeamID, i, Index))
                 {
                     Index = i;
                     point = playerPoint;
@@ -966,38 +963,38 @@ public class GameOverScreen : MonoBehaviour
     void PickSemiFinalist()
     {
         string TempArrayStr = CONTROLLER.QuaterFinalList;
-        string[] TempStr1 = TempArrayStr.Split('&');
+        string[] quarterFinalists = TempArrayStr.Split('&');
 
-        Array TempArray1 = new Array(), TempArray2 = new Array();
+        Array firstHalf = new Array(), secondHalf = new Array();
 
         int i, ID, TeamPosition = 0;
-        for (i = 0; i < TempStr1.Length / 2; i++)
+        for (i = 0; i < quarterFinalists.Length / 2; i++)
         {
             ID = i * 2;
-            TempArray1.Push(int.Parse(TempStr1[ID]));
-            TempArray2.Push(int.Parse(TempStr1[ID + 1]));
+            firstHalf.Push(int.Parse(quarterFinalists[ID]));
+            secondHalf.Push(int.Parse(quarterFinalists[ID + 1]));
         }
-        TempArray2.Reverse();
+        secondHalf.Reverse();
 
         Array UpdatedQuaterList = new Array();
         for (i = 0; i < 4; i++)
         {
             // Elements of the UnityScript Array are boxed ints, so object.Equals is used to
             // compare them by value with myTeamIndex.
-            if (object.Equals(TempArray1[i], CONTROLLER.myTeamIndex))
+            if (object.Equals(firstHalf[i], CONTROLLER.myTeamIndex))
             {
                 TeamPosition = i;
-                UpdatedQuaterList.Push(TempArray1[i]);
+                UpdatedQuaterList.Push(firstHalf[i]);
             }
-            else if (object.Equals(TempArray2[i], CONTROLLER.myTeamIndex))
+            else if (object.Equals(secondHalf[i], CONTROLLER.myTeamIndex))
             {
                 TeamPosition = i;
-                UpdatedQuaterList.Push(TempArray2[i]);
+                UpdatedQuaterList.Push(secondHalf[i]);
             }
             else
             {
-                if (Random.Range(0, 2) == 0) UpdatedQuaterList.Push(TempArray1[i]);
-                else UpdatedQuaterList.Push(TempArray2[i]);
+                if (Random.Range(0, 2) == 0) UpdatedQuaterList.Push(firstHalf[i]);
+                else UpdatedQuaterList.Push(secondHalf[i]);
             }
         }
 
@@ -1028,36 +1025,36 @@ public class GameOverScreen : MonoBehaviour
     void PickFinalist()
     {
         string TempArrayStr = CONTROLLER.SemiFinalList;
-        string[] TempStr1 = TempArrayStr.Split('&');
+        string[] semiFinalists = TempArrayStr.Split('&');
 
-        Array TempArray1 = new Array(), TempArray2 = new Array();
+        Array firstHalf = new Array(), secondHalf = new Array();
 
         int i, ID, TeamPosition = 0;
-        for (i = 0; i < TempStr1.Length / 2; i++)
+        for (i = 0; i < semiFinalists.Length / 2; i++)
         {
             ID = i * 2;
-            TempArray1.Push(int.Parse(TempStr1[ID]));
-            TempArray2.Push(int.Parse(TempStr1[ID + 1]));
+            firstHalf.Push(int.Parse(semiFinalists[ID]));
+            secondHalf.Push(int.Parse(semiFinalists[ID + 1]));
         }
-        TempArray2.Reverse();
+        secondHalf.Reverse();
 
         Array UpdatedQuaterList = new Array();
         for (i = 0; i < 2; i++)
         {
-            if (object.Equals(TempArray1[i], CONTROLLER.myTeamIndex))
+            if (object.Equals(firstHalf[i], CONTROLLER.myTeamIndex))
             {
                 TeamPosition = i;
-                UpdatedQuaterList.Push(TempArray1[i]);
+                UpdatedQuaterList.Push(firstHalf[i]);
             }
-            else if (object.Equals(TempArray2[i], CONTROLLER.myTeamIndex))
+            else if (object.Equals(secondHalf[i], CONTROLLER.myTeamIndex))
             {
                 TeamPosition = i;
-                UpdatedQuaterList.Push(TempArray2[i]);
+                UpdatedQuaterList.Push(secondHalf[i]);
             }
             else
             {
-                if (Random.Range(0, 2) == 0) UpdatedQuaterList.Push(TempArray1[i]);
-                else UpdatedQuaterList.Push(TempArray2[i]);
+                if (Random.Range(0, 2) == 0) UpdatedQuaterList.Push(firstHalf[i]);
+                else UpdatedQuaterList.Push(secondHalf[i]);
             }
         }
 
@@ -1108,8 +1105,7 @@ public class GameOverScreen : MonoBehaviour
     /// </summary>
     public virtual void Hide(bool status)
     {
-        bool booHelper = true;
-        if (status == booHelper) this.transform.localPosition = CONTROLLER.HIDEPOS;
+        if (status) this.transform.localPosition = CONTROLLER.HIDEPOS;
         else
         {
             GameModel.instance.UpdateAction(8);

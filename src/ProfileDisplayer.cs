@@ -145,7 +145,6 @@ public class ProfileDisplayer : MonoBehaviour
 		float topValue;
 		
 		
-		Vector3 Locationaltionz;
 		Vector3 position;
 		
 		if(StrikerProfileGO!=null)
@@ -168,9 +167,9 @@ public class ProfileDisplayer : MonoBehaviour
 			position.y = topValue;
 			StrikerProfileGO.transform.position = position;
 						
-			Locationaltionz = StrikerProfileGO.transform.position;
-			Locationaltionz.z = 0;
-			StrikerProfileGO.transform.position = Locationaltionz;
+			position = StrikerProfileGO.transform.position;
+			position.z = 0;
+			StrikerProfileGO.transform.position = position;
 
 		}
 		
@@ -190,9 +189,9 @@ public class ProfileDisplayer : MonoBehaviour
 			position.y = topValue;
 			NonStrikerProfileGO.transform.position = position;
 						
-			Locationaltionz = NonStrikerProfileGO.transform.position;
-			Locationaltionz.z = 0;
-			NonStrikerProfileGO.transform.position = Locationaltionz;
+			position = NonStrikerProfileGO.transform.position;
+			position.z = 0;
+			NonStrikerProfileGO.transform.position = position;
 
 		}
 		
@@ -214,9 +213,9 @@ public class ProfileDisplayer : MonoBehaviour
 			position.y = topValue;
 			BowlerProfileGO.transform.position = position;
 						
-			Locationaltionz = BowlerProfileGO.transform.position;
-			Locationaltionz.z = 0;
-			BowlerProfileGO.transform.position = Locationaltionz;
+			position = BowlerProfileGO.transform.position;
+			position.z = 0;
+			BowlerProfileGO.transform.position = position;
 
 		}
 		
@@ -245,13 +244,13 @@ public class ProfileDisplayer : MonoBehaviour
 			// The name must equal the fielder object's name, because PositionFielderProfile pairs
 			// tags with fielders by name.
 			tempGO.name = "Fielder"+FielderID;
-			string fd2 = tempGO.name;
+			string tagName = tempGO.name;
 			
-						GameObject ps2 = GameObject.Find( fd2+"/ProfileImage");
-						SpriteText lab2= GameObject.Find( fd2+"/ProfileName" ).GetComponent( "SpriteText" ) as SpriteText;
-						lab2.Text= fullName;
+						GameObject ps = GameObject.Find( tagName+"/ProfileImage");
+						SpriteText lab= GameObject.Find( tagName+"/ProfileName" ).GetComponent( "SpriteText" ) as SpriteText;
+						lab.Text= fullName;
 						
-						ps2.renderer.material.mainTexture = CONTROLLER.TeamList[CONTROLLER.BowlingTeamIndex].PlayerList[CONTROLLER.FielderArray[FielderID-1]].PlayerProfileImageTexture2D;
+						ps.renderer.material.mainTexture = CONTROLLER.TeamList[CONTROLLER.BowlingTeamIndex].PlayerList[CONTROLLER.FielderArray[FielderID-1]].PlayerProfileImageTexture2D;
 		
 	}
 	
@@ -293,8 +292,6 @@ public class ProfileDisplayer : MonoBehaviour
 	
 	public void PositionFielderProfile(GameObject fielderGO, GameObject Ref, GameObject fielderSkin)
 	{	
-		bool Activator = true;
-			
 		// Only tags whose name matches fielderGO.name are moved, so callers must pass the fielder
 		// object named FielderN.
 		for(int i=0;i<RemoveFielderProfileArray.length;i++)
@@ -307,19 +304,19 @@ public class ProfileDisplayer : MonoBehaviour
 			{
 				// The first enabled camera in this order wins. If none is enabled, ScreenPoint
 				// stays at zero.
-				if(mainCamera.enabled==Activator)
+				if(mainCamera.enabled)
 					ScreenPoint = RenderCamera.WorldToScreenPoint(mainCamera.WorldToScreenPoint(Ref.transform.position));
-				else if(leftSideCamera.enabled==Activator)
+				else if(leftSideCamera.enabled)
 					ScreenPoint = RenderCamera.WorldToScreenPoint(leftSideCamera.WorldToScreenPoint(Ref.transform.position));
-				else if(rightSideCamera.enabled==Activator)
+				else if(rightSideCamera.enabled)
 					ScreenPoint = RenderCamera.WorldToScreenPoint(rightSideCamera.WorldToScreenPoint(Ref.transform.position));
-				else if(closeUpCamera.enabled==Activator)
+				else if(closeUpCamera.enabled)
 					ScreenPoint = RenderCamera.WorldToScreenPoint(closeUpCamera.WorldToScreenPoint(Ref.transform.position));
-				else if(replayCamera.enabled==Activator)
+				else if(replayCamera.enabled)
 					ScreenPoint = RenderCamera.WorldToScreenPoint(replayCamera.WorldToScreenPoint(Ref.transform.position));
 						
 				Vector3 position;
-				if(fielderSkin.renderer.isVisible==Activator)
+				if(fielderSkin.renderer.isVisible)
 				{
 				
 					
@@ -338,19 +335,16 @@ public class ProfileDisplayer : MonoBehaviour
 					
 					// A depth of -i gives each fielder tag its own z value, so overlapping tags
 					// sort the same way every frame.
-					int Locationaltionz = -i;
-					
 					position = ov.transform.position;
-					position.z = Locationaltionz;
+					position.z = -i;
 					ov.transform.position = position;
 				}
 				else
 				{
 					// A tag whose player is off-screen is parked at x = -5000, outside any view,
 					// rather than deactivated. Its y and z keep their last values.
-					int LocationaltionXZ = -5000;
 					position = ov.transform.position;
-					position.x = LocationaltionXZ;
+					position.x = -5000;
 					ov.transform.position = position;
 					
 				}
@@ -361,26 +355,24 @@ public class ProfileDisplayer : MonoBehaviour
 	
 	public void PositionWicketKeeperProfile(GameObject keeperGO, GameObject keeperSkin)
 	{	
-		bool Activator = true;
-		
 		if(WicketKeeperProfileGO!=null)
 		{
 			Vector3 ScreenPoint = Vector3.zero;
 			Vector3 worldPosition = Vector3.zero;
 			
-			if(mainCamera.enabled==Activator)
+			if(mainCamera.enabled)
 				ScreenPoint = RenderCamera.WorldToScreenPoint(mainCamera.WorldToScreenPoint(keeperGO.transform.position));
-			else if(leftSideCamera.enabled==Activator)
+			else if(leftSideCamera.enabled)
 				ScreenPoint = RenderCamera.WorldToScreenPoint(leftSideCamera.WorldToScreenPoint(keeperGO.transform.position));
-			else if(rightSideCamera.enabled==Activator)
+			else if(rightSideCamera.enabled)
 				ScreenPoint = RenderCamera.WorldToScreenPoint(rightSideCamera.WorldToScreenPoint(keeperGO.transform.position));
-			else if(closeUpCamera.enabled==Activator)
+			else if(closeUpCamera.enabled)
 				ScreenPoint = RenderCamera.WorldToScreenPoint(closeUpCamera.WorldToScreenPoint(keeperGO.transform.position));
-			else if(replayCamera.enabled==Activator)
+			else if(replayCamera.enabled)
 				ScreenPoint = RenderCamera.WorldToScreenPoint(replayCamera.WorldToScreenPoint(keeperGO.transform.position));
 				
 			Vector3 position;
-			if(keeperSkin.renderer.isVisible==Activator)
+			if(keeperSkin.renderer.isVisible)
 			{
 				
 				worldPosition=RenderCamera.ScreenToWorldPoint(ScreenPoint);
@@ -396,17 +388,14 @@ public class ProfileDisplayer : MonoBehaviour
 				WicketKeeperProfileGO.transform.position = position;
 				
 				// The keeper tag uses a fixed depth of -2.
-				int Locationaltionz = -2;
-				
 				position = WicketKeeperProfileGO.transform.position;
-				position.z = Locationaltionz;
+				position.z = -2;
 				WicketKeeperProfileGO.transform.position = position;
 			}
 			else
 			{
-				int LocationaltionXZ = -5000;
 				position = WicketKeeperProfileGO.transform.position;
-				position.x = LocationaltionXZ;
+				position.x = -5000;
 				WicketKeeperProfileGO.transform.position = position;
 				
 			}
@@ -415,26 +404,24 @@ public class ProfileDisplayer : MonoBehaviour
 	
 	public void PositionBowlerProfile(GameObject bowlerGO, GameObject SkinGO)
 	{	
-		bool Activator = true;
-		
 		if(BowlerProfileGO!=null)
 		{
 			Vector3 ScreenPoint = Vector3.zero;
 			Vector3 worldPosition = Vector3.zero;
 			
-			if(mainCamera.enabled==Activator)
+			if(mainCamera.enabled)
 				ScreenPoint = RenderCamera.WorldToScreenPoint(mainCamera.WorldToScreenPoint(bowlerGO.transform.position));
-			else if(leftSideCamera.enabled==Activator)
+			else if(leftSideCamera.enabled)
 				ScreenPoint = RenderCamera.WorldToScreenPoint(leftSideCamera.WorldToScreenPoint(bowlerGO.transform.position));
-			else if(rightSideCamera.enabled==Activator)
+			else if(rightSideCamera.enabled)
 				ScreenPoint = RenderCamera.WorldToScreenPoint(rightSideCamera.WorldToScreenPoint(bowlerGO.transform.position));
-			else if(closeUpCamera.enabled==Activator)
+			else if(closeUpCamera.enabled)
 				ScreenPoint = RenderCamera.WorldToScreenPoint(closeUpCamera.WorldToScreenPoint(bowlerGO.transform.position));
-			else if(replayCamera.enabled==Activator)
+			else if(replayCamera.enabled)
 				ScreenPoint = RenderCamera.WorldToScreenPoint(replayCamera.WorldToScreenPoint(bowlerGO.transform.position));
 				
 			Vector3 position;
-			if(SkinGO.renderer.isVisible==Activator)
+			if(SkinGO.renderer.isVisible)
 			{
 				
 				worldPosition=RenderCamera.ScreenToWorldPoint(ScreenPoint);
@@ -449,17 +436,14 @@ public class ProfileDisplayer : MonoBehaviour
 				position.y = topValue;
 				BowlerProfileGO.transform.position = position;
 				
-				int Locationaltionz = -2;
-				
 				position = BowlerProfileGO.transform.position;
-				position.z = Locationaltionz;
+				position.z = -2;
 				BowlerProfileGO.transform.position = position;
 			}
 			else
 			{
-				int LocationaltionXZ = -5000;
 				position = BowlerProfileGO.transform.position;
-				position.x = LocationaltionXZ;
+				position.x = -5000;
 				BowlerProfileGO.transform.position = position;
 				
 			}
@@ -467,21 +451,19 @@ public class ProfileDisplayer : MonoBehaviour
 	}
 	
 	
-	public void ActivateCamera(bool @bool)
+	public void ActivateCamera(bool enable)
 	{
-		bool Activator = true;
-		
 		// The render camera is enabled only when it is requested, profiles are allowed, and the
 		// store is facebook.
-		if( @bool==Activator && CONTROLLER.canShowProfiler==true && CONTROLLER.STORE=="facebook")
+		if( enable && CONTROLLER.canShowProfiler==true && CONTROLLER.STORE=="facebook")
 			RenderCamera.enabled = true;
 		else
 			RenderCamera.enabled = false;
 	}
 	
-	public void ScreenSizeChanged(bool @bool)
+	public void ScreenSizeChanged(bool fullScreen)
 	{
-		if(@bool==false)
+		if(!fullScreen)
 			RenderCamera.orthographicSize = Screen.height/2;
 		else
 			RenderCamera.orthographicSize = Screen.height/2;

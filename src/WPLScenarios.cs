@@ -52,21 +52,21 @@ public class WPLFinal : MonoBehaviour
 
     public void MenuSelected(IUIObject Control)
     {
-        UIButton uIButton = Control as UIButton;
-        if (uIButton.Data == null)
+        UIButton button = Control as UIButton;
+        if (button.Data == null)
         {
             return;
         }
         HideMe();
         // Button data 0 is Back and 1 is Continue; buttons with null data are ignored.
-        if (object.Equals(uIButton.Data, 0))
+        if (object.Equals(button.Data, 0))
         {
             if (CONTROLLER.STORE == "facebook")
             {
-                GameObject gameObject = (GameObject)Resources.Load("Prefabs/11_Settings");
-                GameObject gameObject2 = (GameObject)GameObject.Instantiate(gameObject);
-                gameObject2.name = "11_Settings";
-                gameObject2.transform.localPosition = new Vector3(0f, 0f, 1f);
+                GameObject prefab = (GameObject)Resources.Load("Prefabs/11_Settings");
+                GameObject settings = (GameObject)GameObject.Instantiate(prefab);
+                settings.name = "11_Settings";
+                settings.transform.localPosition = new Vector3(0f, 0f, 1f);
             }
             else
             {
@@ -84,7 +84,7 @@ public class WPLFinal : MonoBehaviour
                 TournamentMenu.instance.ShowMe();
             }
         }
-        else if (object.Equals(uIButton.Data, 1))
+        else if (object.Equals(button.Data, 1))
         {
             // A non-empty autosave means a match is still in progress, so the player is asked
             // about it before a new match starts.
@@ -102,10 +102,10 @@ public class WPLFinal : MonoBehaviour
 
     public void ShowSaveGamePopup()
     {
-        GameObject gameObject = (GameObject)Resources.Load("Prefabs/GameQuitConfirm");
-        GameObject gameObject2 = (GameObject)GameObject.Instantiate(gameObject);
-        gameObject2.name = "SaveGamePopup";
-        gameObject2.transform.localPosition = new Vector3(0f, 0f, 1f);
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/GameQuitConfirm");
+        GameObject popup = (GameObject)GameObject.Instantiate(prefab);
+        popup.name = "SaveGamePopup";
+        popup.transform.localPosition = new Vector3(0f, 0f, 1f);
         if (QuitConfirm.instance != null)
         {
             QuitConfirm.instance.calledFrom = "WPLFinal";
@@ -171,8 +171,7 @@ public class WPLFinal : MonoBehaviour
 
     public void BackKeySelected()
     {
-        bool flag = true;
-        if (BackKeyEnable == flag)
+        if (BackKeyEnable)
         {
             // The hardware back key acts as the Back button (data 0), and only while this screen
             // is shown.
@@ -182,8 +181,7 @@ public class WPLFinal : MonoBehaviour
 
     public void KeySSelected()
     {
-        bool flag = true;
-        if (ContinueKeyEnable == flag)
+        if (ContinueKeyEnable)
         {
             // The S key acts as Continue (data 1), only while this screen is shown.
             MenuSelected(MenuBtns[1]);
@@ -252,21 +250,21 @@ public class WPLLeaguePage : MonoBehaviour
 
     public void MenuSelected(IUIObject Control)
     {
-        UIButton uIButton = Control as UIButton;
-        if (uIButton.Data == null)
+        UIButton button = Control as UIButton;
+        if (button.Data == null)
         {
             return;
         }
         string text = string.Empty;
         HideMe();
-        if (object.Equals(uIButton.Data, 0))
+        if (object.Equals(button.Data, 0))
         {
             if (CONTROLLER.STORE == "facebook")
             {
-                GameObject gameObject = (GameObject)Resources.Load("Prefabs/11_Settings");
-                GameObject gameObject2 = (GameObject)GameObject.Instantiate(gameObject);
-                gameObject2.name = "11_Settings";
-                gameObject2.transform.localPosition = new Vector3(0f, 0f, 1f);
+                GameObject prefab = (GameObject)Resources.Load("Prefabs/11_Settings");
+                GameObject page = (GameObject)GameObject.Instantiate(prefab);
+                page.name = "11_Settings";
+                page.transform.localPosition = new Vector3(0f, 0f, 1f);
             }
             else
             {
@@ -307,7 +305,7 @@ public class WPLLeaguePage : MonoBehaviour
                 }
             }
         }
-        else if (object.Equals(uIButton.Data, 1))
+        else if (object.Equals(button.Data, 1))
         {
             text = AutoSave.ReadFile();
             if (text != string.Empty && text != null)
@@ -319,7 +317,7 @@ public class WPLLeaguePage : MonoBehaviour
                 CheckForTeam();
             }
         }
-        else if (object.Equals(uIButton.Data, 2))
+        else if (object.Equals(button.Data, 2))
         {
             // Button data 2 opens the points table.
             PointsTable.instance.ShowMe();
@@ -328,10 +326,10 @@ public class WPLLeaguePage : MonoBehaviour
 
     public void ShowSaveGamePopup()
     {
-        GameObject gameObject = (GameObject)Resources.Load("Prefabs/GameQuitConfirm");
-        GameObject gameObject2 = (GameObject)GameObject.Instantiate(gameObject);
-        gameObject2.name = "SaveGamePopup";
-        gameObject2.transform.localPosition = new Vector3(0f, 0f, 1f);
+        GameObject prefab = (GameObject)Resources.Load("Prefabs/GameQuitConfirm");
+        GameObject popup = (GameObject)GameObject.Instantiate(prefab);
+        popup.name = "SaveGamePopup";
+        popup.transform.localPosition = new Vector3(0f, 0f, 1f);
         if (QuitConfirm.instance != null)
         {
             QuitConfirm.instance.calledFrom = "WPLLeaguePage";
@@ -340,9 +338,9 @@ public class WPLLeaguePage : MonoBehaviour
 
     public void UIScrollerSnapped(IUIObject Control)
     {
-        UIListItemContainer uIListItemContainer = LeagueScroller.SnappedItem as UIListItemContainer;
+        UIListItemContainer snappedItem = LeagueScroller.SnappedItem as UIListItemContainer;
         // Keeps the page dots in step with the page the scroller snaps to.
-        CurrentItemSnapped = uIListItemContainer.Index;
+        CurrentItemSnapped = snappedItem.Index;
         Dots[CurrentItemSnapped].Value = true;
     }
 
@@ -354,17 +352,16 @@ public class WPLLeaguePage : MonoBehaviour
         }
         string text = null;
         string[] array = new string[2];
-        int num = default(int);
-        int num2 = default(int);
-        string text2 = null;
+        int teamA = default(int);
+        int teamB = default(int);
+        string label = null;
         // storedLeagueResult holds one result string per league match, separated by '&'; index j
         // matches WPLLeagueMatches[j], so played matches show their stored result instead of the
         // fixture.
-        string[] array2 = CONTROLLER.storedLeagueResult.Split("&"[0]);
+        string[] results = CONTROLLER.storedLeagueResult.Split("&"[0]);
         // Each scroller page shows 12 matches. With GroupMatchID 25, 25 / 12 = 2, so the scroller
         // opens on page 2 (matches 24 to 35) and that page's highlight is moved.
-        int num3 = 12;
-        CurrentItemSnapped = CONTROLLER.GroupMatchID / num3;
+        CurrentItemSnapped = CONTROLLER.GroupMatchID / 12;
         LeagueScroller.ScrollToItem(CurrentItemSnapped, 0f);
         // Every highlight starts pushed to z = -10; only the one on the page of the next match is
         // brought back to z = 0 below, so at most one highlight shows.
@@ -380,16 +377,16 @@ public class WPLLeaguePage : MonoBehaviour
             // Fixtures are "aXb", where a and b are positions in WPLTeamList, not TeamList
             // indices; they are mapped through WPLTeamList before being used as TeamList indices.
             array = text.Split("X"[0]);
-            num = int.Parse(array[0]);
-            num2 = int.Parse(array[1]);
-            num = CONTROLLER.WPLTeamList[num];
-            num2 = CONTROLLER.WPLTeamList[num2];
+            teamA = int.Parse(array[0]);
+            teamB = int.Parse(array[1]);
+            teamA = CONTROLLER.WPLTeamList[teamA];
+            teamB = CONTROLLER.WPLTeamList[teamB];
             // Matches before GroupMatchID are already played and are shrunk to 0.9 to set them
             // apart from upcoming fixtures.
             if (j < CONTROLLER.GroupMatchID)
             {
                 LeagueMatches[j].gameObject.transform.localScale = new Vector3(0.9f, 0.9f, 1f);
-                LeagueMatches[j].Text = array2[j];
+                LeagueMatches[j].Text = results[j];
                 continue;
             }
             if (j >= CONTROLLER.GroupMatchID)
@@ -399,8 +396,8 @@ public class WPLLeaguePage : MonoBehaviour
                 // on both.
                 if (j == CONTROLLER.GroupMatchID)
                 {
-                    CONTROLLER.WPLTeamIndexA = num;
-                    CONTROLLER.WPLTeamIndexB = num2;
+                    CONTROLLER.WPLTeamIndexA = teamA;
+                    CONTROLLER.WPLTeamIndexB = teamB;
                     CONTROLLER.WPLPlayingTeamA = int.Parse(array[0]);
                     CONTROLLER.WPLPlayingTeamB = int.Parse(array[1]);
                     Vector3 localPosition = HighlightBtn[CurrentItemSnapped].transform.localPosition;
@@ -408,26 +405,25 @@ public class WPLLeaguePage : MonoBehaviour
                     // label on the same page.
                     localPosition.x = LeagueMatches[j].gameObject.transform.localPosition.x - 17f;
                     HighlightBtn[CurrentItemSnapped].transform.localPosition = localPosition;
-                    Vector3 localPosition2 = HighlightBtn[CurrentItemSnapped].transform.localPosition;
-                    localPosition2.y = LeagueMatches[j].gameObject.transform.localPosition.y - 3f;
-                    HighlightBtn[CurrentItemSnapped].transform.localPosition = localPosition2;
-                    Vector3 localPosition3 = HighlightBtn[CurrentItemSnapped].transform.localPosition;
-                    localPosition3.z = 0f;
-                    HighlightBtn[CurrentItemSnapped].transform.localPosition = localPosition3;
+                    localPosition = HighlightBtn[CurrentItemSnapped].transform.localPosition;
+                    localPosition.y = LeagueMatches[j].gameObject.transform.localPosition.y - 3f;
+                    HighlightBtn[CurrentItemSnapped].transform.localPosition = localPosition;
+                    localPosition = HighlightBtn[CurrentItemSnapped].transform.localPosition;
+                    localPosition.z = 0f;
+                    HighlightBtn[CurrentItemSnapped].transform.localPosition = localPosition;
                 }
                 // The player's own team is written in yellow, the other team in white, with "Vs"
                 // in cyan.
-                text2 = ((num != CONTROLLER.WPLMyTeamIndex) ? (new Color(1f, 1f, 1f) + CONTROLLER.TeamList[num].teamName) : (new Color(1f, 1f, 0f) + CONTROLLER.TeamList[num].teamName));
-                text2 += new Color(0f, 1f, 1f) + "   Vs   ";
-                text2 = ((num2 != CONTROLLER.WPLMyTeamIndex) ? (text2 + (new Color(1f, 1f, 1f) + CONTROLLER.TeamList[num2].teamName)) : (text2 + (new Color(1f, 1f, 0f) + CONTROLLER.TeamList[num2].teamName)));
-                LeagueMatches[j].Text = text2;
+                label = ((teamA != CONTROLLER.WPLMyTeamIndex) ? (new Color(1f, 1f, 1f) + CONTROLLER.TeamList[teamA].teamName) : (new Color(1f, 1f, 0f) + CONTROLLER.TeamList[teamA].teamName));
+                label += new Color(0f, 1f, 1f) + "   Vs   ";
+                label = ((teamB != CONTROLLER.WPLMyTeamIndex) ? (label + (new Color(1f, 1f, 1f) + CONTROLLER.TeamList[teamB].teamName)) : (label + (new Color(1f, 1f, 0f) + CONTROLLER.TeamList[teamB].teamName)));
+                LeagueMatches[j].Text = label;
             }
         }
     }
 
     public void CheckForTeam()
     {
-        bool flag = true;
         // While GroupMatchID is below the number of league labels, there are league matches left;
         // once it reaches that count, the league is over and the play-off setup below runs.
         if (CONTROLLER.GroupMatchID < LeagueMatches.Length)
@@ -463,49 +459,48 @@ public class WPLLeaguePage : MonoBehaviour
             {
                 CONTROLLER.PowerUpPoints += 200;
                 SavePlayerPrefs.SetPowerUpPoints();
-                userQualified = flag;
+                userQualified = true;
                 break;
             }
         }
         CONTROLLER.TournamentStage = 1;
-        string text = string.Empty;
+        string qualifier1 = string.Empty;
         // Play-off record: first vs second (Qualifier 1), third vs fourth (Eliminator), then an
         // empty slot for Qualifier 2, each as "teamA&teamB&-1&" with -1 for a winner not yet
         // decided. Team values are TeamList indices taken from WPLTeamList.
-        text += CONTROLLER.WPLTeamList[CONTROLLER.SortedPointsTable[0]];
-        text = text + "&" + CONTROLLER.WPLTeamList[CONTROLLER.SortedPointsTable[1]];
-        text = text + "&" + "-1";
-        text = text + "&" + string.Empty;
-        string text2 = string.Empty;
-        text2 += CONTROLLER.WPLTeamList[CONTROLLER.SortedPointsTable[2]];
-        text2 = text2 + "&" + CONTROLLER.WPLTeamList[CONTROLLER.SortedPointsTable[3]];
-        text2 = text2 + "&" + "-1";
-        text2 = text2 + "&" + string.Empty;
-        string text3 = "-1";
-        text3 = text3 + "&" + "-1";
-        text3 = text3 + "&" + "-1";
-        text3 = text3 + "&" + string.Empty;
+        qualifier1 += CONTROLLER.WPLTeamList[CONTROLLER.SortedPointsTable[0]];
+        qualifier1 = qualifier1 + "&" + CONTROLLER.WPLTeamList[CONTROLLER.SortedPointsTable[1]];
+        qualifier1 = qualifier1 + "&" + "-1";
+        qualifier1 = qualifier1 + "&" + string.Empty;
+        string eliminator = string.Empty;
+        eliminator += CONTROLLER.WPLTeamList[CONTROLLER.SortedPointsTable[2]];
+        eliminator = eliminator + "&" + CONTROLLER.WPLTeamList[CONTROLLER.SortedPointsTable[3]];
+        eliminator = eliminator + "&" + "-1";
+        eliminator = eliminator + "&" + string.Empty;
+        string qualifier2 = "-1";
+        qualifier2 = qualifier2 + "&" + "-1";
+        qualifier2 = qualifier2 + "&" + "-1";
+        qualifier2 = qualifier2 + "&" + string.Empty;
         // Saved form is "stage|Q1|Elim|Q2", e.g. "1|3&7&-1&|2&5&-1&|-1&-1&-1&". PlayOffMode below
         // keeps the same record without the leading stage.
-        string newValue = string.Empty + CONTROLLER.TournamentStage + "|" + text + "|" + text2 + "|" + text3;
+        string newValue = string.Empty + CONTROLLER.TournamentStage + "|" + qualifier1 + "|" + eliminator + "|" + qualifier2;
         // The reward popup shows only when the player's team qualified; the play-off screen opens
         // in every case.
-        if (userQualified == flag)
+        if (userQualified)
         {
             UserStarCaps.inMatchCaps = 2;
             CONTROLLER.PopupText = "Congratulations! For Entering into Play-offs, you earn " + 200 + " points and " + 2 + " caps.";
-            GameObject gameObject = Resources.Load("Prefabs/22_PopupHolder") as GameObject;
-            GameObject gameObject2 = (GameObject)GameObject.Instantiate(gameObject);
-            gameObject2.name = "PopupHolder";
-            gameObject2.transform.localPosition = CONTROLLER.SHOWPOS;
+            GameObject prefab = Resources.Load("Prefabs/22_PopupHolder") as GameObject;
+            GameObject popup = (GameObject)GameObject.Instantiate(prefab);
+            popup.name = "PopupHolder";
+            popup.transform.localPosition = CONTROLLER.SHOWPOS;
             // z = 0.5 puts the popup in front of the screens at the show position.
-            float z = 0.5f;
-            Vector3 localPosition = gameObject2.transform.localPosition;
-            localPosition.z = z;
-            gameObject2.transform.localPosition = localPosition;
+            Vector3 localPosition = popup.transform.localPosition;
+            localPosition.z = 0.5f;
+            popup.transform.localPosition = localPosition;
         }
         CONTROLLER.TournamentStage = 1;
-        CONTROLLER.PlayOffMode = text + "|" + text2 + "|" + text3;
+        CONTROLLER.PlayOffMode = qualifier1 + "|" + eliminator + "|" + qualifier2;
         // On the "facebook" store, progress is sent online rather than kept in PlayerPrefs.
         if (CONTROLLER.STORE == "facebook")
         {
@@ -520,8 +515,7 @@ public class WPLLeaguePage : MonoBehaviour
 
     public void BackKeySelected()
     {
-        bool flag = true;
-        if (BackKeyEnable == flag)
+        if (BackKeyEnable)
         {
             MenuSelected(MenuBtns[0]);
         }
@@ -529,8 +523,7 @@ public class WPLLeaguePage : MonoBehaviour
 
     public void KeySSelected()
     {
-        bool flag = true;
-        if (ContinueKeyEnable == flag)
+        if (ContinueKeyEnable)
         {
             MenuSelected(MenuBtns[1]);
         }
@@ -677,11 +670,11 @@ public class WPLLeagueRound : MonoBehaviour
 
     public void MenuSelected(IUIObject Control)
     {
-        UIButton uIButton = Control as UIButton;
-        if (uIButton != null)
+        UIButton button = Control as UIButton;
+        if (button != null)
         {
             HideMe();
-            if (object.Equals(uIButton.Data, 0))
+            if (object.Equals(button.Data, 0))
             {
                 // Back restores the screen for the current stage directly (0 league, 1 play-off, 2
                 // final) instead of calling its ShowMe, so that screen's data is not rebuilt.
@@ -709,8 +702,8 @@ public class WPLLeagueRound : MonoBehaviour
 
     public void AutoGenerateGame(IUIObject Control)
     {
-        UIButton uIButton = Control as UIButton;
-        if (uIButton != null)
+        UIButton button = Control as UIButton;
+        if (button != null)
         {
             HideMe();
             AutoGenerate.instance.ShowMe();
@@ -719,16 +712,15 @@ public class WPLLeagueRound : MonoBehaviour
 
     public void ParticipateGame(IUIObject Control)
     {
-        bool flag = true;
-        UIRadioBtn uIRadioBtn = Control as UIRadioBtn;
-        if (!(uIRadioBtn != null) || canToggle != flag)
+        UIRadioBtn radioBtn = Control as UIRadioBtn;
+        if (!(radioBtn != null) || !canToggle)
         {
             return;
         }
         HideMe();
         // The chosen radio button decides which side the player controls; the other team becomes
         // the opponent.
-        if (TeamABtn.Value == flag)
+        if (TeamABtn.Value)
         {
             CONTROLLER.myTeamIndex = CONTROLLER.WPLTeamIndexA;
             CONTROLLER.opponentTeamIndex = CONTROLLER.WPLTeamIndexB;
@@ -743,8 +735,7 @@ public class WPLLeagueRound : MonoBehaviour
 
     public void BackKeySelected()
     {
-        bool flag = true;
-        if (BackKeyEnable == flag)
+        if (BackKeyEnable)
         {
             MenuSelected(MenuBtns[0]);
         }

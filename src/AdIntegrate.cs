@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class AdIntegrate : MonoBehaviour
@@ -25,14 +24,13 @@ public class AdIntegrate : MonoBehaviour
 		CONTROLLER.adType = "admob";
 		// Screens 700 pixels or taller count as tablets; this picks the Samsung banner layout in
 		// CreateSamsungAdhub.
-		bool flag1 = Screen.height >= 700;
-		if (flag1) _deviceType = "tablet";
+		if (Screen.height >= 700) _deviceType = "tablet";
 		else _deviceType = "phone";
 		// Loads the FocusChecker prefab from Resources and names the clone, so a missing prefab
 		// breaks startup here.
-		GameObject obj1 = Resources.Load(string.@Concat("Prefabs", "/", "FocusChecker")) as GameObject;
-		GameObject obj2 = (GameObject)Instantiate(obj1);
-		obj2.name = "FocusChecker";
+		GameObject prefab = Resources.Load("Prefabs/FocusChecker") as GameObject;
+		GameObject focusChecker = (GameObject)Instantiate(prefab);
+		focusChecker.name = "FocusChecker";
 		// Keeps the static instance alive across scene loads so ad calls from other scenes still
 		// reach it.
 		DontDestroyOnLoad(this);
@@ -49,26 +47,21 @@ public class AdIntegrate : MonoBehaviour
 	/// </summary>
 	protected void OnApplicationPause(bool focusStatus)
 	{
-		bool flag1 = !focusStatus;
-		if (flag1 && Application.loadedLevelName != "Preloader") InitAdIntegrate();
+		if (!focusStatus && Application.loadedLevelName != "Preloader") InitAdIntegrate();
 	}
 
 	public void InitAdIntegrate()
 	{
-		bool flag = true;
 		// Ads are set up only in the free edition, when no ad has been received yet and the
 		// network is reachable.
-		bool flag1 = CONTROLLER.isFreeVersion == flag && !CONTROLLER.receivedAdEvent && Application.internetReachability != NetworkReachability.NotReachable;
-		if (flag1)
+		if (CONTROLLER.isFreeVersion && !CONTROLLER.receivedAdEvent && Application.internetReachability != NetworkReachability.NotReachable)
 		{
 			// Samsung builds use AdHub and every other store uses AdMob; exactly one of the two
 			// networks is set up.
-			bool flag2 = CONTROLLER.STORE != "samsung";
-			if (flag2) CreateAdMobAds();
+			if (CONTROLLER.STORE != "samsung") CreateAdMobAds();
 			else
 			{
-				bool flag3 = CONTROLLER.STORE == "samsung";
-				if (flag3) CreateSamsungAdhub();
+				if (CONTROLLER.STORE == "samsung") CreateSamsungAdhub();
 			}
 		}
 	}
@@ -99,12 +92,10 @@ public class AdIntegrate : MonoBehaviour
 
 	public void CreateSamsungAdhub()
 	{
-		bool flag1 = CONTROLLER.STORE == "samsung";
-		if (flag1)
+		if (CONTROLLER.STORE == "samsung")
 		{
-			bool flag2 = _deviceType == "tablet";
 			// The only difference between tablet and phone is the fifth argument, 3 versus 0.
-			if (flag2) AdHubSamsung.initAdHub("ADHUB_BANNER_ID", "ADHUB_INTERSTITIAL_ID", string.Empty, 1, 3, false);
+			if (_deviceType == "tablet") AdHubSamsung.initAdHub("ADHUB_BANNER_ID", "ADHUB_INTERSTITIAL_ID", string.Empty, 1, 3, false);
 			else AdHubSamsung.initAdHub("ADHUB_BANNER_ID", "ADHUB_INTERSTITIAL_ID", string.Empty, 1, 0, false);
 
 			AdHubSamsung.showBannerAd(true);
@@ -113,39 +104,31 @@ public class AdIntegrate : MonoBehaviour
 
 	public void HideAd()
 	{
-		bool flag1 = CONTROLLER.STORE == "samsung";
-		if (flag1) AdHubSamsung.showBannerAd(false);
+		if (CONTROLLER.STORE == "samsung") AdHubSamsung.showBannerAd(false);
 		else AdMobAndroid.hideBanner(true);
 	}
 
 	public void ShowAd()
 	{
-		bool flag1 = CONTROLLER.STORE == "samsung";
-		if (flag1) AdHubSamsung.showBannerAd(true);
+		if (CONTROLLER.STORE == "samsung") AdHubSamsung.showBannerAd(true);
 		else AdMobAndroid.hideBanner(false);
 	}
 
 	public void RequestInterestialAd()
 	{
-		bool flag = true;
-		bool flag1 = CONTROLLER.isFreeVersion == flag && CONTROLLER.STORE != "samsung";
 		// Samsung interstitials are not requested ahead; ShowInterestialAd shows them directly.
-		if (flag1) AdMobAndroid.requestInterstital(adMob_PublisherID);
+		if (CONTROLLER.isFreeVersion && CONTROLLER.STORE != "samsung") AdMobAndroid.requestInterstital(adMob_PublisherID);
 	}
 
 	public void ShowInterestialAd()
 	{
-		bool flag = true;
-		bool flag1 = CONTROLLER.isFreeVersion == flag;
-		if (flag1)
+		if (CONTROLLER.isFreeVersion)
 		{
-			bool flag2 = CONTROLLER.STORE != "samsung";
-			if (flag2)
+			if (CONTROLLER.STORE != "samsung")
 			{
 				// AdMob shows an interstitial only if one has already loaded; otherwise nothing
 				// happens.
-				bool flag3 = AdMobAndroid.isInterstitalReady() == flag;
-				if (flag3) AdMobAndroid.displayInterstital();
+				if (AdMobAndroid.isInterstitalReady()) AdMobAndroid.displayInterstital();
 			}
 			else if (CONTROLLER.STORE == "samsung") AdHubSamsung.showInterstitialAd(true);
 		}
@@ -163,7 +146,7 @@ public class AdIntegrate : MonoBehaviour
 
 	public void interstitialFailedToReceiveAdEvent(string _error)
 	{
-		Debug.Log(RuntimeServices.op_Addition("interstitialFailedToReceiveAdEvent = ", _error));
+		Debug.Log("interstitialFailedToReceiveAdEvent = " + _error);
 	}
 
 	public void interstitialLeavingApplicationEvent()

@@ -15,9 +15,8 @@ public class ChallengePopup : MonoBehaviour
     {
         instance = this;
         // Dims the screen behind the dialog to 90% opacity.
-        float alpha = 0.9f;
         var color = blocker.gameObject.renderer.material.color;
-        color.a = alpha;
+        color.a = 0.9f;
         blocker.gameObject.renderer.material.color = color;
     }
 
@@ -68,21 +67,18 @@ public class ChallengePopup : MonoBehaviour
     }
     void ShowPreloadScreen ()
     {
-        GameObject player=(GameObject) Resources.Load ("Prefabs/19_Preload");
-        GameObject j = (GameObject )Instantiate (player);
-        j.name ="19_Preload";
-        int x =0;
-        Vector3 position = j.transform.localPosition;
-        position.x = x;
-        j.transform.localPosition = position;
-        int y = 0;
-        position = j.transform.localPosition;
-        position.y = y;
-        j.transform.localPosition = position;
+        GameObject prefab=(GameObject) Resources.Load ("Prefabs/19_Preload");
+        GameObject preload = (GameObject )Instantiate (prefab);
+        preload.name ="19_Preload";
+        Vector3 position = preload.transform.localPosition;
+        position.x = 0;
+        preload.transform.localPosition = position;
+        position = preload.transform.localPosition;
+        position.y = 0;
+        preload.transform.localPosition = position;
         // The preload screen sits at the origin with z 0.5.
-        float z = 0.5f;
-        position = j.transform.localPosition;
-        position.z = z;
-        j.transform.localPosition = position;
+        position = preload.transform.localPosition;
+        position.z = 0.5f;
+        preload.transform.localPosition = position;
     }
 }

@@ -29,8 +29,7 @@ public class Final : MonoBehaviour
 
 	public virtual void ShowMe()	
 	{
-		Final obj = this;
-		obj.SetFinalPage();
+		SetFinalPage();
 		if(GoogleAnalyticsBinder.instance!=null) GoogleAnalyticsBinder.instance.PostEvent("Tournament_final");	
 		
 		ContinueKeyEnable = true;
@@ -57,11 +56,10 @@ public class Final : MonoBehaviour
 		{
 			// Flags are display only, so their input is disabled.
 			TeamFlag[i].controlIsEnabled = false;
-			int j = int.Parse(finalTeams[i]);
+			int teamId = int.Parse(finalTeams[i]);
 			// The flag toggle needs a state named "State <team id>" for every team.
-			string k = "State " + j;
-			TeamFlag[i].SetToggleState(k);			
-			TeamName[i].Text = CONTROLLER.TeamList[j].teamName.ToUpper();
+			TeamFlag[i].SetToggleState("State " + teamId);			
+			TeamName[i].Text = CONTROLLER.TeamList[teamId].teamName.ToUpper();
 		}
 		// myTeamPosition and oppTeamPosition are slots within FinalList, not team ids; the parsed
 		// ids become the teams for the match.
@@ -85,14 +83,11 @@ public class Final : MonoBehaviour
 			{
 				if(CONTROLLER.STORE == "facebook")
 				{
-					GameObject CP = (GameObject)Resources.Load("Prefabs/11_Settings");	
-					GameObject _CP = (GameObject)Instantiate(CP); _CP.name = "11_Settings";
-					int localX = 0;
-					_CP.transform.localPosition = new Vector3(localX,_CP.transform.localPosition.y,_CP.transform.localPosition.z);
-					int localY = 0;
-					_CP.transform.localPosition = new Vector3(_CP.transform.localPosition.x,localY,_CP.transform.localPosition.z);
-					int localZ = 1;
-					_CP.transform.localPosition = new Vector3(_CP.transform.localPosition.x,_CP.transform.localPosition.y,localZ);
+					GameObject prefab = (GameObject)Resources.Load("Prefabs/11_Settings");	
+					GameObject settings = (GameObject)Instantiate(prefab); settings.name = "11_Settings";
+					settings.transform.localPosition = new Vector3(0,settings.transform.localPosition.y,settings.transform.localPosition.z);
+					settings.transform.localPosition = new Vector3(settings.transform.localPosition.x,0,settings.transform.localPosition.z);
+					settings.transform.localPosition = new Vector3(settings.transform.localPosition.x,settings.transform.localPosition.y,1);
 				}
 				else
 				{
@@ -111,8 +106,7 @@ public class Final : MonoBehaviour
 	
 	public virtual void KeySSelected() 
 	{ 
-		bool  YES = true;
-		if(ContinueKeyEnable == YES) MenuSelected(MenuBtns[1]); 
+		if(ContinueKeyEnable) MenuSelected(MenuBtns[1]); 
 	}
 	/// <summary>
 	/// Unlike continue, back is not gated here: LoadPlayerPrefs calls it only while BackKeyEnable

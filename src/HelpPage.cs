@@ -26,19 +26,16 @@ public class HelpPage : MonoBehaviour
 		// The feedback button gets no Data and no click sound, unlike the menu buttons.
 		feedbackBtn.SetValueChangedDelegate(sendFeedback);
 		
-		int XX = 0;
-		
-		for(XX=0; XX < MenuBtns.Length; XX++)
+		for(int i=0; i < MenuBtns.Length; i++)
 		{
-			MenuBtns[XX].Data = XX;
-			MenuBtns[XX].SetValueChangedDelegate(MenuSelected);
+			MenuBtns[i].Data = i;
+			MenuBtns[i].SetValueChangedDelegate(MenuSelected);
 			if(ButtonSource.instance != null)
-				MenuBtns[XX].soundOnClick = ButtonSource.instance.audioSource;
+				MenuBtns[i].soundOnClick = ButtonSource.instance.audioSource;
 		}
 		
-	 	float _A = 0.7f;
 		Color temp = this.Blocker.gameObject.renderer.material.color;
-		temp.a = _A;
+		temp.a = 0.7f;
 		this.Blocker.gameObject.renderer.material.color = temp;
 		
 	}
@@ -106,24 +103,21 @@ public class HelpPage : MonoBehaviour
 					instControlPageObj = Resources.Load("Prefabs/13_MouseControls") as GameObject;
 				}
 				
-				instControlPage = Instantiate(instControlPageObj as GameObject) as GameObject;
+				instControlPage = Instantiate(instControlPageObj) as GameObject;
 				
 				// The name must match the one SwapControls uses for every layout page.
 				instControlPage.name = "13_Controls";
 				
-				int xx = 0; 
 	        	Vector3 temp = instControlPage.transform.localPosition;
-				temp.x = xx;
+				temp.x = 0;
 				instControlPage.transform.localPosition = temp;
 				
-				int yy = 0; 
 	        	Vector3 temp2 = instControlPage.transform.localPosition;
-				temp2.y = yy;
+				temp2.y = 0;
 				instControlPage.transform.localPosition = temp2;
 				
-				int zz = 1; 
 	        	Vector3 temp3 = instControlPage.transform.localPosition;
-				temp3.z = zz;
+				temp3.z = 1;
 				instControlPage.transform.localPosition = temp3;
 			}
 			else if (object.Equals(control.Data, 2))
@@ -133,22 +127,19 @@ public class HelpPage : MonoBehaviour
 				
 				instTextPageObj = Resources.Load("Prefabs/14_TextHelp") as GameObject;
 				
-				instHelpPage = Instantiate(instTextPageObj as GameObject) as GameObject;
+				instHelpPage = Instantiate(instTextPageObj) as GameObject;
 				instHelpPage.name = "14_TextHelp";
 				
-				int xx = 0; 
 	        	Vector3 temp = instHelpPage.transform.localPosition;
-				temp.x = xx;
+				temp.x = 0;
 				instHelpPage.transform.localPosition = temp;
 				
-				int yy = 0; 
 	        	Vector3 temp2 = instHelpPage.transform.localPosition;
-				temp2.y = yy;
+				temp2.y = 0;
 				instHelpPage.transform.localPosition = temp2;
 				
-				int zz = 1; 
 	        	Vector3 temp3 = instHelpPage.transform.localPosition;
-				temp3.z = zz;
+				temp3.z = 1;
 				instHelpPage.transform.localPosition = temp3;
 			}
 		}
@@ -156,6 +147,6 @@ public class HelpPage : MonoBehaviour
 	
 	public virtual void BackKeySelected()
 	{
-		MenuSelected((IUIObject)MenuBtns[0]);
+		MenuSelected(MenuBtns[0]);
 	}
 }

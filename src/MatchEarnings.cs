@@ -75,7 +75,7 @@ public class MatchEarnings : MonoBehaviour
 		{
 			// A win or a tie pays the higher challenge caps for the difficulty; a loss pays the
 			// lower ones. An unrecognised difficulty leaves zero.
-			if (CONTROLLER.gameWonBy == 0 || GameOverScreen.instance.MatchTie == true)
+			if (CONTROLLER.gameWonBy == 0 || GameOverScreen.instance.MatchTie)
 			{
 				if (CONTROLLER.difficultyMode == "easy")
 				{
@@ -114,11 +114,11 @@ public class MatchEarnings : MonoBehaviour
 
 	public virtual void DisplayPointsEarned(IUIObject Control)
 	{
-		int myTeamIndex = CONTROLLER.TeamList[CONTROLLER.myTeamIndex].currentMatchScores;
+		int myScore = CONTROLLER.TeamList[CONTROLLER.myTeamIndex].currentMatchScores;
 		int opponentScore = CONTROLLER.TeamList[CONTROLLER.opponentTeamIndex].currentMatchScores;
 		// "Won" here means a higher score than the opponent, so a tie shows 0.
 		string matchWon = "0";
-		if (myTeamIndex > opponentScore)
+		if (myScore > opponentScore)
 		{
 			matchWon = "1";
 		}
@@ -269,7 +269,7 @@ public class MatchEarnings : MonoBehaviour
 				// known difficulty.
 				if (winnerCaps > 0)
 				{
-					if (GameOverScreen.instance.MatchTie == true)
+					if (GameOverScreen.instance.MatchTie)
 					{
 						FillTabDetails(5, "Tied the challenge", string.Empty, string.Empty, winnerCaps.ToString());
 					}
@@ -369,8 +369,8 @@ public class MatchEarnings : MonoBehaviour
 		}
 		else
 		{
-			GameObject original2 = Resources.Load("Prefabs/23_LoadingPage") as GameObject;
-			GameObject loadingPage = (GameObject)Instantiate(original2);
+			GameObject original = Resources.Load("Prefabs/23_LoadingPage") as GameObject;
+			GameObject loadingPage = (GameObject)Instantiate(original);
 			loadingPage.name = "LoadingPage";
 			loadingPage.transform.localPosition = CONTROLLER.SHOWPOS;
 			Vector3 loadingPosition = loadingPage.transform.localPosition;

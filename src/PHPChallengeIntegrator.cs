@@ -8,7 +8,7 @@ public class PHPChallengeIntegrator : MonoBehaviour {
     protected virtual void Awake() {
         // Whichever instance wakes last becomes the shared instance. DontDestroyOnLoad keeps it
         // alive across scene loads, so coroutines started on it survive screen changes.
-        instance = (PHPChallengeIntegrator)this;
+        instance = this;
         DontDestroyOnLoad(this.gameObject);
     }
 
@@ -354,11 +354,10 @@ public class PHPChallengeIntegrator : MonoBehaviour {
 
     //--- 2. User Details response ---
     public virtual void ChallengeXMLResponse(int status) {
-        bool trueStr = true;
         CONTROLLER.XMLLog("ChallengeXMLResponse = " + status);
 
         if (status == -1) {
-            if (CONTROLLER.showChallengedPopup == trueStr)
+            if (CONTROLLER.showChallengedPopup)
                 this.ShowErrorPopup("No internet connection. Challenges could not be retrived.");
         }
         else {
@@ -1145,7 +1144,6 @@ public class PHPChallengeIntegrator : MonoBehaviour {
     //-------------------- K. Register User Device ---------------------------------
     //--- 1. Register User Device PHP ---
     public virtual IEnumerator RegisterUserDevice() {
-        bool trueStr = true;
         string _action = null;
         string _apiKey = null;
         string _userID = null;
@@ -1160,7 +1158,7 @@ public class PHPChallengeIntegrator : MonoBehaviour {
         }
 
         // The key is chosen by the build type. The same choice is made in UnRegisterUserDevice.
-        if (CONTROLLER.isFreeVersion == trueStr)
+        if (CONTROLLER.isFreeVersion)
             _apiKey = "YOUR_FREE_VERSION_API_KEY";
         else
             _apiKey = "YOUR_FULL_VERSION_API_KEY";
@@ -1192,7 +1190,6 @@ public class PHPChallengeIntegrator : MonoBehaviour {
     //-------------------- L. UnRegister User Device ---------------------------------
     //--- 1. UnRegister User Device PHP ---
     public virtual IEnumerator UnRegisterUserDevice() {
-        bool trueStr = true;
         string _apiKey = null;
         string _userID = null;
 
@@ -1203,7 +1200,7 @@ public class PHPChallengeIntegrator : MonoBehaviour {
             _userID = CONTROLLER.ChallengeMyUid;
 
 
-        if (CONTROLLER.isFreeVersion == trueStr)
+        if (CONTROLLER.isFreeVersion)
             _apiKey = "YOUR_FREE_VERSION_API_KEY";
         else
             _apiKey = "YOUR_FULL_VERSION_API_KEY";

@@ -51,9 +51,8 @@ public class PowerUpPage : MonoBehaviour
 		
 		// For these store values the purchase-points button is moved to z -10.
 		if(CONTROLLER.STORE == "samsung" || CONTROLLER.STORE == "chrome" || CONTROLLER.STORE == "intel"){
-			int z = -10;
    	     	Vector3 tempVect = PurchasePointsBtn.transform.localPosition;
-   	     	tempVect.z = z;
+   	     	tempVect.z = -10;
    	     	PurchasePointsBtn.transform.localPosition = tempVect;
 		}
 	}
@@ -152,17 +151,16 @@ public class PowerUpPage : MonoBehaviour
 		//Post analytics from if connected
 		if(GoogleAnalyticsBinder.instance!=null) GoogleAnalyticsBinder.instance.PostEvent("Power-Up_Store");
 		
-		// This local hides the static instance field.
-		GameObject instance		= null;
+		GameObject prefab		= null;
 		GameObject tempInstance = null;		
 		// The popup reads CONTROLLER.SelectedPowerup, so it must be set before this call.
-		instance	= Resources.Load("Prefabs/PowerupPopup") as GameObject;
-		tempInstance = (GameObject) GameObject.Instantiate(instance);
+		prefab	= Resources.Load("Prefabs/PowerupPopup") as GameObject;
+		tempInstance = (GameObject) GameObject.Instantiate(prefab);
 		tempInstance.name = "PowerupPopup";
 		tempInstance.transform.localPosition = CONTROLLER.SHOWPOS;
 		// z 0.5 puts the popup at a fixed depth relative to this page.
-		float z = 0.5f; Vector3 tempVect = tempInstance.transform.localPosition;
-	    tempVect.z = z; tempInstance.transform.localPosition = tempVect;
+		Vector3 tempVect = tempInstance.transform.localPosition;
+	    tempVect.z = 0.5f; tempInstance.transform.localPosition = tempVect;
 	}
 	//#############################################################################
 	//Go back to previous.
@@ -170,25 +168,24 @@ public class PowerUpPage : MonoBehaviour
 	public virtual void GoToPreviousPage(){
 		//We hide ourselves
 		HideMe();
-		// These locals hide the static instance field.
-		GameObject instance		= null;
+		GameObject prefab		= null;
 		GameObject tempInstance = null;
 		
 		//We display the page based on the game level
 		if(Application.loadedLevelName == "MainMenu"){
 			//We call the home page.
-			instance	= Resources.Load("Prefabs/InventoryPage") as GameObject;
+			prefab	= Resources.Load("Prefabs/InventoryPage") as GameObject;
 			// In the main menu, back returns to the inventory page.
-			tempInstance = (GameObject) GameObject.Instantiate(instance);
+			tempInstance = (GameObject) GameObject.Instantiate(prefab);
 			tempInstance.name = "InventoryPage";
 			tempInstance.transform.localPosition = CONTROLLER.SHOWPOS;
 		}else if(Application.loadedLevelName == "Ground"){
 			//if the game is running we show the power-up page
 			if(Time.timeScale > 0){
 				//We tell the current page to show itself.
-				instance	= Resources.Load("Prefabs/19_ShowPowerUpPage") as GameObject;
+				prefab	= Resources.Load("Prefabs/19_ShowPowerUpPage") as GameObject;
 				// While the game is running, back returns to the in-game power-up page.
-				tempInstance = (GameObject) GameObject.Instantiate(instance);
+				tempInstance = (GameObject) GameObject.Instantiate(prefab);
 				tempInstance.name = "ShowPowerUpPage";
 				tempInstance.transform.localPosition = CONTROLLER.SHOWPOS;
 			}else{
@@ -208,14 +205,13 @@ public class PowerUpPage : MonoBehaviour
 	//Method moves the user to the purcahse page.
 	//=========================================================================
 	public virtual void InAppPurchase(){
-		// These locals hide the static instance field.
-		GameObject instance		= null;
+		GameObject prefab		= null;
 		GameObject tempInstance = null;		
 		// This page is destroyed before the purchase page opens.
 		HideMe();
 		// The purchase page takes over; this store page is not restored by this method.
-		instance	= Resources.Load("Prefabs/21_PurchasePage") as GameObject;
-		tempInstance = (GameObject) GameObject.Instantiate(instance);
+		prefab	= Resources.Load("Prefabs/21_PurchasePage") as GameObject;
+		tempInstance = (GameObject) GameObject.Instantiate(prefab);
 		tempInstance.name = "PurchasePage";
 		tempInstance.transform.localPosition = CONTROLLER.SHOWPOS;
 	}	
@@ -223,18 +219,17 @@ public class PowerUpPage : MonoBehaviour
 	//Method Moves the user to the popup page.
 	//=========================================================================
 	public virtual void ShowPopUp(){
-		// These locals hide the static instance field.
-		GameObject instance		= null;
+		GameObject prefab		= null;
 		GameObject tempInstance = null;
 		// The popup holder shows CONTROLLER.PopupText, which PurchaseMe sets just before calling
 		// this.
-		instance	= Resources.Load("Prefabs/22_PopupHolder") as GameObject;
-		tempInstance = (GameObject) GameObject.Instantiate(instance);
+		prefab	= Resources.Load("Prefabs/22_PopupHolder") as GameObject;
+		tempInstance = (GameObject) GameObject.Instantiate(prefab);
 		tempInstance.name = "PopupHolder";
 		tempInstance.transform.localPosition = CONTROLLER.SHOWPOS;
 		// Same z depth as the power-up popup.
-		float z = 0.5f; Vector3 tempVect = tempInstance.transform.localPosition;
-	    tempVect.z = z; tempInstance.transform.localPosition = tempVect;
+		Vector3 tempVect = tempInstance.transform.localPosition;
+	    tempVect.z = 0.5f; tempInstance.transform.localPosition = tempVect;
 		
 		//Setting text
 		string str = LoadPlayerPrefs.instance.ValidatePoints(string.Empty + CONTROLLER.PowerUpPoints);
@@ -246,7 +241,7 @@ public class PowerUpPage : MonoBehaviour
 	//=========================================================================
 	public virtual void BackKeySelected(){
 		// Back is ignored after HideMe.
-		if(BackKeyEnable==true){
+		if(BackKeyEnable){
 			GoToPreviousPage();
 		}
 	}

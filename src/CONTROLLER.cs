@@ -274,11 +274,11 @@ public static class CONTROLLER
 
 	private static string BuildSetting(string key)
 	{
-		foreach (System.Reflection.AssemblyMetadataAttribute a in typeof(CONTROLLER).Assembly.GetCustomAttributes(typeof(System.Reflection.AssemblyMetadataAttribute), false))
+		foreach (System.Reflection.AssemblyMetadataAttribute metadata in typeof(CONTROLLER).Assembly.GetCustomAttributes(typeof(System.Reflection.AssemblyMetadataAttribute), false))
 		{
-			if (a.Key == key)
+			if (metadata.Key == key)
 			{
-				return a.Value;
+				return metadata.Value;
 			}
 		}
 		return null;

@@ -30,7 +30,6 @@ public class MainMenu : MonoBehaviour
 
         // HideMe runs before layout so the menu starts off screen; ShowMe later places it at
         // SHOWPOS.
-        bool loadFile = true;
         Time.timeScale = 1;
 
         instance = this;
@@ -39,8 +38,8 @@ public class MainMenu : MonoBehaviour
         // The quit button, index 8, is hidden on iOS and web where the app cannot close itself.
         if (CONTROLLER.TargetPlatform.Equals("ios") || CONTROLLER.TargetPlatform.Equals("web")) MenuBtns[8].Hide(true);
 
-        // loadFile is always true, so this hides button 2 whenever WCCBuilt is set.
-        if (CONTROLLER.WCCBuilt == loadFile) MenuBtns[2].Hide(true);
+        // Button 2 is hidden whenever WCCBuilt is set.
+        if (CONTROLLER.WCCBuilt) MenuBtns[2].Hide(true);
 
         this.AlignButtons();
 
@@ -53,15 +52,12 @@ public class MainMenu : MonoBehaviour
     private void AlignButtons()
     {
     
-        bool isControlVisible = true;
-
         // The free edition uses z 0 for the free version overlay and the full edition z -10, so
         // the overlay's depth depends on edition.
-        if (CONTROLLER.isFreeVersion == isControlVisible)
+        if (CONTROLLER.isFreeVersion)
         {
-            int newFreeVersionY = 0;
             Vector3 moveTowardsFree = FreeVersionGO.transform.localPosition;
-            moveTowardsFree.z = newFreeVersionY;
+            moveTowardsFree.z = 0;
             FreeVersionGO.transform.localPosition = moveTowardsFree;
 
             TournamentTxt.Text = "BUY FULL GAME";
@@ -72,17 +68,15 @@ public class MainMenu : MonoBehaviour
             if (CONTROLLER.TargetPlatform.Equals("web") || CONTROLLER.TargetPlatform.Equals("standalone"))
             {
                 FreeVersionAdText.Text = string.Empty;
-                int newFreeAdTextYPos = -20;
                 Vector3 moveAdTextPos = FreeVersionTextHolder.gameObject.transform.localPosition;
-                moveAdTextPos.y = newFreeAdTextYPos;
+                moveAdTextPos.y = -20;
                 FreeVersionTextHolder.gameObject.transform.localPosition = moveAdTextPos;
             }
         }
         else
         {
-            int newFreeVersionY = -10;
             Vector3 moveTowardsFree = FreeVersionGO.transform.localPosition;
-            moveTowardsFree.z = newFreeVersionY;
+            moveTowardsFree.z = -10;
             FreeVersionGO.transform.localPosition = moveTowardsFree;
 
             TournamentTxt.Text = "TOURNAMENT";
@@ -100,50 +94,40 @@ public class MainMenu : MonoBehaviour
             if (CONTROLLER.TargetPlatform.Equals("ios") || CONTROLLER.TargetPlatform.Equals("web"))
             {
                 
-                if (CONTROLLER.isFreeVersion == isControlVisible)
+                if (CONTROLLER.isFreeVersion)
                 {
-                    int newx = -350;
                     Vector3 newv2 = MenuBtns[2].transform.localPosition;
-                    newv2.x = newx;
+                    newv2.x = -350;
                     MenuBtns[2].transform.localPosition = newv2;
-                    int newx1 = -220;
                     Vector3 newv21 = MenuBtns[3].transform.localPosition;
-                    newv21.x = newx1;
+                    newv21.x = -220;
                     MenuBtns[3].transform.localPosition = newv21;                    
-                    int newx2 = -120;
                     Vector3 newv22 = MenuBtns[4].transform.localPosition;
-                    newv22.x = newx2;
+                    newv22.x = -120;
                     MenuBtns[4].transform.localPosition = newv22;
-                    int newx14 = -30;
                     Vector3 newv214 = MenuBtns[5].transform.localPosition;
-                    newv214.x = newx14;
+                    newv214.x = -30;
                     MenuBtns[5].transform.localPosition = newv214;                    
                 }
                 else
                 {
-                    int newx = -330;
                     Vector3 newv2 = MenuBtns[2].transform.localPosition;
-                    newv2.x = newx;
+                    newv2.x = -330;
                     MenuBtns[2].transform.localPosition = newv2;
-                    int newx1 = -180;
                     Vector3 newv21 = MenuBtns[3].transform.localPosition;
-                    newv21.x = newx1;
+                    newv21.x = -180;
                     MenuBtns[3].transform.localPosition = newv21;                    
-                    int newx2 = -70;
                     Vector3 newv22 = MenuBtns[4].transform.localPosition;
-                    newv22.x = newx2;
+                    newv22.x = -70;
                     MenuBtns[4].transform.localPosition = newv22;
-                    int newx13 = 40;
                     Vector3 newv213 = MenuBtns[5].transform.localPosition;
-                    newv213.x = newx13;
+                    newv213.x = 40;
                     MenuBtns[5].transform.localPosition = newv213;
-                    int newx131 = 170;
                     Vector3 newv2131 = MenuBtns[6].transform.localPosition;
-                    newv2131.x = newx131;
+                    newv2131.x = 170;
                     MenuBtns[6].transform.localPosition = newv2131;
-                    int newx1311 = 300;
                     Vector3 newv21311 = MenuBtns[7].transform.localPosition;
-                    newv21311.x = newx1311;
+                    newv21311.x = 300;
                     MenuBtns[7].transform.localPosition = newv21311;                                                            
             	}
             }
@@ -151,96 +135,75 @@ public class MainMenu : MonoBehaviour
             {
                 // Free builds outside iOS and web place the main row at y -185 and buttons 11 and
                 // 12 at y -290 beneath it.
-                if (CONTROLLER.isFreeVersion == isControlVisible)
+                if (CONTROLLER.isFreeVersion)
                 {
-                    int newx = -350;
                     Vector3 newv2 = MenuBtns[2].transform.localPosition;
-                    newv2.x = newx;
+                    newv2.x = -350;
                     MenuBtns[2].transform.localPosition = newv2;
-                    int newx1 = -245;
                     Vector3 newv21 = MenuBtns[3].transform.localPosition;
-                    newv21.x = newx1;
+                    newv21.x = -245;
                     MenuBtns[3].transform.localPosition = newv21;
-                    int newx2 = -170;
                     Vector3 newv22 = MenuBtns[4].transform.localPosition;
-                    newv22.x = newx2;
+                    newv22.x = -170;
                     MenuBtns[4].transform.localPosition = newv22;
-                    int newx23 = -100;
                     Vector3 newv22312 = MenuBtns[5].transform.localPosition;
-                    newv22312.x = newx23;
+                    newv22312.x = -100;
                     MenuBtns[5].transform.localPosition = newv22312;
-                    int newx233 = 0;
                     Vector3 newv223312 = MenuBtns[8].transform.localPosition;
-                    newv223312.x = newx233;
+                    newv223312.x = 0;
                     MenuBtns[8].transform.localPosition = newv223312;
-                    int newy234 = -185;
                     Vector3 newv2234 = MenuBtns[2].transform.localPosition;
-                    newv2234.y = newy234;
+                    newv2234.y = -185;
                     MenuBtns[2].transform.localPosition = newv2234;
-                    int newy1234 = -185;
                     Vector3 newv21234 = MenuBtns[3].transform.localPosition;
-                    newv21234.y = newy1234;
+                    newv21234.y = -185;
                     MenuBtns[3].transform.localPosition = newv21234;
-                    int newyz1234 = -185;
                     Vector3 newv2z1234 = MenuBtns[4].transform.localPosition;
-                    newv2z1234.y = newyz1234;
+                    newv2z1234.y = -185;
                     MenuBtns[4].transform.localPosition = newv2z1234;
-                    int newy11234 = -185;
                     Vector3 newv211234 = MenuBtns[5].transform.localPosition;
-                    newv211234.y = newy11234;
+                    newv211234.y = -185;
                     MenuBtns[5].transform.localPosition = newv211234;
-                    int newy12341 = -185;
                     Vector3 newv21213 = MenuBtns[6].transform.localPosition;
-                    newv21213.y = newy12341;
+                    newv21213.y = -185;
                     MenuBtns[6].transform.localPosition = newv21213;
-                    int newy123412 = -185;
                     Vector3 newv213123 = MenuBtns[7].transform.localPosition;
-                    newv213123.y = newy123412;
+                    newv213123.y = -185;
                     MenuBtns[7].transform.localPosition = newv213123;
-                    int newyz1234213 = -185;
                     Vector3 newv2z1234123 = MenuBtns[8].transform.localPosition;
-                    newv2z1234123.y = newyz1234213;
+                    newv2z1234123.y = -185;
                     MenuBtns[8].transform.localPosition = newv2z1234123;
-                    int newy1234123123 = -290;
                     Vector3 newv211234123 = MenuBtns[11].transform.localPosition;
-                    newv211234123.y = newy1234123123;
+                    newv211234123.y = -290;
                     MenuBtns[11].transform.localPosition = newv211234123;
-                    int newy1212341 = -290;
                     Vector3 newv21212311 = MenuBtns[12].transform.localPosition;
-                    newv21212311.y = newy1212341;
+                    newv21212311.y = -290;
                     MenuBtns[12].transform.localPosition = newv21212311;
 
 
                 }
                 else
                 {                    
-                    int newx = -330;
                     Vector3 newv2 = MenuBtns[2].transform.localPosition;
-                    newv2.x = newx;
+                    newv2.x = -330;
                     MenuBtns[2].transform.localPosition = newv2;
-                    int newx1 = -200;
                     Vector3 newv21 = MenuBtns[3].transform.localPosition;
-                    newv21.x = newx1;
+                    newv21.x = -200;
                     MenuBtns[3].transform.localPosition = newv21;
-                    int newx2 = -95;
                     Vector3 newv22 = MenuBtns[4].transform.localPosition;
-                    newv22.x = newx2;
+                    newv22.x = -95;
                     MenuBtns[4].transform.localPosition = newv22;
-                    int newx13 = 0;
                     Vector3 newv213 = MenuBtns[5].transform.localPosition;
-                    newv213.x = newx13;
+                    newv213.x = 0;
                     MenuBtns[5].transform.localPosition = newv213;
-                    int newx133 = 110;
                     Vector3 newv2133 = MenuBtns[6].transform.localPosition;
-                    newv2133.x = newx133;
+                    newv2133.x = 110;
                     MenuBtns[6].transform.localPosition = newv2133;
-                    int newx1332 = 215;
                     Vector3 newv21332 = MenuBtns[7].transform.localPosition;
-                    newv21332.x = newx1332;
+                    newv21332.x = 215;
                     MenuBtns[7].transform.localPosition = newv21332;  
-                    int newx13321 = 330;
                     Vector3 newv213321 = MenuBtns[8].transform.localPosition;
-                    newv213321.x = newx13321;
+                    newv213321.x = 330;
                     MenuBtns[8].transform.localPosition = newv213321;                                                            
                 }
             }
@@ -250,104 +213,84 @@ public class MainMenu : MonoBehaviour
             MenuBtns[5].Hide(true);
             if (CONTROLLER.TargetPlatform.Equals("ios") || CONTROLLER.TargetPlatform.Equals("web"))
             {
-                if (CONTROLLER.isFreeVersion == isControlVisible)
+                if (CONTROLLER.isFreeVersion)
                 {
-                    int newx = -350;
                     Vector3 newv2 = MenuBtns[2].transform.localPosition;
-                    newv2.x = newx;
+                    newv2.x = -350;
                     MenuBtns[2].transform.localPosition = newv2;
 
-                    int newx1 = -200;
                     Vector3 newv21 = MenuBtns[3].transform.localPosition;
-                    newv21.x = newx1;
+                    newv21.x = -200;
                     MenuBtns[3].transform.localPosition = newv21;                    
                     
-                    int newx2 = -80;
                     Vector3 newv22 = MenuBtns[4].transform.localPosition;
-                    newv22.x = newx2;
+                    newv22.x = -80;
                     MenuBtns[4].transform.localPosition = newv22;                    
 
                 }
                 else
                 {
-                    int newx = -330;
                     Vector3 newv2 = MenuBtns[2].transform.localPosition;
-                    newv2.x = newx;
+                    newv2.x = -330;
                     MenuBtns[2].transform.localPosition = newv2;
 
-                    int newx1 = -150;
                     Vector3 newv21 = MenuBtns[3].transform.localPosition;
-                    newv21.x = newx1;
+                    newv21.x = -150;
                     MenuBtns[3].transform.localPosition = newv21;                    
                     
-                    int newx2 = 0;
                     Vector3 newv22 = MenuBtns[4].transform.localPosition;
-                    newv22.x = newx2;
+                    newv22.x = 0;
                     MenuBtns[4].transform.localPosition = newv22;   
                     
-                    int newx13 = 150;
                     Vector3 newv213 = MenuBtns[6].transform.localPosition;
-                    newv213.x = newx13;
+                    newv213.x = 150;
                     MenuBtns[6].transform.localPosition = newv213;                    
 
-                    int newx133 = 300;
                     Vector3 newv2133 = MenuBtns[7].transform.localPosition;
-                    newv2133.x = newx133;
+                    newv2133.x = 300;
                     MenuBtns[7].transform.localPosition = newv2133;                                                            
                 
                 }
             }
             else
             {
-                if (CONTROLLER.isFreeVersion == isControlVisible)
+                if (CONTROLLER.isFreeVersion)
                 {
-                    int newx = -350;
                     Vector3 newv2 = MenuBtns[2].transform.localPosition;
-                    newv2.x = newx;
+                    newv2.x = -350;
                     MenuBtns[2].transform.localPosition = newv2;
-                    int newx1 = -225;
                     Vector3 newv21 = MenuBtns[3].transform.localPosition;
-                    newv21.x = newx1;
+                    newv21.x = -225;
                     MenuBtns[3].transform.localPosition = newv21;
-                    int newx2 = -140;
                     Vector3 newv22 = MenuBtns[4].transform.localPosition;
-                    newv22.x = newx2;
+                    newv22.x = -140;
                     MenuBtns[4].transform.localPosition = newv22;
-                    int newx23 = -50;
                     Vector3 newv22312 = MenuBtns[8].transform.localPosition;
-                    newv22312.x = newx23;
+                    newv22312.x = -50;
                     MenuBtns[8].transform.localPosition = newv22312;
-                    int newy234 = -185;
                     Vector3 newv2234 = MenuBtns[2].transform.localPosition;
-                    newv2234.y = newy234;
+                    newv2234.y = -185;
                     MenuBtns[2].transform.localPosition = newv2234;
-                    int newy1234 = -185;
                     Vector3 newv21234 = MenuBtns[3].transform.localPosition;
-                    newv21234.y = newy1234;
+                    newv21234.y = -185;
                     MenuBtns[3].transform.localPosition = newv21234;
-                    int newyz1234 = -185;
                     Vector3 newv2z1234 = MenuBtns[4].transform.localPosition;
-                    newv2z1234.y = newyz1234;
+                    newv2z1234.y = -185;
                     MenuBtns[4].transform.localPosition = newv2z1234;
-                    int newy11234 = -185;
                     Vector3 newv211234 = MenuBtns[6].transform.localPosition;
-                    newv211234.y = newy11234;
+                    newv211234.y = -185;
                     MenuBtns[6].transform.localPosition = newv211234;
-                    int newyz1234213 = -185;
                     Vector3 newv2z1234123 = MenuBtns[8].transform.localPosition;
-                    newv2z1234123.y = newyz1234213;
+                    newv2z1234123.y = -185;
                     MenuBtns[8].transform.localPosition = newv2z1234123;
-                    int newy12341 = -185;
                     Vector3 newv21213 = MenuBtns[7].transform.localPosition;
-                    newv21213.y = newy12341;
+                    newv21213.y = -185;
                     MenuBtns[7].transform.localPosition = newv21213;
-                    int newy1234123123 = -290;
                     Vector3 newv211234123 = MenuBtns[11].transform.localPosition;
-                    newv211234123.y = newy1234123123;
+                    newv211234123.y = -290;
                     MenuBtns[11].transform.localPosition = newv211234123;
-                    int newy1212341 = -290;
                     Vector3 newv21212311 = MenuBtns[12].transform.localPosition;
-                    newv21212311.y = newy1212341;
+                    newv21212311.y = -290;
                     MenuBtns[12].transform.localPosition = newv21212311;
 
 
@@ -355,29 +298,23 @@ public class MainMenu : MonoBehaviour
                 }
                 else
                 {                    
-                    int newx = -330;
                     Vector3 newv2 = MenuBtns[2].transform.localPosition;
-                    newv2.x = newx;
+                    newv2.x = -330;
                     MenuBtns[2].transform.localPosition = newv2;
-                    int newx1 = -185;
                     Vector3 newv21 = MenuBtns[3].transform.localPosition;
-                    newv21.x = newx1;
+                    newv21.x = -185;
                     MenuBtns[3].transform.localPosition = newv21;
-                    int newx2 = -70;
                     Vector3 newv22 = MenuBtns[4].transform.localPosition;
-                    newv22.x = newx2;
+                    newv22.x = -70;
                     MenuBtns[4].transform.localPosition = newv22;
-                    int newx13 = 45;
                     Vector3 newv213 = MenuBtns[6].transform.localPosition;
-                    newv213.x = newx13;
+                    newv213.x = 45;
                     MenuBtns[6].transform.localPosition = newv213;
-                    int newx133 = 185;
                     Vector3 newv2133 = MenuBtns[7].transform.localPosition;
-                    newv2133.x = newx133;
+                    newv2133.x = 185;
                     MenuBtns[7].transform.localPosition = newv2133;  
-                    int newx13321 = 330;
                     Vector3 newv213321 = MenuBtns[8].transform.localPosition;
-                    newv213321.x = newx13321;
+                    newv213321.x = 330;
                     MenuBtns[8].transform.localPosition = newv213321;                                                            
                 }
             }
@@ -385,56 +322,47 @@ public class MainMenu : MonoBehaviour
             
         // WCCBuilt layouts run last and override the x values set above for buttons 3, 4, 6, 7 and
         // on other platforms 8.
-        if (CONTROLLER.WCCBuilt == isControlVisible)
+        if (CONTROLLER.WCCBuilt)
         {
             if (CONTROLLER.TargetPlatform.Equals("ios") || CONTROLLER.TargetPlatform.Equals("web"))
             {
-                int newx2 = -300;
                 Vector3 newv22 = MenuBtns[3].transform.localPosition;
-                newv22.x = newx2;
+                newv22.x = -300;
                 MenuBtns[3].transform.localPosition = newv22;
 
-                int newx23 = -100;
                 Vector3 newv22312 = MenuBtns[4].transform.localPosition;
-                newv22312.x = newx23;
+                newv22312.x = -100;
                 MenuBtns[4].transform.localPosition = newv22312;
 
-                int newx25 = 100;
                 Vector3 newv25 = MenuBtns[6].transform.localPosition;
-                newv25.x = newx25;
+                newv25.x = 100;
                 MenuBtns[6].transform.localPosition = newv25;
 
-                int newx223 = 300;
                 Vector3 newv223 = MenuBtns[7].transform.localPosition;
-                newv223.x = newx223;
+                newv223.x = 300;
                 MenuBtns[7].transform.localPosition = newv223;                
 
             }
             else    
             {
-                int newx2 = -300;
                 Vector3 newv22 = MenuBtns[3].transform.localPosition;
-                newv22.x = newx2;
+                newv22.x = -300;
                 MenuBtns[3].transform.localPosition = newv22;
 
-                int newx23 = -160;
                 Vector3 newv22312 = MenuBtns[4].transform.localPosition;
-                newv22312.x = newx23;
+                newv22312.x = -160;
                 MenuBtns[4].transform.localPosition = newv22312;
 
-                int newx25 = -20;
                 Vector3 newv25 = MenuBtns[6].transform.localPosition;
-                newv25.x = newx25;
+                newv25.x = -20;
                 MenuBtns[6].transform.localPosition = newv25;
 
-                int newx223 = 150;
                 Vector3 newv223 = MenuBtns[7].transform.localPosition;
-                newv223.x = newx223;
+                newv223.x = 150;
                 MenuBtns[7].transform.localPosition = newv223;
 
-                int newx213 = 330;
                 Vector3 newv213 = MenuBtns[8].transform.localPosition;
-                newv213.x = newx213;
+                newv213.x = 330;
                 MenuBtns[8].transform.localPosition = newv213;                
                 
             }
@@ -465,8 +393,6 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     public void addEventListener() {
 
-        bool showPromoIcon = true;
-        
         for (int i = 0; i < MenuBtns.Length; i++)
         {
             MenuBtns[i].Data = i;
@@ -475,7 +401,7 @@ public class MainMenu : MonoBehaviour
 
         // Promo taps are wired only in the free edition, matching ShowMoreApps which shows icons
         // only there.
-        if (CONTROLLER.isFreeVersion == showPromoIcon)
+        if (CONTROLLER.isFreeVersion)
         {
             for (int i = 0; i < PromoIcons.Length; i++)
             {
@@ -565,24 +491,20 @@ public class MainMenu : MonoBehaviour
 
             // With challenges off, buttons 11 and 12 are parked at x 1500, y -1800, well outside
             // the visible area, instead of being hidden.
-            int NewY1 = 1500;
             Vector3 MainButtonNewPosY1 = MenuBtns[11].transform.localPosition;
-            MainButtonNewPosY1.x = NewY1;
+            MainButtonNewPosY1.x = 1500;
             MenuBtns[11].transform.localPosition = MainButtonNewPosY1;
         
-            int NewpY1 = -1800;
             Vector3 MainButtonpNewPosY1 = MenuBtns[11].transform.localPosition;
-            MainButtonpNewPosY1.y = NewpY1;
+            MainButtonpNewPosY1.y = -1800;
             MenuBtns[11].transform.localPosition = MainButtonpNewPosY1;            
 
-            int NewY12 = 1500;
             Vector3 MainButtonNewPosY12 = MenuBtns[12].transform.localPosition;
-            MainButtonNewPosY12.x = NewY12;
+            MainButtonNewPosY12.x = 1500;
             MenuBtns[12].transform.localPosition = MainButtonNewPosY12;            
 
-            int NewpY12 = -1800;
             Vector3 MainButtonpNewPosY12 = MenuBtns[12].transform.localPosition;
-            MainButtonpNewPosY12.y = NewpY12;
+            MainButtonpNewPosY12.y = -1800;
             MenuBtns[12].transform.localPosition = MainButtonpNewPosY12;            
         }
 
@@ -602,9 +524,8 @@ public class MainMenu : MonoBehaviour
         // it.
         this.achievementsEnabled = false;
         AchievementStatus = 0;
-        int P2NewX = -10;
         Vector3 movePosition = AchievementPop.transform.localPosition;
-        movePosition.z = P2NewX;
+        movePosition.z = -10;
         AchievementPop.transform.localPosition = movePosition;
 
         this.ShowMoreApps();
@@ -629,38 +550,33 @@ public class MainMenu : MonoBehaviour
         // edition branches give the same y.
         if (CONTROLLER.ChallengeLoginData.InitialLogin)
         {
-            int NewY1 = 10;
             Vector3 MainButtonNewPosY1 = MenuBtns[12].transform.localPosition;
-            MainButtonNewPosY1.x = NewY1;
+            MainButtonNewPosY1.x = 10;
             MenuBtns[12].transform.localPosition = MainButtonNewPosY1;
 
 
             if (!CONTROLLER.isFreeVersion)
             {
-                int NewpY12 = -325;
                 Vector3 MainButtonpNewPosY12 = MenuBtns[12].transform.localPosition;
-                MainButtonpNewPosY12.y = NewpY12;
+                MainButtonpNewPosY12.y = -325;
                 MenuBtns[12].transform.localPosition = MainButtonpNewPosY12;
             }
             else
             {
-                int NewpY111 = -325;
                 Vector3 MainButtonpNewPosYP111 = MenuBtns[12].transform.localPosition;
-                MainButtonpNewPosYP111.y = NewpY111;
+                MainButtonpNewPosYP111.y = -325;
                 MenuBtns[12].transform.localPosition = MainButtonpNewPosYP111;
             }            
         }
         else
         {            
             // Before login the account button is parked off screen at the same spot ShowMe uses.
-            int NewY1 = 1500;
             Vector3 MainButtonNewPosY1 = MenuBtns[12].transform.localPosition;
-            MainButtonNewPosY1.x = NewY1;
+            MainButtonNewPosY1.x = 1500;
             MenuBtns[12].transform.localPosition = MainButtonNewPosY1;
 
-            int NewpY12 = -1800;
             Vector3 MainButtonpNewPosY12 = MenuBtns[12].transform.localPosition;
-            MainButtonpNewPosY12.y = NewpY12;
+            MainButtonpNewPosY12.y = -1800;
             MenuBtns[12].transform.localPosition = MainButtonpNewPosY12;
 
         }
@@ -669,7 +585,6 @@ public class MainMenu : MonoBehaviour
 
     public void MenuSelected(IUIObject Control) {
         
-        bool showTexts = true;
         UIButton _button = Control as UIButton;
         GameObject obj = null;
         GameObject pFile = null;
@@ -698,7 +613,7 @@ public class MainMenu : MonoBehaviour
                 	
                 	// In the editor the shortest over option is 1 instead of 5, which keeps test
                 	// matches short; other entries are the same for quick play and tournament.
-                	if (Application.isEditor == showTexts) CONTROLLER.Overs[0] = 1;
+                	if (Application.isEditor) CONTROLLER.Overs[0] = 1;
                 	else CONTROLLER.Overs[0] = 5;
                 	CONTROLLER.Overs[1] = 10;
                 	CONTROLLER.Overs[2] = 15;
@@ -719,7 +634,7 @@ public class MainMenu : MonoBehaviour
                 else if (_button.Data.Equals(1))
                 {
 
-            	if (Application.isEditor == showTexts) CONTROLLER.Overs[0] = 1;
+            	if (Application.isEditor) CONTROLLER.Overs[0] = 1;
                 	else CONTROLLER.Overs[0] = 5;
                 	CONTROLLER.Overs[1] = 10;
                 	CONTROLLER.Overs[2] = 15;
@@ -729,7 +644,7 @@ public class MainMenu : MonoBehaviour
                 	
                     // In the free edition the tournament button reads BUY FULL GAME, so it opens a
                     // link and puts the menu back since HideMe already moved it away.
-                    if (CONTROLLER.isFreeVersion == showTexts)
+                    if (CONTROLLER.isFreeVersion)
                     {
                         this.ShowMe();
                         GUIModel.instance.OpenLink();
@@ -806,17 +721,14 @@ public class MainMenu : MonoBehaviour
                     pFile =
                     (GameObject)Instantiate(obj);
                     pFile.name = "11_Settings";
-                    int newx = 0;
                     Vector3 newv2 = pFile.transform.localPosition;
-                    newv2.x = newx;
+                    newv2.x = 0;
                     pFile.transform.localPosition = newv2;
-                    int newy = 0;
                     Vector3 newv3 = pFile.transform.localPosition;
-                    newv3.y = newy;
+                    newv3.y = 0;
                     pFile.transform.localPosition = newv3;
-                    int newz = 1;
                     Vector3 newv4 = pFile.transform.localPosition;
-                    newv4.z = newz;
+                    newv4.z = 1;
                     pFile.transform.localPosition = newv4;
 
                 }
@@ -828,17 +740,14 @@ public class MainMenu : MonoBehaviour
                     pFile =
                     (GameObject)Instantiate(obj);
                     pFile.name = "12_Help";
-                    int newx = 0;
                     Vector3 newv2 = pFile.transform.localPosition;
-                    newv2.x = newx;
+                    newv2.x = 0;
                     pFile.transform.localPosition = newv2;
-                    int newy = 0;
                     Vector3 newv3 = pFile.transform.localPosition;
-                    newv3.y = newy;
+                    newv3.y = 0;
                     pFile.transform.localPosition = newv3;
-                    int newz = 1;
                     Vector3 newv4 = pFile.transform.localPosition;
-                    newv4.z = newz;
+                    newv4.z = 1;
                     pFile.transform.localPosition = newv4;
 
                 }
@@ -850,25 +759,21 @@ public class MainMenu : MonoBehaviour
                     pFile =
                     (GameObject)Instantiate(obj);
                     pFile.name = "InventoryPage";
-                    int newx = 0;
                     Vector3 newv2 = pFile.transform.localPosition;
-                    newv2.x = newx;
+                    newv2.x = 0;
                     pFile.transform.localPosition = newv2;
-                    int newy = 0;
                     Vector3 newv3 = pFile.transform.localPosition;
-                    newv3.y = newy;
+                    newv3.y = 0;
                     pFile.transform.localPosition = newv3;
-                    int newz = 1;
                     Vector3 newv4 = pFile.transform.localPosition;
-                    newv4.z = newz;
+                    newv4.z = 1;
                     pFile.transform.localPosition = newv4;
                     // When an ad event has been received the inventory page is lowered by 30
                     // units, presumably to leave room for the ad banner.
-                    if (CONTROLLER.receivedAdEvent == showTexts)
+                    if (CONTROLLER.receivedAdEvent)
                     {
-                        int newy1 = -30;
                         Vector3 newv31 = pFile.transform.localPosition;
-                        newv31.y = newy1;
+                        newv31.y = -30;
                         pFile.transform.localPosition = newv31;
                     }
                 }
@@ -881,17 +786,14 @@ public class MainMenu : MonoBehaviour
                     pFile =
                     (GameObject)Instantiate(obj);
                     pFile.name = "16_Profile";
-                    int newx = 0;
                     Vector3 newv2 = pFile.transform.localPosition;
-                    newv2.x = newx;
+                    newv2.x = 0;
                     pFile.transform.localPosition = newv2;
-                    int newy = 0;
                     Vector3 newv3 = pFile.transform.localPosition;
-                    newv3.y = newy;
+                    newv3.y = 0;
                     pFile.transform.localPosition = newv3;
-                    int newz = 1;
                     Vector3 newv4 = pFile.transform.localPosition;
-                    newv4.z = newz;
+                    newv4.z = 1;
                     pFile.transform.localPosition = newv4;
 
                 }
@@ -909,13 +811,12 @@ public class MainMenu : MonoBehaviour
                     if (AchievementStatus == 0)
                     {
                         AchievementStatus = 1;
-                        int newY = -200;
                         Vector3 movePosition = AchievementPop.transform.localPosition;
-                        movePosition.y = newY;
+                        movePosition.y = -200;
                         AchievementPop.transform.localPosition = movePosition;
                         args.Add("position", Vector3.zero);
                         args.Add("time", 0.2f);
-                        args.Add("islocal", showTexts);
+                        args.Add("islocal", true);
                         iTween.MoveTo(AchievementPop, args);
                         this.BackKeyEnable = false;
                         this.achievementsEnabled = true;
@@ -927,7 +828,7 @@ public class MainMenu : MonoBehaviour
                         AchievementStatus = 0;
                         args.Add("position", new Vector3(0, -200, 0));
                         args.Add("time", 0.2f);
-                        args.Add("islocal", showTexts);
+                        args.Add("islocal", true);
                         iTween.MoveTo(AchievementPop, args);
                         this.BackKeyEnable = true;
                         this.achievementsEnabled = false;
@@ -942,17 +843,14 @@ public class MainMenu : MonoBehaviour
                     pFile =
                     (GameObject)Instantiate(obj);
                     pFile.name = "17_Fame";
-                    int newx = 0;
                     Vector3 newv2 = pFile.transform.localPosition;
-                    newv2.x = newx;
+                    newv2.x = 0;
                     pFile.transform.localPosition = newv2;
-                    int newy = 0;
                     Vector3 newv3 = pFile.transform.localPosition;
-                    newv3.y = newy;
+                    newv3.y = 0;
                     pFile.transform.localPosition = newv3;
-                    int newz = 1;
                     Vector3 newv4 = pFile.transform.localPosition;
-                    newv4.z = newz;
+                    newv4.z = 1;
                     pFile.transform.localPosition = newv4;
 
                 }
@@ -965,17 +863,14 @@ public class MainMenu : MonoBehaviour
                     pFile =
                     (GameObject)Instantiate(obj);
                     pFile.name = "18_Shame";
-                    int newx = 0;
                     Vector3 newv2 = pFile.transform.localPosition;
-                    newv2.x = newx;
+                    newv2.x = 0;
                     pFile.transform.localPosition = newv2;
-                    int newy = 0;
                     Vector3 newv3 = pFile.transform.localPosition;
-                    newv3.y = newy;
+                    newv3.y = 0;
                     pFile.transform.localPosition = newv3;
-                    int newz = 1;
                     Vector3 newv4 = pFile.transform.localPosition;
-                    newv4.z = newz;
+                    newv4.z = 1;
                     pFile.transform.localPosition = newv4;
 
                 }
@@ -1039,14 +934,13 @@ public class MainMenu : MonoBehaviour
 
     private void ShowMoreApps() {
 
-        bool showPromoIcon = true;
         for (int i = 0; i < PromoIcons.Length; i++)
         {
-            PromoIcons[i].Hide(showPromoIcon);
+            PromoIcons[i].Hide(true);
         }
         // Promo icons are shown only in the free edition and never on web or the intelappup store;
         // every icon is hidden first so a full edition shows none.
-        if (CONTROLLER.isFreeVersion == showPromoIcon && !CONTROLLER.TargetPlatform.Equals("web") && !CONTROLLER.STORE.Equals("intelappup"))
+        if (CONTROLLER.isFreeVersion && !CONTROLLER.TargetPlatform.Equals("web") && !CONTROLLER.STORE.Equals("intelappup"))
         {
             // The rotating animation starts from icon 1, which is set to full alpha because a
             // previous fade cycle may have left it transparent.
@@ -1054,8 +948,7 @@ public class MainMenu : MonoBehaviour
             {
                 PromoIconStatus = 1;
                 Color newColor = PromoIcons[1].gameObject.renderer.material.color;
-                int newAlpha2 = 1;
-                newColor.a = newAlpha2;
+                newColor.a = 1;
                 PromoIcons[1].gameObject.renderer.material.color = newColor;
                 PromoIcons[1].Hide(false);
                 this.StartAnimating();
@@ -1100,9 +993,8 @@ public class MainMenu : MonoBehaviour
 
         // The incoming icon is set fully transparent before the fade to alpha 1, otherwise it
         // would pop in at full opacity and the tween would do nothing visible.
-        int newAlpha = 0;
         Color newColor = PromoIcons[PromoIconStatus].gameObject.renderer.material.color;
-        newColor.a = newAlpha;
+        newColor.a = 0;
         PromoIcons[PromoIconStatus].gameObject.renderer.material.color = newColor;
 
 
@@ -1127,15 +1019,14 @@ public class MainMenu : MonoBehaviour
 
     public void BackKeySelected()
     {
-        bool menuButtonsEnable = true;
-        if (BackKeyEnable == menuButtonsEnable)
+        if (BackKeyEnable)
         {
             // Back press when the menu is the active screen routes through the same handler as
             // button index 2, so it opens the landing page exactly as tapping that button would,
             // including the HideMe call.
             this.MenuSelected(this.MenuBtns[2]);
         }
-        else if (achievementsEnabled == menuButtonsEnable)
+        else if (achievementsEnabled)
         {
             // With the achievement panel open, back is sent through button 7's handler, which sees
             // AchievementStatus of 1 and slides the panel down again instead of leaving the menu.
@@ -1155,17 +1046,14 @@ public class MainMenu : MonoBehaviour
         GameObject pFile =
         (GameObject)Instantiate(obj);
         pFile.name = "SaveGamePopup";
-        int newx = 0;
         Vector3 newv2 = pFile.transform.localPosition;
-        newv2.x = newx;
+        newv2.x = 0;
         pFile.transform.localPosition = newv2;
-        int newy = 0;
         Vector3 newv3 = pFile.transform.localPosition;
-        newv3.y = newy;
+        newv3.y = 0;
         pFile.transform.localPosition = newv3;
-        int newz = 1;
         Vector3 newv4 = pFile.transform.localPosition;
-        newv4.z = newz;
+        newv4.z = 1;
         pFile.transform.localPosition = newv4;
 
     }

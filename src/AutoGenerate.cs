@@ -54,11 +54,11 @@ public class AutoGenerate : MonoBehaviour {
 	
 	public virtual IEnumerator ContinueSelected(IUIObject Control){
 		
-		UIButton _ui = Control as UIButton;
-		if(_ui != null)
+		UIButton button = Control as UIButton;
+		if(button != null)
 		{
 			HideMe();
-			if(Equals(_ui.Data, 0))
+			if(Equals(button.Data, 0))
 			{
 				if(CONTROLLER.TournamentStage == 0) WPLLeaguePage.instance.ShowMe();
 				else if(CONTROLLER.TournamentStage == 1) WPLPlayOff.instance.ShowMe();
@@ -195,17 +195,14 @@ public class AutoGenerate : MonoBehaviour {
 	/// 117 balls gives "19.3 Overs".
 	/// </summary>
 	private string GetOverStr (int balls) {
-		var MatchOver = string.Empty;
 		var Overs = balls/6;
 		var eachOverBalls = balls%6;
-		MatchOver = "" + Overs + "." + eachOverBalls + " Overs";
-		return MatchOver;
+		return "" + Overs + "." + eachOverBalls + " Overs";
 	}
 	
 	private void DisplayResult () {
 		var TeamAScore = CONTROLLER.TeamList[CONTROLLER.WPLTeamIndexA].currentMatchScores;
 		var TeamBScore = CONTROLLER.TeamList[CONTROLLER.WPLTeamIndexB].currentMatchScores;
-		var TeamAWicket = CONTROLLER.TeamList[CONTROLLER.WPLTeamIndexA].currentMatchWickets;
 		var TeamBWicket = CONTROLLER.TeamList[CONTROLLER.WPLTeamIndexB].currentMatchWickets;
 		if(TeamAScore > TeamBScore){
 			ResultTxt.Text = new Color( 1f, 1f, 0f ) + CONTROLLER.TeamList[CONTROLLER.WPLTeamIndexA].teamName + " won by " + (TeamAScore - TeamBScore) + " runs";
@@ -470,9 +467,8 @@ public class AutoGenerate : MonoBehaviour {
 	
 	public virtual void KeySSelected ()
 	{
-		var _OverPlayNo = true;
 		// The key shortcut works only while Continue is enabled.
-		if (ContinueKeyEnable == _OverPlayNo) {
+		if (ContinueKeyEnable) {
 			StartCoroutine (ContinueSelected( ContinueBtn));
 		}
 	}

@@ -44,10 +44,9 @@ public class LeaguePage : MonoBehaviour
 
 	public virtual void ShowMe()
 	{		
-		LeaguePage obj = this;
 		ContinueKeyEnable = true;
 		BackKeyEnable = true;		
-		obj.SetLeaguePage();
+		SetLeaguePage();
 		gameObject.transform.localPosition = CONTROLLER.SHOWPOS;
 	}
 	
@@ -72,7 +71,6 @@ public class LeaguePage : MonoBehaviour
 			// Opponents come from the player's MatchList, so its order decides which row each
 			// fixture takes.
 			teamToPlay = CONTROLLER.TeamList[CONTROLLER.myTeamIndex].MatchList[i].teamID;
-			string result = null;
 			
 			OppTeam[i].controlIsEnabled = false;
 			OppTeamFlag[i].SetToggleState("State " + teamToPlay);
@@ -82,9 +80,8 @@ public class LeaguePage : MonoBehaviour
 			//-- Check for results
 			if(i < CONTROLLER.GroupMatchID)
 			{
-				result = mytempList[i];
 				OppTeam[i].SetToggleState("Result");
-				ResultTxt[i].Text = result;
+				ResultTxt[i].Text = mytempList[i];
 			}
 			else if(i == CONTROLLER.GroupMatchID)
 			{
@@ -116,14 +113,9 @@ public class LeaguePage : MonoBehaviour
 			{
 				if(CONTROLLER.STORE == "facebook")
 				{
-					GameObject CP = (GameObject)Resources.Load("Prefabs/11_Settings");	
-					GameObject _CP = (GameObject)Instantiate(CP); _CP.name = "11_Settings";
-					int localX = 0;
-					_CP.transform.localPosition = new Vector3(localX,_CP.transform.localPosition.y,_CP.transform.localPosition.z);
-					int localY = 0;
-					_CP.transform.localPosition = new Vector3(_CP.transform.localPosition.x,localY,_CP.transform.localPosition.z);
-					int localZ = 1;
-					_CP.transform.localPosition = new Vector3(_CP.transform.localPosition.x,_CP.transform.localPosition.y,localZ);
+					GameObject prefab = (GameObject)Resources.Load("Prefabs/11_Settings");	
+					GameObject settings = (GameObject)Instantiate(prefab); settings.name = "11_Settings";
+					settings.transform.localPosition = new Vector3(0, 0, 1);
 				}
 				else
 				{
@@ -155,8 +147,7 @@ public class LeaguePage : MonoBehaviour
 	
 	public virtual void KeySSelected() 
 	{ 
-		bool  YES = true;
-		if(ContinueKeyEnable == YES) MenuSelected(MenuBtns[1]); 
+		if(ContinueKeyEnable) MenuSelected(MenuBtns[1]); 
 	}
 	public virtual void BackKeySelected() { MenuSelected(MenuBtns[0]); }
 	

@@ -104,7 +104,7 @@ public class NewShameEventTrigger : MonoBehaviour
     /// Resets the text and tooltip, sets the tile back to "normal", then locks the badge if its
     /// count is 0 or unlocks it.
     /// </summary>
-    private void SetShame(UIStateToggleBtn btn)
+    private void SetShame(UIStateToggleBtn Shame)
     {
         if (CONTROLLER.STORE == "intel")
         {
@@ -116,7 +116,6 @@ public class NewShameEventTrigger : MonoBehaviour
             DescTxt.Text = string.Empty;
             toolTip.gameObject.transform.localPosition = new Vector3(CONTROLLER.HIDEPOS.x, toolTip.gameObject.transform.localPosition.y, toolTip.gameObject.transform.localPosition.z);
         }
-        UIStateToggleBtn Shame = btn;
 
         // Data is used directly as the tileBtns index, so both arrays must keep the same order.
         int X = (int)Shame.Data;
@@ -172,9 +171,8 @@ public class NewShameEventTrigger : MonoBehaviour
     /// <summary>
     /// The tooltip is moved to x 0 here in every build; SetShame hides it again outside "intel".
     /// </summary>
-    private void SetDescText(UIStateToggleBtn btn)
+    private void SetDescText(UIStateToggleBtn Shame)
     {
-        UIStateToggleBtn Shame = btn;
         int X = (int)Shame.Data;
         tileBtns[X].SetToggleState("hover");
         toolTip.gameObject.transform.localPosition = new Vector3(0, toolTip.gameObject.transform.localPosition.y, toolTip.gameObject.transform.localPosition.z);

@@ -67,11 +67,8 @@ public class PowerupPopup : MonoBehaviour {
 	protected virtual void Start ()
 	{
 		//we call SetPage()
-		PowerupPopup page;
-		// page is just this; the calls go through it unchanged.
-		page = this;
 		// SetPage reads SelectedPowerup, which must be in 0..8 for both text arrays.
-		page.SetPage ();
+		SetPage ();
 		
 		//we enable the backkey
 		BackKeyEnable = true;
@@ -95,11 +92,11 @@ public class PowerupPopup : MonoBehaviour {
 
 		//Setting the textpos for veterans
 		if(CONTROLLER.SelectedPowerup == 3){
-			int z = -110;	Vector3 tempVect = descText.gameObject.transform.localPosition;
-  	 	  	tempVect.y = z;	descText.gameObject.transform.localPosition = tempVect;
+			Vector3 tempVect = descText.gameObject.transform.localPosition;
+  	 	  	tempVect.y = -110;	descText.gameObject.transform.localPosition = tempVect;
 		}else{
-			int z = -120;	Vector3 tempVect = descText.gameObject.transform.localPosition;
-  	 	  	tempVect.y = z;	descText.gameObject.transform.localPosition = tempVect;
+			Vector3 tempVect = descText.gameObject.transform.localPosition;
+  	 	  	tempVect.y = -120;	descText.gameObject.transform.localPosition = tempVect;
 		}
 		
 		//We tell the ui controls to call after release
@@ -129,9 +126,6 @@ public class PowerupPopup : MonoBehaviour {
 	// Method is called when a ui control button is clicked.
 	//================================================================================
 	public virtual void buttonClicked(IUIObject Control){
-		// page is just this.
-		PowerupPopup page;
-		page = this;
 		UIButton tempBtn = Control as UIButton;
 		
 		//we disable it while it is executing to avoid being clicked repeatatly.
@@ -153,30 +147,25 @@ public class PowerupPopup : MonoBehaviour {
 				
 				// Minus is disabled again at 1, keeping count at least 1.
 				if(count <= 1) minusBtn.controlIsEnabled = false;
-			}else if(object.Equals(tempBtn.Data, 2)){ page.PurchaseMe(); page.HideMe();}
-			else if(object.Equals(tempBtn.Data, 3)) page.HideMe();
+			}else if(object.Equals(tempBtn.Data, 2)){ PurchaseMe(); HideMe();}
+			else if(object.Equals(tempBtn.Data, 3)) HideMe();
 		}
 		
 		// Runs even after HideMe, since Destroy only takes effect at frame end.
 		gameObject.transform.localPosition = CONTROLLER.SHOWPOS;
 		// z 0.5 keeps the popup at the same depth the store used.
-		float z = 0.5f; Vector3 tempVect = gameObject.transform.localPosition;
-		tempVect.z = z;	gameObject.transform.localPosition = tempVect;
+		Vector3 tempVect = gameObject.transform.localPosition;
+		tempVect.z = 0.5f;	gameObject.transform.localPosition = tempVect;
 	}
 	//=========================================================================
 	//Method moves the user to purchase form.
 	//=========================================================================
 	public virtual void InAppPurchase(){
-		// page is just this.
-		PowerupPopup page;
-		page = this;
-		
-		// These locals hide the static instance field.
-		GameObject instance		= null;
+		GameObject prefab		= null;
 		GameObject tempInstance = null;
 
 		//Setting up objects
-		page.HideMe();
+		HideMe();
 		// Relies on Scoreboard.instance existing.
 		Scoreboard.instance.Hide(true);
 		Scoreboard.instance.HidePowerUps(true);
@@ -184,8 +173,8 @@ public class PowerupPopup : MonoBehaviour {
 		Time.timeScale = 0;
 		
 		// Opens the purchase page at SHOWPOS.
-		instance	= Resources.Load("Prefabs/21_PurchasePage") as GameObject;
-		tempInstance = (GameObject) GameObject.Instantiate(instance);
+		prefab	= Resources.Load("Prefabs/21_PurchasePage") as GameObject;
+		tempInstance = (GameObject) GameObject.Instantiate(prefab);
 		tempInstance.name = "PurchasePage";
 		tempInstance.transform.localPosition = CONTROLLER.SHOWPOS;
 	}
@@ -254,7 +243,7 @@ public class PowerupPopup : MonoBehaviour {
 	//=========================================================================
 	public virtual void BackKeySelected(){
 		// Back acts like pressing cancel.
-		if(BackKeyEnable==true){
+		if(BackKeyEnable){
 			buttonClicked(CancelBtn);
 		}
 		

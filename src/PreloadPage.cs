@@ -10,14 +10,14 @@ public class PreloadPage : MonoBehaviour
 	
 	protected virtual void Awake ()
 	{
-		LoadGround ();
+		ShowModeLogo ();
 	}
 	
 	/// <summary>
 	/// Shows the current game mode's logo; disabling the control keeps taps from changing the
 	/// displayed state.
 	/// </summary>
-	private void LoadGround ()
+	private void ShowModeLogo ()
 	{
 		Logo.controlIsEnabled = false;
 		Logo.SetToggleState (CONTROLLER.gameMode);

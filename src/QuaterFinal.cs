@@ -44,14 +44,12 @@ public class QuaterFinal : MonoBehaviour {
 		// TeamFlag has flags.
 		var fileStrArray = CONTROLLER.QuaterFinalList.Split("&"[0]);
 		var getIndex = 0;
-		string tempTeamName;
 		for (var i = 0; i < TeamFlag.Length ; i++) {
 			TeamFlag[i].controlIsEnabled = false;
 			getIndex = Int32.Parse(fileStrArray[i]);
 			// Flag toggle states are named "State N" where N is the TeamList index, e.g. index 3
 			// selects "State 3".
-			tempTeamName = "State " + getIndex;
-			TeamFlag[i].SetToggleState(tempTeamName);
+			TeamFlag[i].SetToggleState("State " + getIndex);
 			TeamName[i].Text = CONTROLLER.TeamList[getIndex].teamName.ToUpper();
 		}
 		// myTeamPosition and oppTeamPosition are positions within this list, not team indices.
@@ -87,7 +85,7 @@ public class QuaterFinal : MonoBehaviour {
 	}
 	
 	public virtual void KeySSelected(){
-		if (ContinueKeyEnable == true)
+		if (ContinueKeyEnable)
 			MenuSelected(MenuBtns[1]);
 	}
 	

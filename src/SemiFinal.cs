@@ -40,12 +40,10 @@ public class SemiFinal : MonoBehaviour {
 			LoadPlayerPrefs.instance.GetTournamentList();
 		var fileStrArray = CONTROLLER.SemiFinalList.Split("&"[0]);
 		var getIndex = 0;
-		string tempTeamName;
 		for (var i = 0; i < TeamFlag.Length ; i++) {
 			TeamFlag[i].controlIsEnabled = false;
 			getIndex = Int32.Parse(fileStrArray[i]);
-			tempTeamName = "State " + getIndex;
-			TeamFlag[i].SetToggleState(tempTeamName);
+			TeamFlag[i].SetToggleState("State " + getIndex);
 			TeamName[i].Text = CONTROLLER.TeamList[getIndex].teamName.ToUpper();
 		}
 		CONTROLLER.myTeamIndex = Int32.Parse(fileStrArray[CONTROLLER.myTeamPosition]);
@@ -80,7 +78,7 @@ public class SemiFinal : MonoBehaviour {
 	}
 	
 	public virtual void KeySSelected(){
-		if (ContinueKeyEnable == true)
+		if (ContinueKeyEnable)
 			MenuSelected(MenuBtns[1]);
 	}
 	

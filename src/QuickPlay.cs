@@ -304,16 +304,14 @@ public class QuickPlay : MonoBehaviour
 	
 	public void BackKeySelected()
 	{
-		var found = true;
 		// Ignored while the page is hidden, since HideMe clears these flags.
-		if(BackKeyEnable == found)
+		if(BackKeyEnable)
 			MenuSelected(MenuBtns[0]);
 	}
 	
 	public void KeySSelected()
 	{
-		var found = true;
-		if(ContinueKeyEnable == found)
+		if(ContinueKeyEnable)
 			MenuSelected(MenuBtns[1]);
 	}
 }

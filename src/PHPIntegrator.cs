@@ -40,14 +40,12 @@ public class PHPIntegrator : MonoBehaviour
 	
 	#region Facebook Data Fetching
 	
-	private void ParseParams (string @params)
+	private void ParseParams (string url)
 	{
 		string strPath;
 		string[] tempStr;
 		string[] strParams;
-		strPath = null;
-		tempStr = null;
-		strParams = @params.Split (new char[]{'&'});
+		strParams = url.Split (new char[]{'&'});
 		strPath = strParams [0] as string;
 		CONTROLLER.PHPBaseURL = strPath;
 		strPath = strParams [1] as string;
@@ -154,8 +152,7 @@ public class PHPIntegrator : MonoBehaviour
 	
 	public virtual void FacebookDataReaded()
 	{
-		bool isEditor = true;
-		if(Application.isEditor == isEditor)
+		if(Application.isEditor)
 			ImageLoaded();
 		else
 			StartCoroutine (LoadfacebookImages ());
@@ -362,9 +359,8 @@ public class PHPIntegrator : MonoBehaviour
 	
 	public virtual IEnumerator PostToFacebook (int ID, string facebookStr, string caption, string picPath, string link)
 	{
-		bool tempVal = true;
 		string canFBPost = null;
-		if (CONTROLLER.postToFB == tempVal)
+		if (CONTROLLER.postToFB)
 			canFBPost = "true";
 		else
 			canFBPost = "false";
@@ -669,7 +665,7 @@ public class PHPIntegrator : MonoBehaviour
 		if (CONTROLLER.fbChallengeFunc != string.Empty)
 		{
 			if (CONTROLLER.fbChallengeStatus == 1)
-				CallBackToPHP1 ("sendChallenge");
+				CallBackToPHPWithoutLoadingPage ("sendChallenge");
 		}
 		else
 			CallBackToPHP ("home");
@@ -702,7 +698,7 @@ public class PHPIntegrator : MonoBehaviour
 		string settingsStr = string.Empty;
 		if (CONTROLLER.fbSettings != string.Empty && CONTROLLER.fbSettings != null) {
 			string[] settingsArray = CONTROLLER.fbSettings.Split ('|');
-			settingsStr = CONTROLLER.BGMusicVal + "|" + CONTROLLER.CommentaryVal + "|" + int.Parse (settingsArray[2] as string) + "|" + CONTROLLER.canShowReplay + "|" + CONTROLLER.canShowProfiler + "|" + settingsArray[5] as string;
+			settingsStr = CONTROLLER.BGMusicVal + "|" + CONTROLLER.CommentaryVal + "|" + int.Parse (settingsArray[2]) + "|" + CONTROLLER.canShowReplay + "|" + CONTROLLER.canShowProfiler + "|" + settingsArray[5];
 		} else
 			settingsStr = CONTROLLER.BGMusicVal + "|" + CONTROLLER.CommentaryVal + "|" + 0 + "|" + CONTROLLER.canShowReplay + "|" + CONTROLLER.canShowProfiler + "|" + "medium";
 		
@@ -902,17 +898,15 @@ public class PHPIntegrator : MonoBehaviour
 	
 	public virtual void CallBackToPHP (string callbackfunction)
 	{
-		bool tempVal = true;
 		GameObject prefabGO = Resources.Load("Prefabs/23_LoadingPage") as GameObject;
 		GameObject tempGO = Instantiate(prefabGO) as GameObject;
 		tempGO.name = "23_LoadingPage";
-		if(CONTROLLER.gameCompleted == tempVal)
+		if(CONTROLLER.gameCompleted)
 			tempGO.SendMessage("UpdateText","Saving data...");
 		else
 			tempGO.SendMessage("UpdateText","Please wait...");
 		tempGO.transform.localPosition = new Vector3(0,0,.5f);
 		string CallString;
-		CallString = null;
 		CallString = "matchid=" + CONTROLLER.facebookMatchID + "&";
 		if (CONTROLLER.gameMode == "WCC")
 			CallString += "gametype=1&";
@@ -927,10 +921,9 @@ public class PHPIntegrator : MonoBehaviour
 		
 	}
 
-	public virtual void CallBackToPHP1 (string callbackfunction)
+	public virtual void CallBackToPHPWithoutLoadingPage (string callbackfunction)
 		{
 		string CallString;
-		CallString = null;
 		
 		CallString = "matchid=" + CONTROLLER.facebookMatchID + "&";
 		if (CONTROLLER.gameMode == "WCC")
@@ -949,10 +942,10 @@ public class PHPIntegrator : MonoBehaviour
 	{
 		if (SavedStr != null && SavedStr != string.Empty) {
 			string[] PowerArray = SavedStr.Split ('|');
-			PowerUpPoints.TotalAstroBalls = int.Parse (PowerArray[0] as string);
-			PowerUpPoints.TotalZombielders = int.Parse (PowerArray[1] as string);
-			PowerUpPoints.TotalBadCalls = int.Parse (PowerArray[2] as string);
-			PowerUpPoints.TotalVeteransCalls = int.Parse (PowerArray[3] as string);
+			PowerUpPoints.TotalAstroBalls = int.Parse (PowerArray[0]);
+			PowerUpPoints.TotalZombielders = int.Parse (PowerArray[1]);
+			PowerUpPoints.TotalBadCalls = int.Parse (PowerArray[2]);
+			PowerUpPoints.TotalVeteransCalls = int.Parse (PowerArray[3]);
 			UserProfileList.BattingPowerUp[0] = PowerUpPoints.TotalAstroBalls;
 			UserProfileList.BattingPowerUp[1] = PowerUpPoints.TotalZombielders;
 			UserProfileList.BattingPowerUp[2] = PowerUpPoints.TotalBadCalls;
@@ -973,11 +966,11 @@ public class PHPIntegrator : MonoBehaviour
 	{
 		if (SavedStr != null && SavedStr != string.Empty) {
 			string[] PowerArray = SavedStr.Split ('|');
-			PowerUpPoints.TotalSuperEleven = int.Parse (PowerArray[0] as string);
-			PowerUpPoints.TotalGooglyballs = int.Parse (PowerArray[1] as string);
-			PowerUpPoints.TotalPsychOuts = int.Parse (PowerArray[2] as string);
-			PowerUpPoints.TotalBallOPhobia = int.Parse (PowerArray[3] as string);
-			PowerUpPoints.TotalFireballs = int.Parse (PowerArray[4] as string);
+			PowerUpPoints.TotalSuperEleven = int.Parse (PowerArray[0]);
+			PowerUpPoints.TotalGooglyballs = int.Parse (PowerArray[1]);
+			PowerUpPoints.TotalPsychOuts = int.Parse (PowerArray[2]);
+			PowerUpPoints.TotalBallOPhobia = int.Parse (PowerArray[3]);
+			PowerUpPoints.TotalFireballs = int.Parse (PowerArray[4]);
 			UserProfileList.BowlingPowerUp[0] = PowerUpPoints.TotalSuperEleven;
 			UserProfileList.BowlingPowerUp[1] = PowerUpPoints.TotalGooglyballs;
 			UserProfileList.BowlingPowerUp[2] = PowerUpPoints.TotalPsychOuts;

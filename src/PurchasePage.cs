@@ -92,8 +92,6 @@ public class PurchasePage : MonoBehaviour {
 	
 	private void AddEventListener () {
 		
-		const bool DEBUGMODE = true;
-		
 		int i;
 		
 		for(i = 0; i < BuyButton.Length; i++) {
@@ -113,7 +111,7 @@ public class PurchasePage : MonoBehaviour {
 			BackBtn.soundOnClick = ButtonSource.instance.audioSource;
 		}
 		
-		if(CONTROLLER.gameCompleted == DEBUGMODE)
+		if(CONTROLLER.gameCompleted)
 			PurchaseBtn.gameObject.transform.localPosition = CONTROLLER.HIDEPOS;
 		else
 			BackBtn.gameObject.transform.localPosition = CONTROLLER.HIDEPOS;
@@ -190,11 +188,10 @@ public class PurchasePage : MonoBehaviour {
 	}
 	
 	public void ProductsFailed (string error) {
-		const bool DEBUGMODE = true;
 		CONTROLLER.PopupText = error;
 		ShowPopUp();
 		
-		if(CONTROLLER.gameCompleted == DEBUGMODE)
+		if(CONTROLLER.gameCompleted)
 			BackSelected(null);
 		else
 			GoToPowerUpPage();
@@ -254,7 +251,6 @@ public class PurchasePage : MonoBehaviour {
 		HideMe();
 		
 		GameObject ResourceRef = null, InstRef = null;
-		const bool DEBUGMODE = true;
 		
 		if(Application.loadedLevelName != "Ground" || CONTROLLER.firstTimeInTheGame == 0)
 		{
@@ -266,16 +262,15 @@ public class PurchasePage : MonoBehaviour {
 		} else {
 			//IN GAME
 			Time.timeScale = 0;
-			Scoreboard.instance.Hide(DEBUGMODE);
-			Scoreboard.instance.HidePowerUps(DEBUGMODE);
+			Scoreboard.instance.Hide(true);
+			Scoreboard.instance.HidePowerUps(true);
 		    ResourceRef = Resources.Load("Prefabs/PowerupPopup2") as GameObject;  
 			InstRef = (GameObject) Instantiate(ResourceRef);
 			InstRef.name = "PowerupPopup";
 			InstRef.transform.localPosition = CONTROLLER.SHOWPOS;
 			
-			var DepthFix = 0.5f;
 			var IconPos = InstRef.transform.localPosition;
-			IconPos.z = DepthFix;
+			IconPos.z = 0.5f;
 			InstRef.transform.localPosition = IconPos;
 		}
 		
@@ -283,10 +278,8 @@ public class PurchasePage : MonoBehaviour {
 	
 	public void BackKeySelected () {
 		
-		const bool DEBUGMODE = true;
-		
-		if(BackKeyEnable == DEBUGMODE) {
-			if(CONTROLLER.gameCompleted == DEBUGMODE) {
+		if(BackKeyEnable) {
+			if(CONTROLLER.gameCompleted) {
 				BackSelected(BackBtn);
 			} else {
 				GoToPowerUpPage();
@@ -348,9 +341,8 @@ public class PurchasePage : MonoBehaviour {
 		InstRef.name = "PopupHolder";
 		InstRef.transform.localPosition = CONTROLLER.SHOWPOS;
 		
-		var DepthFix = 0.4f;
 		var IconPos = InstRef.transform.localPosition;
-		IconPos.z = DepthFix;
+		IconPos.z = 0.4f;
 		InstRef.transform.localPosition = IconPos;
 	}
 	
@@ -363,9 +355,8 @@ public class PurchasePage : MonoBehaviour {
 		InstRef.name = "LoadingPage";
 		InstRef.transform.localPosition = CONTROLLER.SHOWPOS;
 		
-		float DepthFix = 0.5f;
 		var IconPos = InstRef.transform.localPosition;
-		IconPos.z = DepthFix;
+		IconPos.z = 0.5f;
 		InstRef.transform.localPosition = IconPos;
 		
 	}
@@ -389,18 +380,14 @@ public class PurchasePage : MonoBehaviour {
 	}
 	
 	public void CheckForScreenResolution() {
-		const bool DEBUGMODE = true;
-		
 		CONTROLLER.isFullScreen = Screen.fullScreen;   
-        if (CONTROLLER.isFullScreen == DEBUGMODE) {
+        if (CONTROLLER.isFullScreen) {
         	Screen.fullScreen = !Screen.fullScreen; 
 		}
 	} 
 	
 	public void SetDefaultScreen() {
-		const bool DEBUGMODE = true;
-		
-		if (CONTROLLER.isFullScreen == DEBUGMODE) {
+		if (CONTROLLER.isFullScreen) {
         	Screen.fullScreen = !Screen.fullScreen; 
 		}
 	}

@@ -88,8 +88,8 @@ using UnityEngine;
 			// -500,-500 and disabled so they cannot be clicked off screen.
 			if (CONTROLLER.PrefabCallingType == 0) {
 				ContinueBtn.controlIsEnabled = false;
-				ContinueBtn.transform.localPosition = new Vector3((float)-500, (float)-500, -1f);
-				BackBtn.transform.localPosition = new Vector3((float)-500, (float)-500, -1f);
+				ContinueBtn.transform.localPosition = new Vector3(-500, -500, -1f);
+				BackBtn.transform.localPosition = new Vector3(-500, -500, -1f);
 				BackBtn.controlIsEnabled = false;
 				SetCommentBox(true);
 				ConfirmSendChallengeText.Text = string.Empty;
@@ -108,9 +108,9 @@ using UnityEngine;
 				OpponentTeamText.Text = string.Empty;
 			}
 			else {
-				SendBtn.transform.localPosition = new Vector3((float)-500, (float)-500, -1f);
+				SendBtn.transform.localPosition = new Vector3(-500, -500, -1f);
 				SendBtn.controlIsEnabled = false;
-				CancelBtn.transform.localPosition = new Vector3((float)-500, (float)-500, -1f);
+				CancelBtn.transform.localPosition = new Vector3(-500, -500, -1f);
 				CancelBtn.controlIsEnabled = false;
 				SetCommentBox(false);
 				ConfirmSendChallengeText.Text = "Continue to this Challenge ?";
@@ -168,7 +168,7 @@ using UnityEngine;
 			ChallengeScreenScript.instance.HideMe();
 			// Z of 2 places this screen at the origin; destroyMe only moves it away and keeps the
 			// object.
-			this.gameObject.transform.position = new Vector3((float)0, (float)0, (float)2);
+			this.gameObject.transform.position = new Vector3(0, 0, 2);
 		}
 
 		public virtual void destroyMe() {
@@ -185,7 +185,7 @@ using UnityEngine;
 				prefabGO = (GameObject)Resources.Load("Prefabs/19_Preload");
 				GameObject tempGO = (GameObject)UnityEngine.Object.Instantiate(prefabGO);
 				tempGO.name = "19_Preload";
-				tempGO.transform.localPosition = new Vector3((float)0, (float)0, 0.5f);
+				tempGO.transform.localPosition = new Vector3(0, 0, 0.5f);
 				if (MainMenu.instance != null) {
 					MainMenu.instance.stopGettingUserDetails();
 				}
@@ -200,16 +200,16 @@ using UnityEngine;
 			}
 		}
 
-		public virtual void SetCommentBox(bool @bool) {
-			if (@bool == true) {
+		public virtual void SetCommentBox(bool show) {
+			if (show) {
 				// Showing and hiding are both done by position alone; the hidden spot is
 				// -800,-1000.
-				AddCommentLabel.gameObject.transform.localPosition = new Vector3((float)-55, (float)-175, (float)-0.02000000000000000);
-				AddCommentBox.gameObject.transform.localPosition = new Vector3((float)-40, (float)-182, (float)-0.02000000000000000);
+				AddCommentLabel.gameObject.transform.localPosition = new Vector3(-55, -175, -0.02f);
+				AddCommentBox.gameObject.transform.localPosition = new Vector3(-40, -182, -0.02f);
 			}
 			else {
-				AddCommentLabel.gameObject.transform.localPosition = new Vector3((float)-800, (float)-1000, (float)-0.02000000000000000);
-				AddCommentBox.gameObject.transform.localPosition = new Vector3((float)-800, (float)-1000, (float)-0.02000000000000000);
+				AddCommentLabel.gameObject.transform.localPosition = new Vector3(-800, -1000, -0.02f);
+				AddCommentBox.gameObject.transform.localPosition = new Vector3(-800, -1000, -0.02f);
 			}
 		}
 
@@ -235,7 +235,7 @@ using UnityEngine;
 			preFabGO = Resources.Load("Prefabs/ConfirmationPopup") as GameObject;
 			GameObject tempGO = (GameObject)UnityEngine.Object.Instantiate(preFabGO);
 			tempGO.name = "ConfirmationPopup";
-			tempGO.transform.localPosition = new Vector3((float)0, (float)0, 0.5f);
+			tempGO.transform.localPosition = new Vector3(0, 0, 0.5f);
 			ConfirmationPopup confirmationPopupScript = tempGO.GetComponent("ConfirmationPopup") as ConfirmationPopup;
 			if (confirmationPopupScript != null) {
 				confirmationPopupScript.InitConfirmation("confirmcancelchallenge", string.Empty);

@@ -26,9 +26,8 @@ public class SettingsPage : MonoBehaviour
 	protected void Start()
 	{
 		BackKeyEnable = true;
-		float _color = 0.7f;
 		Color tempColor  = blocker.gameObject.renderer.material.color;
-		tempColor.a = _color;
+		tempColor.a = 0.7f;
 		blocker.gameObject.renderer.material.color = tempColor;
 		// Must run before setSettingsPage so one holder is placed and its tab disabled; tab 0 has
 		// no Data yet here, so the null branch shows holderGO[0].
@@ -49,7 +48,6 @@ public class SettingsPage : MonoBehaviour
 	}
 	
 	private void setSettingsPage(){
-		bool _true = true;
 		if(CONTROLLER.BGMusicVal == 1)
 			soundBtns[0].SetToggleState("ON");
 		else
@@ -68,20 +66,20 @@ public class SettingsPage : MonoBehaviour
 		// A difficulty or graphics string outside the three known values leaves every radio button
 		// unset.
 		if(CONTROLLER.difficultyMode == "easy")
-			gameModeBtns[0].Value = _true;
+			gameModeBtns[0].Value = true;
 		else if(CONTROLLER.difficultyMode == "medium")
-			gameModeBtns[1].Value = _true;
+			gameModeBtns[1].Value = true;
 		else if(CONTROLLER.difficultyMode == "hard")
-			gameModeBtns[2].Value = _true;
+			gameModeBtns[2].Value = true;
 		
 		if(CONTROLLER.graphicsLevel  == "low")
-			graphicsLevelBtns[0].Value = _true;
+			graphicsLevelBtns[0].Value = true;
 		else if(CONTROLLER.graphicsLevel  == "medium")
-			graphicsLevelBtns[1].Value = _true;
+			graphicsLevelBtns[1].Value = true;
 		else if(CONTROLLER.graphicsLevel  == "high")
-			graphicsLevelBtns[2].Value = _true;
+			graphicsLevelBtns[2].Value = true;
 		
-		if(CONTROLLER.canShowReplay == _true)
+		if(CONTROLLER.canShowReplay)
 			otherBtns[0].SetToggleState("ON");
 		else
 			otherBtns[0].SetToggleState("OFF");
@@ -290,19 +288,18 @@ public class SettingsPage : MonoBehaviour
 	}
 	
 	private void setGraphicsLevel(IUIObject _control){
-		bool _true =  true;
 		UIRadioBtn radioBtn = (UIRadioBtn)_control;
 		if(radioBtn != null){
 			// Radio groups fire for the button turned off as well; only the one whose Value is
 			// true is acted on.
-			if(radioBtn.Value == _true && (int)radioBtn.Data == 0){
+			if(radioBtn.Value && (int)radioBtn.Data == 0){
 				CONTROLLER.graphicsLevel = "low";
 				LoadPlayerPrefs.instance.setGraphicsLevelManually(true);
 			}
-			else if(radioBtn.Value == _true && (int)radioBtn.Data == 1){
+			else if(radioBtn.Value && (int)radioBtn.Data == 1){
 				CONTROLLER.graphicsLevel = "medium";
 				LoadPlayerPrefs.instance.setGraphicsLevelManually(true);
-			} else if(radioBtn.Value == _true && (int)radioBtn.Data == 2){
+			} else if(radioBtn.Value && (int)radioBtn.Data == 2){
 				CONTROLLER.graphicsLevel = "high";
 				LoadPlayerPrefs.instance.setGraphicsLevelManually(true);
 			}
@@ -310,17 +307,16 @@ public class SettingsPage : MonoBehaviour
 	}
 	
 	public void gameModeClicked(IUIObject _control){
-		bool _true = true;
 		// A direct cast throws on a non-radio control instead of giving null, so the null check
 		// only covers a null control.
 		UIRadioBtn radioBtn = (UIRadioBtn)_control; 
 		if(radioBtn != null)
 		{
-			if(radioBtn.Value == _true && (int)radioBtn.Data == 0)
+			if(radioBtn.Value && (int)radioBtn.Data == 0)
 				CONTROLLER.difficultyMode = "easy";
-			else if(radioBtn.Value == _true && (int)radioBtn.Data == 1)
+			else if(radioBtn.Value && (int)radioBtn.Data == 1)
 				CONTROLLER.difficultyMode = "medium";
-			else if(radioBtn.Value == _true && (int)radioBtn.Data == 2)
+			else if(radioBtn.Value && (int)radioBtn.Data == 2)
 				CONTROLLER.difficultyMode = "hard";
 		}
 	}

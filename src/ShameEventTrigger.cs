@@ -95,11 +95,10 @@ public class ShameEventTrigger : MonoBehaviour
     /// <summary>
     /// Count 0 means locked, any other value unlocked; indexes above 8 are left unchanged.
     /// </summary>
-    private void SetShame(UIStateToggleBtn btn)
+    private void SetShame(UIStateToggleBtn Shame)
     {
         if (CONTROLLER.STORE == "intel") { DescTxt.Text = "Touch and drag on icon to view description."; }
         else { DescTxt.Text = string.Empty; }
-        UIStateToggleBtn Shame = btn;
 
         if ((int)Shame.Data == 0)
         {
@@ -148,9 +147,8 @@ public class ShameEventTrigger : MonoBehaviour
         }
     }
 
-    private void SetDescText(UIStateToggleBtn btn)
+    private void SetDescText(UIStateToggleBtn Shame)
     {
-        UIStateToggleBtn Shame = btn;
         // Stopping the old tween lets a quick second press restart the slide from y -400 to
         // targetPos over 0.2 seconds.
         iTween.Stop(DescTxt.gameObject);

@@ -111,25 +111,21 @@ public class ShowPowerUpPage : MonoBehaviour {
 		
 		if(CONTROLLER.myTeamIndex == CONTROLLER.BattingTeamIndex)
 		{
-			int Xpos = 120;
 			var BattingPos = BattingPowerUp.transform.position; 
-			BattingPos.y = Xpos;
+			BattingPos.y = 120;
 			BattingPowerUp.transform.position = BattingPos;
 			
-			int Hide = 5000;
 			var BowlingPos = BowlingPowerUp.transform.position; 
-			BowlingPos.y = Hide;
+			BowlingPos.y = 5000;
 			BowlingPowerUp.transform.position = BowlingPos;
 		}else if(CONTROLLER.myTeamIndex == CONTROLLER.BowlingTeamIndex)
 		{
-			int Xpos = -120;
 			var BowlingPos = BowlingPowerUp.transform.position; 
-			BowlingPos.y = Xpos;
+			BowlingPos.y = -120;
 			BowlingPowerUp.transform.position = BowlingPos;
 			
-			int Hide = 5000;
 			var BattingPos = BattingPowerUp.transform.position; 
-			BattingPos.y = Hide;
+			BattingPos.y = 5000;
 			BattingPowerUp.transform.position = BattingPos;
 		}
 

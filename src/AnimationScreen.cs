@@ -63,8 +63,8 @@ public class AnimationScreen : MonoBehaviour{
 				yield return new WaitForSeconds(2);		
 		GameModel.instance.AnimationCompleted();
 	}
-	public virtual void Hide(bool @bool){
-		if(@bool==true)
+	public virtual void Hide(bool hide){
+		if(hide)
 			this.gameObject.transform.localPosition = CONTROLLER.HIDEPOS;
 		else
 			this.gameObject.transform.localPosition = CONTROLLER.SHOWPOS;

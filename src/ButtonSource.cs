@@ -17,8 +17,7 @@ public class ButtonSource : MonoBehaviour
 		ButtonSource.instance = this;
 		// Button sounds are muted only when the music value is exactly zero, and only checked once
 		// in Awake.
-		bool flag1 = CONTROLLER.BGMusicVal == 0;
-		if (flag1) audioSource.mute = true;
+		if (CONTROLLER.BGMusicVal == 0) audioSource.mute = true;
 		else audioSource.mute = false;
 	}
 }

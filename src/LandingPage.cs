@@ -490,7 +490,7 @@ public class LandingPage : MonoBehaviour
 	{
 		string previousMode = CONTROLLER.gameMode;
 		GameObject prefabGO = ( GameObject ) Resources.Load( "Prefabs/23_LoadingPage" );
-		GameObject tempGO = ( GameObject ) Instantiate( prefabGO ) as GameObject;
+		GameObject tempGO = ( GameObject ) Instantiate( prefabGO );
 		tempGO.name = "23_LoadingPage";
 		tempGO.transform.localPosition = new Vector3(0, 0, 1);
 		tempGO.SendMessage("UpdateText", "Building ground...");

@@ -33,40 +33,35 @@ public class ControlPage : MonoBehaviour
 			// "Touch".
 			if(CONTROLLER.TargetPlatform == "web" || CONTROLLER.TargetPlatform == "standalone")
 			{
-				float _Z = -0.01f;
 				Vector3 temp = KeyboardBtn.transform.localPosition;
-				temp.z = _Z;
+				temp.z = -0.01f;
 				KeyboardBtn.transform.localPosition = temp;
 				
-				float _Z2 = -0.01f;
 				Vector3 temp2 = MouseBtn.transform.localPosition;
-				temp2.z = _Z2;
+				temp2.z = -0.01f;
 				MouseBtn.transform.localPosition = temp2;
 			}
 			else
 			{
-				int xx = -10; 
 				Vector3 temp = KeyboardBtn.transform.localPosition;
-				temp.z = xx;
+				temp.z = -10;
 				KeyboardBtn.transform.localPosition = temp;
 				
-				int xx2 = -10; 
 				Vector3 temp2 = MouseBtn.transform.localPosition;
-				temp2.z = xx2;
+				temp2.z = -10;
 				MouseBtn.transform.localPosition = temp2;
 				
-				int xxx = -260; 
 				Vector3 temp3 = TouchBtn.transform.localPosition;
-				temp3.x = xxx;
+				temp3.x = -260;
 				TouchBtn.transform.localPosition = temp3;
 				
 				// Any child of the touch button that carries a SpriteText gets the label, not just
 				// the first one.
 				foreach (Transform controlGO in TouchBtn.gameObject.transform)
 				{
-					SpriteText Control1Text = (SpriteText)controlGO.GetComponent("SpriteText");
-					if(Control1Text != null)
-						Control1Text.Text = "Touch";
+					SpriteText label = (SpriteText)controlGO.GetComponent("SpriteText");
+					if(label != null)
+						label.Text = "Touch";
 				}
 			}
 		}
@@ -82,9 +77,8 @@ public class ControlPage : MonoBehaviour
 		
 	 	// Only the alpha of the blocker material changes. For example, 0.7 leaves the tint colour
 	 	// as it was.
-	 	float _A = 0.7f;
 		Color temp = this.Blocker.gameObject.renderer.material.color;
-		temp.a = _A;
+		temp.a = 0.7f;
 		this.Blocker.gameObject.renderer.material.color = temp;
 	}
 	
@@ -140,16 +134,14 @@ public class ControlPage : MonoBehaviour
 		{
 			BackKeyEnable = true;
 			
-			float _Z = -0.01f;
 			Vector3 temp = this.BackBtn.gameObject.transform.localPosition;
-			temp.z = _Z;
+			temp.z = -0.01f;
 			this.BackBtn.gameObject.transform.localPosition = temp;
 			
 			if(ContinueBtn != null)
 			{
-				int xx = -100; 
 				Vector3 temp2 = ContinueBtn.gameObject.transform.localPosition;
-				temp2.z = xx;
+				temp2.z = -100;
 				ContinueBtn.gameObject.transform.localPosition = temp2;
 			}
 		}
@@ -157,16 +149,14 @@ public class ControlPage : MonoBehaviour
 		{
 			ContinueKeyEnable = true;
 			
-			float _Z = -0.01f;
 			Vector3 temp = this.ContinueBtn.gameObject.transform.localPosition;
-			temp.z = _Z;
+			temp.z = -0.01f;
 			this.ContinueBtn.gameObject.transform.localPosition = temp;
 			
 			if(ContinueBtn != null)
 			{
-				int xx = -100; 
 				Vector3 temp2 = BackBtn.gameObject.transform.localPosition;
-				temp2.z = xx;
+				temp2.z = -100;
 				BackBtn.gameObject.transform.localPosition = temp2;
 			}
 		}
@@ -174,16 +164,14 @@ public class ControlPage : MonoBehaviour
 		{
 			BackKeyEnable = true;
 			
-			float _Z = -0.01f;
 			Vector3 temp = this.BackBtn.gameObject.transform.localPosition;
-			temp.z = _Z;
+			temp.z = -0.01f;
 			this.BackBtn.gameObject.transform.localPosition = temp;
 			
 			if(ContinueBtn != null)
 			{
-				int xx = -100; 
 				Vector3 temp2 = ContinueBtn.gameObject.transform.localPosition;
-				temp2.z = xx;
+				temp2.z = -100;
 				ContinueBtn.gameObject.transform.localPosition = temp2;
 			}
 		}
@@ -218,21 +206,18 @@ public class ControlPage : MonoBehaviour
 			GameObject instHelpPage = Object.Instantiate(instHelpPageObj) as GameObject;
 			instHelpPage.name = "12_Help";
 			
-			int xx = 0; 
 	        Vector3 temp = instHelpPage.transform.localPosition;
 			
-			temp.x = xx;
+			temp.x = 0;
 			instHelpPage.transform.localPosition = temp;
 			
-			int yy = 0; 
 	        Vector3 temp2 = instHelpPage.transform.localPosition;
-			temp2.y = yy;
+			temp2.y = 0;
 			instHelpPage.transform.localPosition = temp2;
 			
 			// New pages sit at x 0, y 0, z 1 in local space.
-			int zz = 1; 
 	        Vector3 temp3 = instHelpPage.transform.localPosition;
-			temp3.z = zz;
+			temp3.z = 1;
 			instHelpPage.transform.localPosition = temp3;
 		}
 	}
@@ -295,37 +280,32 @@ public class ControlPage : MonoBehaviour
 			// whichever layout is open.
 			instControlPage.name = "13_Controls";
 			
-			int xx = 0; 
 	        Vector3 temp = instControlPage.transform.localPosition;
 			
-			temp.x = xx;
+			temp.x = 0;
 			instControlPage.transform.localPosition = temp;
 			
-			int yy = 0; 
 	        Vector3 temp2 = instControlPage.transform.localPosition;
-			temp2.y = yy;
+			temp2.y = 0;
 			instControlPage.transform.localPosition = temp2;
 			
-			int zz = 1; 
 	        Vector3 temp3 = instControlPage.transform.localPosition;
-			temp3.z = zz;
+			temp3.z = 1;
 			instControlPage.transform.localPosition = temp3;
 		}
 	}
 	
 	public virtual void KeySSelected()
 	{
-		bool bIsEnabled = true;
-		
 		// The continue key only acts on screens where ContinueKeyEnable was set in
 		// addEventListener.
-		if(ContinueKeyEnable == bIsEnabled)
-			ContinueFromControls((IUIObject)ContinueBtn);
+		if(ContinueKeyEnable)
+			ContinueFromControls(ContinueBtn);
 	}
 	
 	public virtual void BackKeySelected()
 	{
 		// The back key goes straight to BackToHelp without checking BackKeyEnable.
-		BackToHelp((IUIObject)BackBtn);
+		BackToHelp(BackBtn);
 	}
 }

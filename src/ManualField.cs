@@ -88,8 +88,7 @@ public class ManualField : MonoBehaviour
             if (CONTROLLER.gameMode == "WCC") //WCC
             {
                 GameObject objToChangeTexture = GameObject.Find("GroundOuterArea/Tile1");
-                string textureToSet = "Grass";
-                objToChangeTexture.renderer.material.mainTexture = Resources.Load(textureToSet) as Texture;
+                objToChangeTexture.renderer.material.mainTexture = Resources.Load("Grass") as Texture;
             }
         }
     }
@@ -136,15 +135,11 @@ public class ManualField : MonoBehaviour
             PreviewScreen.instance.FielderIcon[selectedFieldIndex].transform.localScale = (
                 Vector3.one * scale);
 
-            float tempScaleY =
-                PreviewScreen.instance.FielderIcon[selectedFieldIndex].transform.localScale.y * 2.5f;
             Vector3 tempScale = PreviewScreen.instance.FielderIcon[selectedFieldIndex].transform.localScale;
-            tempScale.y = tempScaleY;
+            tempScale.y = tempScale.y * 2.5f;
             PreviewScreen.instance.FielderIcon[selectedFieldIndex].transform.localScale = tempScale;
-            float tempScaleX =
-                PreviewScreen.instance.FielderIcon[selectedFieldIndex].transform.localScale.x * 2.5f;
             Vector3 tempScale1 = PreviewScreen.instance.FielderIcon[selectedFieldIndex].transform.localScale;
-            tempScale1.x = tempScaleX;
+            tempScale1.x = tempScale1.x * 2.5f;
             PreviewScreen.instance.FielderIcon[selectedFieldIndex].transform.localScale = tempScale1;
         }
     }
@@ -198,13 +193,12 @@ public class ManualField : MonoBehaviour
         string _objStr = null;
 
         _objStr = _ctrlStr + "/SaveBtn";
-        _tempObject = GameObject.Find(_objStr) as GameObject;
+        _tempObject = GameObject.Find(_objStr);
 
         if (_tempObject != null)
         {
-            float xpos = _tempObject.transform.localPosition.x + CONTROLLER.xOffSet;
             Vector3 temp = _tempObject.transform.localPosition;
-            temp.x = xpos;
+            temp.x = temp.x + CONTROLLER.xOffSet;
             _tempObject.transform.localPosition = temp;
             saveBtn = _tempObject.GetComponent("UIButton") as UIButton;
         }
@@ -215,20 +209,19 @@ public class ManualField : MonoBehaviour
 
         //Cancel Btn
         _objStr = _ctrlStr + "/CancelBtn";
-        _tempObject = GameObject.Find(_objStr) as GameObject;
+        _tempObject = GameObject.Find(_objStr);
 
         if (_tempObject != null)
         {
-            float xpos = _tempObject.transform.localPosition.x - CONTROLLER.xOffSet;
             Vector3 temp = _tempObject.transform.localPosition;
-            temp.x = xpos;
+            temp.x = temp.x - CONTROLLER.xOffSet;
             _tempObject.transform.localPosition = temp;
             cancelBtn = _tempObject.GetComponent("UIButton") as UIButton;
         }
 
         //Error Text
         _objStr = _ctrlStr + "/ErrorTxt";
-        _tempObject = GameObject.Find(_objStr) as GameObject;
+        _tempObject = GameObject.Find(_objStr);
 
         if (_tempObject != null)
         {
@@ -238,7 +231,7 @@ public class ManualField : MonoBehaviour
 
         //offside
         _objStr = _ctrlStr + "/OffSide";
-        _tempObject = GameObject.Find(_objStr) as GameObject;
+        _tempObject = GameObject.Find(_objStr);
 
         if (_tempObject != null)
         {
@@ -248,7 +241,7 @@ public class ManualField : MonoBehaviour
 
         //LegSide
         _objStr = _ctrlStr + "/LegSide";
-        _tempObject = GameObject.Find(_objStr) as GameObject;
+        _tempObject = GameObject.Find(_objStr);
 
         if (_tempObject != null)
         {
@@ -258,7 +251,7 @@ public class ManualField : MonoBehaviour
 
         //PowerPlay
         _objStr = _ctrlStr + "/PowerPlay";
-        _tempObject = GameObject.Find(_objStr) as GameObject;
+        _tempObject = GameObject.Find(_objStr);
 
         if (_tempObject != null)
         {
@@ -268,7 +261,7 @@ public class ManualField : MonoBehaviour
 
         //Name Text
         _objStr = _ctrlStr + "/FielderSelection/Fielder/FielderTxt";
-        _tempObject = GameObject.Find(_objStr) as GameObject;
+        _tempObject = GameObject.Find(_objStr);
 
         if (_tempObject != null)
         {
@@ -278,19 +271,18 @@ public class ManualField : MonoBehaviour
 
         //FielderSelection
         _objStr = _ctrlStr + "/FielderSelection";
-        _tempObject = GameObject.Find(_objStr) as GameObject;
+        _tempObject = GameObject.Find(_objStr);
 
         if (_tempObject != null)
         {
-            float xpos = _tempObject.transform.localPosition.x - CONTROLLER.xOffSet;
             Vector3 temp = _tempObject.transform.localPosition;
-            temp.x = xpos;
+            temp.x = temp.x - CONTROLLER.xOffSet;
             _tempObject.transform.localPosition = temp;
         }
 
-        introCamGO = GameObject.Find("IntroCamera") as GameObject;
-        introCameraPivot = GameObject.Find("IntroCameraPivot") as GameObject;
-        outField = GameObject.Find("OutField") as GameObject;
+        introCamGO = GameObject.Find("IntroCamera");
+        introCameraPivot = GameObject.Find("IntroCameraPivot");
+        outField = GameObject.Find("OutField");
 
         mainCam = Camera.main;
         introCamera = introCamGO.GetComponent(typeof(Camera)) as Camera;
@@ -324,7 +316,6 @@ public class ManualField : MonoBehaviour
         if (introCamGO != null)
         {
             Hashtable parms = new Hashtable();
-            parms = new Hashtable();
             parms.Add("position", new Vector3(0, 113, -30.8f));
             parms.Add("time", 3);
             parms.Add("oncomplete", "showInstructions");
@@ -417,7 +408,6 @@ public class ManualField : MonoBehaviour
     /// </summary>
     bool fieldRestrictionOnSide()
     {
-        bool isPowerPlay = true;
         int leg = 0;
         int off = 0;
         bool isOutCircle = true;
@@ -462,7 +452,7 @@ public class ManualField : MonoBehaviour
 
         int returnVal;
         // Example: with powerplay on, 6 fielders inside gives returnVal 0 and the save is refused.
-        if ((CONTROLLER.PowerPlay == isPowerPlay && innerFielder < 7) || (CONTROLLER.PowerPlay == false && innerFielder < 4))
+        if ((CONTROLLER.PowerPlay && innerFielder < 7) || (CONTROLLER.PowerPlay == false && innerFielder < 4))
             returnVal = 0;
         else if (off > 4 && GroundController.instance.currentBatsmanHand == "right")
             returnVal = 0;
@@ -518,11 +508,10 @@ public class ManualField : MonoBehaviour
 
         for (int i = 0; i < fieldMovement.Length; i++)
         {
-            float tempY = 0;
             // Each spot is flattened to y = 0 before it is stored. This undoes the 0.2 lift
             // applied in showButtons.
             Vector3 temp = fieldMovement[i].fieldSpot.transform.position;
-            temp.y = tempY;
+            temp.y = 0;
             fieldMovement[i].fieldSpot.transform.position = temp;
             tempVector[i + 1] = fieldMovement[i].fieldSpot.transform.position;
             // Layouts for a left-handed striker are stored mirrored on x. The same grid can then
@@ -565,26 +554,23 @@ public class ManualField : MonoBehaviour
         fieldMovement[selectedFieldIndex].fieldSpot.renderer.enabled = false;
 
         //Icon
-        int x = 1;
         Vector3 temp = PreviewScreen.instance.FielderIcon[selectedFieldIndex].transform.localScale;
-        temp.y = x;
+        temp.y = 1;
         PreviewScreen.instance.FielderIcon[selectedFieldIndex].transform.localScale = temp;
-        int y = 1;
         Vector3 tempa = PreviewScreen.instance.FielderIcon[selectedFieldIndex].transform.localScale;
-        tempa.x = y;
+        tempa.x = 1;
         PreviewScreen.instance.FielderIcon[selectedFieldIndex].transform.localScale = tempa;
     }
 
     public virtual void saveBtnClicked(IUIObject _control)
     {
-        const bool isPowerPlay = true;
         if (_control != null)
         {
             // The message tests repeat the conditions used in fieldRestrictionOnSide, using the
             // innerFielder count it has just filled in.
             if (!fieldRestrictionOnSide())
             {
-                if (CONTROLLER.PowerPlay == isPowerPlay && innerFielder < 7)
+                if (CONTROLLER.PowerPlay && innerFielder < 7)
                     errorText.Text = "Only 2 fielders are allowed outside the innercircle during powerplay";
                 else if (CONTROLLER.PowerPlay == false && innerFielder < 4)
                     errorText.Text = "You should have atleast 4 fielders inside the innercircle";
@@ -609,12 +595,11 @@ public class ManualField : MonoBehaviour
 
     public virtual void showInstructions()
     {
-        const bool canShowManualInst = true;
         // The instruction page is always created. When it should not be shown, it is told to
         // close, parked off-screen, and placing is enabled at once.
         GameObject instCopy = Instantiate(manualFieldInstruction) as GameObject;
         instCopy.name = "ManualFieldInstructions";
-        if (CONTROLLER.canShowManualInst == canShowManualInst)
+        if (CONTROLLER.canShowManualInst)
         {
             if (manualFieldInstruction != null)
             {
@@ -677,10 +662,8 @@ public class ManualField : MonoBehaviour
         // the camera is centred.
         Vector3 _tempPos = renderCamera.ScreenToWorldPoint(new Vector3(tempSize.x, tempSize.y, -0.01f));
         
-        float xPos = _tempPos.x - 100;
-        saveBtn.transform.position = new Vector3(xPos, -_tempPos.y + 30, saveBtn.transform.position.z);
-        float lXPos = -_tempPos.x + 100;
-        cancelBtn.transform.position = new Vector3(lXPos, -_tempPos.y + 30, cancelBtn.transform.position.z);
+        saveBtn.transform.position = new Vector3(_tempPos.x - 100, -_tempPos.y + 30, saveBtn.transform.position.z);
+        cancelBtn.transform.position = new Vector3(-_tempPos.x + 100, -_tempPos.y + 30, cancelBtn.transform.position.z);
         offsideText.gameObject.transform.localPosition = new Vector3(158, offsideText.gameObject.transform.localPosition.y, offsideText.gameObject.transform.localPosition.z);
         offsideText.gameObject.transform.localPosition = new Vector3(offsideText.gameObject.transform.localPosition.x, 20, offsideText.gameObject.transform.localPosition.z); 
 
@@ -694,9 +677,8 @@ public class ManualField : MonoBehaviour
             {
                 // Spots are lifted to y = 0.2 while editing. saveManualFieldPlacement puts them
                 // back to 0.
-                float tempY = .2f;
                 Vector3 temp = fieldMovement[i].fieldSpot.transform.position;
-                temp.y = tempY;
+                temp.y = .2f;
                 fieldMovement[i].fieldSpot.transform.position = temp;
                 fieldMovement[i].activateMe();
             }
@@ -895,16 +877,15 @@ public class ManualField : MonoBehaviour
     void fieldSpotSelected(Vector3 _pos)
     {
         errorText.Text = string.Empty;
-        Vector3 temp = _pos;
 
         //boundary restriction
-        if (Vector3.Distance(new Vector3(0, 0, 0), temp) > 66)
+        if (Vector3.Distance(new Vector3(0, 0, 0), _pos) > 66)
             errorText.Text = "Your fielder is too close to the boundary line";//modified radius from 67 to 66 to restrict fielders placed very near to the boundary. 21-02-2012
         //umpire restriction
-        else if (Vector3.Distance(temp, new Vector3(24, 0, 8.8f)) < 3)
+        else if (Vector3.Distance(_pos, new Vector3(24, 0, 8.8f)) < 3)
             errorText.Text = "You cannot place your fielder in the Leg umpire position";
         //centrestrip restriction
-        else if (temp.x > -2.9f && temp.x < 2.9f)
+        else if (_pos.x > -2.9f && _pos.x < 2.9f)
             errorText.Text = "You cannot place your fielder in the central strip";
         //other fielder restriction
         else
@@ -919,14 +900,14 @@ public class ManualField : MonoBehaviour
                  tempFielder = GroundController.instance.fielder[i] as GameObject;
                 // Placing is refused within 4 units of any other fielder. The first clash stops
                 // the check and leaves the fielder where it is.
-                if (Vector3.Distance(temp, tempFielder.transform.position) < 4)
+                if (Vector3.Distance(_pos, tempFielder.transform.position) < 4)
                 {
                     errorText.Text = "You cannot place a fielder too close to another fielder";
                     return;
                 }
             }
             if (fieldMovement[selectedFieldIndex] != null)
-                fieldMovement[selectedFieldIndex].initMovement(temp);
+                fieldMovement[selectedFieldIndex].initMovement(_pos);
         }
     }
 

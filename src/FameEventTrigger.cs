@@ -109,11 +109,10 @@ public class FameEventTrigger : MonoBehaviour
     /// Puts the hint text back and sets the badge to "locked" when its achievement count is 0,
     /// otherwise "unlocked"; a Data value above 16 leaves the badge as it is.
     /// </summary>
-    private void SetFame(UIStateToggleBtn btn)
+    private void SetFame(UIStateToggleBtn Fame)
     {
         if (CONTROLLER.STORE == "intel") { DescTxt.Text = "Touch and drag on icon to view description."; }
         else { DescTxt.Text = string.Empty; }
-        UIStateToggleBtn Fame = btn;
 
         if ((int)Fame.Data == 0)
         {
@@ -202,9 +201,8 @@ public class FameEventTrigger : MonoBehaviour
         }
     }
 
-    private void SetDescText(UIStateToggleBtn btn)
+    private void SetDescText(UIStateToggleBtn Fame)
     {
-        UIStateToggleBtn Fame = btn;
         // The running tween is stopped first so a quick second press restarts the slide from -400
         // instead of fighting the old tween.
         iTween.Stop(DescTxt.gameObject);

@@ -95,8 +95,6 @@ public class SquadPage : AbstractPage {
 
 	void SetSquadPage()
 	{
-		bool setDataSquad = true;
-
 		MyTeamBG.Data   = CONTROLLER.myTeamIndex;
 		MyOppBG.Data    = CONTROLLER.opponentTeamIndex;
 
@@ -181,9 +179,9 @@ public class SquadPage : AbstractPage {
 			MyTeam[x].Text = CONTROLLER.TeamList[CONTROLLER.myTeamIndex].PlayerList[x].PlayerName.ToUpper();
 			OppTeam[x].Text = CONTROLLER.TeamList[CONTROLLER.opponentTeamIndex].PlayerList[x].PlayerName.ToUpper();
 
-			if(CONTROLLER.TeamList[CONTROLLER.myTeamIndex].PlayerList[x].isCaptain == setDataSquad)
+			if(CONTROLLER.TeamList[CONTROLLER.myTeamIndex].PlayerList[x].isCaptain)
 				MyTeam[x].Text += " (C)";
-			if(CONTROLLER.TeamList[CONTROLLER.opponentTeamIndex].PlayerList[x].isCaptain == setDataSquad)
+			if(CONTROLLER.TeamList[CONTROLLER.opponentTeamIndex].PlayerList[x].isCaptain)
 				OppTeam[x].Text += " (C)";
 
 			// The first seven squad slots (0 to 6) show a bowler as "Allround", and later slots
@@ -213,9 +211,9 @@ public class SquadPage : AbstractPage {
 					OppTeamProp[x].SetToggleState("Bat");
 			}
 
-			if(CONTROLLER.TeamList[CONTROLLER.myTeamIndex].PlayerList[x].isKeeper == setDataSquad)
+			if(CONTROLLER.TeamList[CONTROLLER.myTeamIndex].PlayerList[x].isKeeper)
 				MyTeamProp[x].SetToggleState("Keeper");
-			if(CONTROLLER.TeamList[CONTROLLER.opponentTeamIndex].PlayerList[x].isKeeper == setDataSquad)
+			if(CONTROLLER.TeamList[CONTROLLER.opponentTeamIndex].PlayerList[x].isKeeper)
 				OppTeamProp[x].SetToggleState("Keeper");
 		}
 	}
@@ -268,14 +266,12 @@ public class SquadPage : AbstractPage {
 	/// </summary>
 	void ValidateTeam()
 	{
-		bool setLoadNext = true;
-
 		int i = 0;
 		int index = 0;
 		int count = 0;
 		for(i=0; i<MyTeam.Length; i++)
 		{
-			if(CONTROLLER.TeamList[CONTROLLER.myTeamIndex].PlayerList[i].isCaptain == setLoadNext)
+			if(CONTROLLER.TeamList[CONTROLLER.myTeamIndex].PlayerList[i].isCaptain)
 			{
 				index = i;
 				count ++;
@@ -295,7 +291,7 @@ public class SquadPage : AbstractPage {
 			count = 0;
 			for(i = 0; i<OppTeam.Length; i++)
 			{
-				if(CONTROLLER.TeamList[CONTROLLER.opponentTeamIndex].PlayerList[i].isCaptain == setLoadNext)
+				if(CONTROLLER.TeamList[CONTROLLER.opponentTeamIndex].PlayerList[i].isCaptain)
 				{
 					index = i;
 					count ++;
@@ -315,7 +311,7 @@ public class SquadPage : AbstractPage {
 				
 				for(i=0; i<MyTeam.Length; i++)
 				{
-					if(CONTROLLER.TeamList[CONTROLLER.myTeamIndex].PlayerList[i].isKeeper == setLoadNext)
+					if(CONTROLLER.TeamList[CONTROLLER.myTeamIndex].PlayerList[i].isKeeper)
 					{
 						keeperIndex = i;
 						count ++;
@@ -333,7 +329,7 @@ public class SquadPage : AbstractPage {
 					count = 0;
 					for(i = 0; i<OppTeam.Length; i++)
 					{
-						if(CONTROLLER.TeamList[CONTROLLER.opponentTeamIndex].PlayerList[i].isKeeper == setLoadNext)
+						if(CONTROLLER.TeamList[CONTROLLER.opponentTeamIndex].PlayerList[i].isKeeper)
 						{
 							keeperIndex = i;
 							count ++;
@@ -394,7 +390,6 @@ public class SquadPage : AbstractPage {
 	/// </summary>
 	IEnumerator ShowError(int id)
 	{
-		bool flag = true;
 		GameObject prefabGO = null;
 		GameObject tempGO   = null;
 
@@ -491,7 +486,7 @@ public class SquadPage : AbstractPage {
 			tempGO.name = "23_LoadingPage";
 			tempGO.transform.localPosition = new Vector3(0,0,1);
 
-			if(CONTROLLER.TeamEdited == flag)
+			if(CONTROLLER.TeamEdited)
 				tempGO.SendMessage("UpdateText", "saving details...");
 			else
 				tempGO.SendMessage("UpdateText", "Building ground...");
@@ -505,7 +500,7 @@ public class SquadPage : AbstractPage {
 			
 			// Team data is saved only when TeamEdited is set, matching the "saving details..."
 			// text shown above.
-			if(CONTROLLER.TeamEdited==flag)
+			if(CONTROLLER.TeamEdited)
 			{
 				//save team details
 				SavePlayerPrefs.SetTeamList();
@@ -587,8 +582,8 @@ public class SquadPage : AbstractPage {
 			CONTROLLER.barChartDisplayOver[1] = Random.Range(19,25);
 			CONTROLLER.barChartDisplayOver[2] = Random.Range(27,30);
 		}
-		string BChess = CONTROLLER.barChartDisplayOver[0] + "|" + CONTROLLER.barChartDisplayOver[1] + "|" + CONTROLLER.barChartDisplayOver[2];
-		PlayerPrefs.SetString(key,BChess);
+		string chartOvers = CONTROLLER.barChartDisplayOver[0] + "|" + CONTROLLER.barChartDisplayOver[1] + "|" + CONTROLLER.barChartDisplayOver[2];
+		PlayerPrefs.SetString(key,chartOvers);
 	}
 
 	/// <summary>
@@ -667,9 +662,7 @@ public class SquadPage : AbstractPage {
 	/// </summary>
 	public override void BlinkActionReplay()
 	{
-		bool flag = true;
-
-		if((timeOutTextBlinkTime+.5f < Time.time)&&(canUpdate == flag))
+		if((timeOutTextBlinkTime+.5f < Time.time)&&(canUpdate))
 		{
 			timeOutTextBlinkTime = Time.time;
 			if(blinkStatus == 0)

@@ -49,7 +49,7 @@ public class FacebookIntegrator : MonoBehaviour {
 			InternetPopup.instance.hideMe();
 		// The login screen object is looked up by name each time; if that scene is not loaded the
 		// result is dropped silently.
-		var eventUpdate = GameObject.Find("22_ChallengeLogin") as GameObject;
+		var eventUpdate = GameObject.Find("22_ChallengeLogin");
 		if (eventUpdate != null)
 			eventUpdate.SendMessage ("NotSuccessfulFacebookLogin", "Login failed. Please try again.");
 	}
@@ -62,7 +62,7 @@ public class FacebookIntegrator : MonoBehaviour {
 	public void SuccessfulLogin(){
 		if (InternetPopup.instance != null)
 			InternetPopup.instance.hideMe();
-		var eventUpdate = GameObject.Find("22_ChallengeLogin") as GameObject;
+		var eventUpdate = GameObject.Find("22_ChallengeLogin");
 		if (eventUpdate != null)
 			eventUpdate.SendMessage ("SuccessfulFacebookLogin");
 	}
@@ -113,8 +113,7 @@ public class FacebookIntegrator : MonoBehaviour {
 	/// obj must be a Hashtable; any other type makes result null and the ContainsKey call throws.
 	/// </summary>
 	public void ReceivedGraphRequest(object obj ){
-		var result = new Hashtable();
-		result = obj as Hashtable;
+		var result = obj as Hashtable;
 		if(result.ContainsKey("first_name") && result["first_name"].ToString()!=string.Empty)
 			CONTROLLER.username = result["first_name"].ToString(); 
 		// Checked after first_name, so a non-empty full name wins whenever both are present.
@@ -170,11 +169,10 @@ public class FacebookIntegrator : MonoBehaviour {
 	/// </summary>
 	public void completionHandleronFriendsWall( string error, object result )
 	{
-	  FacebookIntegrator tempInstance = this;
 	  if (!string.IsNullOrEmpty(error))
-	    tempInstance.ShowErrorPopup(error);
+	    ShowErrorPopup(error);
 	  else
-	    tempInstance.ShowErrorPopup("Successfully posted on your wall");
+	    ShowErrorPopup("Successfully posted on your wall");
 	}
 
 	public void LikeFacebookPage(){
@@ -186,7 +184,6 @@ public class FacebookIntegrator : MonoBehaviour {
 	}
 	
 	public void RateThisApp(){
-		var test = true;
 		string titleRateThisApp = "Do you like this game?";
 		string messageRateThisApp = "Please rate and review the game!";
 		
@@ -194,12 +191,12 @@ public class FacebookIntegrator : MonoBehaviour {
 		// Both branches of each free-version test make the same call; only the store chooses the
 		// final argument, false for android and true for kindle.
 		if(CONTROLLER.STORE=="android")
-				if(CONTROLLER.isFreeVersion==test)
+				if(CONTROLLER.isFreeVersion)
 					EtceteraAndroid.askForReviewNow(titleRateThisApp,messageRateThisApp,false);
 				else
 					EtceteraAndroid.askForReviewNow(titleRateThisApp,messageRateThisApp,false);
 		if(CONTROLLER.STORE=="kindle")
-			if(CONTROLLER.isFreeVersion==test)
+			if(CONTROLLER.isFreeVersion)
 					EtceteraAndroid.askForReviewNow(titleRateThisApp,messageRateThisApp,true);
 				else
 					EtceteraAndroid.askForReviewNow(titleRateThisApp,messageRateThisApp,true);
@@ -207,14 +204,13 @@ public class FacebookIntegrator : MonoBehaviour {
 	}
 	
 	public void sendFeedback(){
-		var test =true;
 		string to="feedback@cricketgame.example";
 		string subject="WCC-Feedback";
 		string body=string.Empty;
 		
 		// In the editor the mail client is opened by a mailto URL with a prefilled body, since the
 		// native composer is only reached on device.
-		if(Application.isEditor==test)
+		if(Application.isEditor)
 			Application.OpenURL("mailto:feedback@cricketgame.example?subject=WCC-Feedback&body=Hi");
 		else
 			EtceteraAndroid.showEmailComposer(to, subject, body, false);

@@ -255,7 +255,7 @@ public partial class ChallengeLogin : MonoBehaviour
     }
 	
 	void showInternetErrorPopup(string _error, int _status){		
-		prefabGO = (GameObject)Resources.Load("Prefabs/InternetPopup") as GameObject;               
+		prefabGO = (GameObject)Resources.Load("Prefabs/InternetPopup");               
         tempGO = (GameObject) Instantiate (prefabGO);
         tempGO.name = "InternetPopup";
         tempGO.transform.localPosition = new Vector3 (0, 0, 1);
@@ -271,7 +271,7 @@ public partial class ChallengeLogin : MonoBehaviour
 	
 	public virtual void SuccessfulFacebookLogin()
     {
-		prefabGO = (GameObject) Resources.Load("Prefabs/19_Preload") as GameObject;
+		prefabGO = (GameObject) Resources.Load("Prefabs/19_Preload");
 		preloadGO = (GameObject) Instantiate (prefabGO);
 		preloadGO.name = "19_Preload";
 		preloadGO.transform.localPosition = new Vector3 (0, 0, 1);
@@ -479,7 +479,7 @@ public partial class ChallengeLogin : MonoBehaviour
 	}
 	
 	void ShowError(string str) {
-		prefabGO = (GameObject)Resources.Load("Prefabs/ErrorPopup") as GameObject;               
+		prefabGO = (GameObject)Resources.Load("Prefabs/ErrorPopup");               
         tempGO = (GameObject) Instantiate (prefabGO);
         tempGO.name = "ErrorPopup";
         tempGO.transform.localPosition = new Vector3 (0, 0, 1); 

@@ -22,9 +22,8 @@ public class InternetPopup : MonoBehaviour
 	// Use this for initialization
 	protected virtual void Start ()
 	{
-		float _A = 0.6f;
 		Color temp = this.Blocker.gameObject.renderer.material.color;
-		temp.a = _A;
+		temp.a = 0.6f;
 		this.Blocker.gameObject.renderer.material.color = temp;
 
 		// The button goes through BackKeySelected, so a click is also gated by BackKeyEnable.
@@ -54,8 +53,7 @@ public class InternetPopup : MonoBehaviour
 	
 	public virtual void BackKeySelected()
 	{
-	 	bool bIsEnabled = true;
-		if(BackKeyEnable == bIsEnabled)
+		if(BackKeyEnable)
 		{
 			Destroy(this.gameObject);
 			Resources.UnloadUnusedAssets();

@@ -18,8 +18,7 @@ public class NewShamePage : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		var loadPageFromResources = true;
-		if (CONTROLLER.isFreeVersion == loadPageFromResources)
+		if (CONTROLLER.isFreeVersion)
 			Destroy(gameObject);
 	}
 	

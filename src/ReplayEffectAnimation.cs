@@ -34,17 +34,16 @@ public class ReplayEffectAnimation : MonoBehaviour {
 	
 	public void Update ()
 	{
-		bool b = true;
 		int index = (int)((Time.time - effectStartTime) * framesPerSecond);
 		int lindex = index;
 		index %= totalFrames;
 		// A frame that jumps past the sheet draws the last frame, not a wrapped early one.
 		if (lindex >= totalFrames) index = totalFrames - 1;
 		
-		if (lastFrameReached == b)
+		if (lastFrameReached)
 			Destroy (gameObject);
 		
-		Vector2 size = new Vector2((float)1.0f / uvAnimationTileX , (float)1.0f / uvAnimationTileY);
+		Vector2 size = new Vector2(1.0f / uvAnimationTileX , 1.0f / uvAnimationTileY);
         int uIndex = index % uvAnimationTileX;
         int vIndex = index / uvAnimationTileX;
         // Rows are counted from the top. For example, index 7 gives u=2, v=1 and an offset of
@@ -57,9 +56,8 @@ public class ReplayEffectAnimation : MonoBehaviour {
 		//Sets the rotation towards the replay camera
 		gameObject.transform.LookAt(replayCamera.gameObject.transform);
 		// 90 is added to the x angle after LookAt so the quad faces the camera.
-		float z=gameObject.transform.eulerAngles.x+90;
 		Vector3 eulerAngles=gameObject.transform.eulerAngles;
-		eulerAngles.x=z;
+		eulerAngles.x=eulerAngles.x+90;
 		gameObject.transform.eulerAngles=eulerAngles;
 		
 		//Increase the size

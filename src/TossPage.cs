@@ -65,7 +65,7 @@ public class TossPage : MonoBehaviour {
 		GameObject obj = (GameObject)Instantiate(Resources.Load("Prefabs/GameQuitConfirm"));
 		obj.name = "SaveGamePopup";
 	
-		obj.transform.localPosition = new Vector3((int)0, (int)0, (int)1);
+		obj.transform.localPosition = new Vector3(0, 0, 1);
 		
 		if(QuitConfirm.instance != null){
 			QuitConfirm.instance.calledFrom = "toss";
@@ -149,7 +149,7 @@ public class TossPage : MonoBehaviour {
 						GameObject obj = (GameObject)	Instantiate(Resources.Load("Prefabs/11_Settings"));
 						obj.name = "11_Settings";
 					
-						obj.transform.localPosition = new Vector3((int)0, (int)0, (int)1);
+						obj.transform.localPosition = new Vector3(0, 0, 1);
 					}else{
 						
 						QuickPlay.instance.ShowMe();

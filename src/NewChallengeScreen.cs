@@ -135,15 +135,13 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
 
     public virtual void ShowMe()
     {
-        NewChallengeScreen screen;
-        screen = this;
-        this.GameMode.Text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, CONTROLLER.gameMode), " CHALLENGE");
+        this.GameMode.Text = CONTROLLER.gameMode + " CHALLENGE";
         // The picture loads as a coroutine, so the labels below are filled before the download
         // ends.
-        this.StartCoroutine_Auto(screen.LoadfacebookImages());
+        this.StartCoroutine_Auto(this.LoadfacebookImages());
         // ResetData applies defaults, then saved choices, then redraws, so the screen always opens
         // showing the last stored setup.
-        screen.ResetData();
+        this.ResetData();
         this.ChosenOpponentDetails();
         // Showing and hiding move the object between SHOWPOS and HIDEPOS rather than enabling or
         // disabling it.
@@ -178,7 +176,7 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
         button = (UIButton)(Control as UIButton);
         if (button != null)
         {
-            if (RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 0))
+            if (RuntimeServices.EqualityOperator(button.Data, 0))
             {
                 CONTROLLER.myTeamIndex = (CONTROLLER.myTeamIndex - 1);
                 // The two teams may never share an index. If the step lands on the opponent, a
@@ -189,7 +187,7 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
                     CONTROLLER.myTeamIndex = (CONTROLLER.myTeamIndex - 1);
                 }
             }
-            else if (RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 1))
+            else if (RuntimeServices.EqualityOperator(button.Data, 1))
             {
                 CONTROLLER.opponentTeamIndex = (CONTROLLER.opponentTeamIndex - 1);
                 if ((CONTROLLER.myTeamIndex == CONTROLLER.opponentTeamIndex))
@@ -197,18 +195,18 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
                     CONTROLLER.opponentTeamIndex = (CONTROLLER.opponentTeamIndex - 1);
                 }
             }
-            else if (RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 2))
+            else if (RuntimeServices.EqualityOperator(button.Data, 2))
             {
                 CONTROLLER.oversSelectedIndex = (CONTROLLER.oversSelectedIndex - 1);
             }
-            else if (RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 3))
+            else if (RuntimeServices.EqualityOperator(button.Data, 3))
             {
                 CONTROLLER.challengeModeIndex = (CONTROLLER.challengeModeIndex - 1);
             }
             else
             {
                 // Data values other than 0 to 4 change nothing, but still redraw.
-                if (RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 4))
+                if (RuntimeServices.EqualityOperator(button.Data, 4))
                 {
                     CONTROLLER.difficultyIndex = (CONTROLLER.difficultyIndex - 1);
                 }
@@ -227,7 +225,7 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
         button = (UIButton)(Control as UIButton);
         if (button != null)
         {
-            if (RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 0))
+            if (RuntimeServices.EqualityOperator(button.Data, 0))
             {
                 CONTROLLER.myTeamIndex = (CONTROLLER.myTeamIndex + 1);
                 if ((CONTROLLER.myTeamIndex == CONTROLLER.opponentTeamIndex))
@@ -235,7 +233,7 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
                     CONTROLLER.myTeamIndex = (CONTROLLER.myTeamIndex + 1);
                 }
             }
-            else if (RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 1))
+            else if (RuntimeServices.EqualityOperator(button.Data, 1))
             {
                 CONTROLLER.opponentTeamIndex = (CONTROLLER.opponentTeamIndex + 1);
                 if ((CONTROLLER.myTeamIndex == CONTROLLER.opponentTeamIndex))
@@ -243,17 +241,17 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
                     CONTROLLER.opponentTeamIndex = (CONTROLLER.opponentTeamIndex + 1);
                 }
             }
-            else if (RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 2))
+            else if (RuntimeServices.EqualityOperator(button.Data, 2))
             {
                 CONTROLLER.oversSelectedIndex = (CONTROLLER.oversSelectedIndex + 1);
             }
-            else if (RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 3))
+            else if (RuntimeServices.EqualityOperator(button.Data, 3))
             {
                 CONTROLLER.challengeModeIndex = (CONTROLLER.challengeModeIndex + 1);
             }
             else
             {
-                if (RuntimeServices.EqualityOperator(((AutoSpriteControlBase)button).Data, 4))
+                if (RuntimeServices.EqualityOperator(button.Data, 4))
                 {
                     CONTROLLER.difficultyIndex = (CONTROLLER.difficultyIndex + 1);
                 }
@@ -522,8 +520,6 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
     /// </summary>
     private void ResetData()
     {
-        NewChallengeScreen screen;
-        screen = this;
         this.YourTeamLeftArrow.controlIsEnabled = false;
         this.OpponentTeamLeftArrow.controlIsEnabled = false;
         this.OversLeftArrow.controlIsEnabled = false;
@@ -535,7 +531,7 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
         CONTROLLER.opponentTeamIndex = 1;
         CONTROLLER.oversSelectedIndex = 0;
         // Stored values must be read after the defaults are set, so that they override them.
-        screen.GetStoredValues();
+        this.GetStoredValues();
         this.SetNewChallenge();
         return;
     }
@@ -594,11 +590,11 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
         this.RandomOppFbpic2D = new UnityEngine.Texture2D(4, 4, UnityEngine.TextureFormat.ARGB32, false);
         if ((CONTROLLER.RandomOppFbpic != null) && ((!CONTROLLER.RandomOppFbpic.Equals(null)) && (!CONTROLLER.RandomOppFbpic.Equals(string.Empty))))
         {
-            var www0 = new UnityEngine.WWW(CONTROLLER.RandomOppFbpic);
-            yield return www0;
-            if ((www0.isDone && (www0.error == null || www0.error.Equals(System.String.Empty))))
+            var www = new UnityEngine.WWW(CONTROLLER.RandomOppFbpic);
+            yield return www;
+            if ((www.isDone && (www.error == null || www.error.Equals(System.String.Empty))))
             {
-                www0.LoadImageIntoTexture(this.RandomOppFbpic2D);
+                www.LoadImageIntoTexture(this.RandomOppFbpic2D);
                 this.ChosenOpponentpic.gameObject.GetComponent<UnityEngine.Renderer>().material.mainTexture = this.RandomOppFbpic2D;
             }
             else
@@ -620,20 +616,18 @@ public class NewChallengeScreen : UnityEngine.MonoBehaviour
     private void StartGame()
     {
         bool isTrue;
-        NewChallengeScreen ncs;
         isTrue = true;
-        ncs = this;
         if (CONTROLLER.oversSelectedIndex <= 1)
         {
-            ncs.LoadGround();
+            this.LoadGround();
         }
         else if ((CONTROLLER.isFreeVersion == isTrue))
         {
-            ncs.ShowErrorPopup("   We are sorry \n Free version lets you play a maximum of 2 overs challenge");
+            this.ShowErrorPopup("   We are sorry \n Free version lets you play a maximum of 2 overs challenge");
         }
         else
         {
-            ncs.LoadGround();
+            this.LoadGround();
         }
         return;
     }

@@ -107,7 +107,7 @@ public class NewFameEventTrigger : MonoBehaviour
     /// Resets the text and tooltip, sets the tile back to "normal" and sets the badge to "locked"
     /// if its count is 0, else "unlocked".
     /// </summary>
-    private void SetFame(UIStateToggleBtn btn)
+    private void SetFame(UIStateToggleBtn Fame)
     {
         if (CONTROLLER.STORE == "intel")
         {
@@ -119,7 +119,6 @@ public class NewFameEventTrigger : MonoBehaviour
             DescTxt.Text = string.Empty;
             toolTip.gameObject.transform.localPosition = new Vector3(CONTROLLER.HIDEPOS.x, toolTip.gameObject.transform.localPosition.y, toolTip.gameObject.transform.localPosition.z);
         }
-        UIStateToggleBtn Fame = btn;
 
         // Data holds the index given in Start; it is used straight as a TileBtns index, so the two
         // arrays must line up.
@@ -217,9 +216,8 @@ public class NewFameEventTrigger : MonoBehaviour
     /// Highlights the tile with "hover", moves the tooltip to x 0 so it shows in every build, and
     /// writes the title; releasing hides it again outside the "intel" build.
     /// </summary>
-    private void SetDescText(UIStateToggleBtn btn)
+    private void SetDescText(UIStateToggleBtn Fame)
     {
-        UIStateToggleBtn Fame = btn;
         int X = (int)Fame.Data;
         TileBtns[X].SetToggleState("hover");
         toolTip.gameObject.transform.localPosition = new Vector3(0, toolTip.gameObject.transform.localPosition.y, toolTip.gameObject.transform.localPosition.z);

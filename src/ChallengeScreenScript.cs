@@ -255,7 +255,6 @@ public class ChallengeScreenScript : MonoBehaviour
 	
 	public virtual void BackPage(IUIObject Control)
 	{
-		bool istrue = true;
 		this.resetGameMode();
 		LoadPlayerPrefs.instance.GetTeamList();
 		HideMe();
@@ -264,7 +263,7 @@ public class ChallengeScreenScript : MonoBehaviour
 		// page.
 		if(LandingPage.instance.pageFrom == "landingpage")
 		{
-			if(NewChallengeTab == istrue)
+			if(NewChallengeTab)
 				SelectGame.instance.ShowMe();
 			else
 				LandingPage.instance.ShowMe();
@@ -344,7 +343,6 @@ public class ChallengeScreenScript : MonoBehaviour
 	
 	public virtual void RadioBtnStateChanged(IUIObject Control)
 	{
-		bool istrue = true;
 		UIRadioBtn _radioBtn = Control as UIRadioBtn;
 		if(_radioBtn != null)
 		{
@@ -353,22 +351,22 @@ public class ChallengeScreenScript : MonoBehaviour
 			// Each radio button gets Data 0 to 3 in addEventListener. Both the Data and the
 			// button's Value must match, so the event from the button being switched off does
 			// nothing and only the newly selected one loads.
-			if(_newChallenge.RandomBtn.Value == istrue && object.Equals(_radioBtn.Data, 0))
+			if(_newChallenge.RandomBtn.Value && object.Equals(_radioBtn.Data, 0))
 			{
 				_newChallenge.selectedTab = "random";
 				StartCoroutine(PHPChallengeIntegrator.instance.RandomOpponent());
 				BackKeyEnable = false;
-			}else if(_newChallenge.BuddyBtn.Value == istrue && object.Equals(_radioBtn.Data, 1))
+			}else if(_newChallenge.BuddyBtn.Value && object.Equals(_radioBtn.Data, 1))
 			{
 				_newChallenge.selectedTab = "buddy";
 				StartCoroutine(PHPChallengeIntegrator.instance.BuddyList());
 				BackKeyEnable = false;
-			}else if(_newChallenge.RecentBtn.Value == istrue && object.Equals(_radioBtn.Data, 2))
+			}else if(_newChallenge.RecentBtn.Value && object.Equals(_radioBtn.Data, 2))
 			{
 				_newChallenge.selectedTab = "recent";
 				StartCoroutine(PHPChallengeIntegrator.instance.RecentlyPlayedList());
 				BackKeyEnable = false;
-			}else if(_newChallenge.FacebookBtn.Value == istrue && object.Equals(_radioBtn.Data, 3))
+			}else if(_newChallenge.FacebookBtn.Value && object.Equals(_radioBtn.Data, 3))
 			{
 				if(CONTROLLER.ChallengeLoginData.LoginMode == "Facebook")
 				{
@@ -431,11 +429,11 @@ public class ChallengeScreenScript : MonoBehaviour
 		}
 		
 		yield return new WaitForSeconds(0.1f);
-		StartCoroutine(addValues1());
+		StartCoroutine(AddFriendBoxValues());
 	}
 
 	
-	public virtual IEnumerator addValues1()
+	public virtual IEnumerator AddFriendBoxValues()
 	{
 		for(int i = 0; i < CONTROLLER.PlayFriendList.Length; i++)
 		{
@@ -502,10 +500,10 @@ public class ChallengeScreenScript : MonoBehaviour
 		yield return new WaitForSeconds(0.01f);
 		// Values are assigned one frame-ish delay later, after the boxes are added to the scroll
 		// list, and only then are the images loaded.
-		StartCoroutine(addvalues(count));
+		StartCoroutine(AddChallengeBoxValues(count));
 	}
 
-	public virtual IEnumerator addvalues(int count)
+	public virtual IEnumerator AddChallengeBoxValues(int count)
 	{
 		for(int i = 0; i < count; i++)
 		{
@@ -528,7 +526,7 @@ public class ChallengeScreenScript : MonoBehaviour
 		// chain ends when the index passes the last box. A destroyed box stops the chain early.
 		if(_index < ChallengeBoxes.Length)
 		{
-			GameObject _friendboxGO = ChallengeBoxes[_index] as GameObject;
+			GameObject _friendboxGO = ChallengeBoxes[_index];
 			ChallengeBoxScript _friendsBox = null;
 			if(_friendboxGO != null)
 				_friendsBox = (ChallengeBoxScript)ChallengeBoxes[_index].GetComponent("ChallengeBoxScript");
@@ -559,7 +557,6 @@ public class ChallengeScreenScript : MonoBehaviour
 	
 	public virtual IEnumerator LoadChallengeBoxFriendsImage(int _index, string _imagePath, GameObject _go)
 	{
-		bool istrue = true;
 		// A 4x4 placeholder texture is created. LoadImageIntoTexture resizes it to the downloaded
 		// image.
 		Texture2D ProfilePic2D = new Texture2D(4, 4, TextureFormat.ARGB32, false);
@@ -568,7 +565,7 @@ public class ChallengeScreenScript : MonoBehaviour
 			WWW www = new WWW(_imagePath);
 			yield return www;
 			
-			if(www.isDone == istrue)
+			if(www.isDone)
 			{
 				if(www.error == null || www.error == string.Empty)
 				{
@@ -609,12 +606,11 @@ public class ChallengeScreenScript : MonoBehaviour
 	
 	public virtual IEnumerator LoadFriendsImage(int _index)
 	{
-		bool istrue = true;
 		string _imagePath = CONTROLLER.PlayFriendList[_index].ProfilePicture;
-		GameObject _friendboxGO = (GameObject)ChallengeBoxes[_index] as GameObject;
+		GameObject _friendboxGO = ChallengeBoxes[_index];
 		FBFriendListBoxScript _friendsbox = null;
 		if(_friendboxGO != null)
-			_friendsbox = (FBFriendListBoxScript)_friendboxGO.GetComponent("FBFriendListBoxScript") as FBFriendListBoxScript;
+			_friendsbox = (FBFriendListBoxScript)_friendboxGO.GetComponent("FBFriendListBoxScript");
 			
 
 		Texture2D ProfilePic2D = new Texture2D(4, 4, TextureFormat.ARGB32, false);
@@ -623,7 +619,7 @@ public class ChallengeScreenScript : MonoBehaviour
 			WWW www = new WWW(_imagePath);
 			yield return www;
 			
-			if(www.isDone == istrue)
+			if(www.isDone)
 			{
 				if(www.error == null || www.error == string.Empty)
 				{

@@ -39,18 +39,16 @@ public class FadeView : MonoBehaviour {
 	/// Hiding also resets alpha to 0; showing puts the overlay at z = -1.5, in front of the other
 	/// UI.
 	/// </summary>
-	public void Hide(bool @bool) {
-		if (@bool == true) {
+	public void Hide(bool hide) {
+		if (hide) {
 			transform.localPosition = CONTROLLER.HIDEPOS;
-			int clr = 0;
 			Color co = fade.gameObject.renderer.material.color;
-			co.a = clr;
+			co.a = 0;
 			fade.gameObject.renderer.material.color = co;
 		} else {
 			transform.localPosition = CONTROLLER.SHOWPOS;
-			float a = -1.5f;
 			Vector3 LocalPos = transform.localPosition;
-			LocalPos.z = a;
+			LocalPos.z = -1.5f;
 			transform.localPosition = LocalPos;
 		}
 	}

@@ -14,7 +14,6 @@ public class GoogleAnalyticsBinder : MonoBehaviour {
 	}
 	
 	void Start () {
-		var test =true;
 	    // In the editor the whole object is destroyed, so no tracking code or Flurry session is
 	    // set there.
 	    if( Application.isEditor )
@@ -23,24 +22,23 @@ public class GoogleAnalyticsBinder : MonoBehaviour {
 			if(CONTROLLER.STORE=="facebook")
 				Google.analytics.trackingCode = "YOUR_GA_TRACKING_CODE";
 		    // Picks one Flurry key per store and edition; other stores start no session.
-		    if(CONTROLLER.isFreeVersion==test && CONTROLLER.STORE=="android")
+		    if(CONTROLLER.isFreeVersion && CONTROLLER.STORE=="android")
 				FlurryAndroid.onStartSession("YOUR_FLURRY_KEY_ANDROID_FREE", false, true);
 			else if(!CONTROLLER.isFreeVersion && CONTROLLER.STORE=="android")
 				FlurryAndroid.onStartSession("YOUR_FLURRY_KEY_ANDROID_PAID", false, true);
-			else if(CONTROLLER.isFreeVersion==test && CONTROLLER.STORE=="kindle")
+			else if(CONTROLLER.isFreeVersion && CONTROLLER.STORE=="kindle")
 				FlurryAndroid.onStartSession("YOUR_FLURRY_KEY_KINDLE_FREE", false, true);
 			else if(!CONTROLLER.isFreeVersion && CONTROLLER.STORE=="kindle")
 				FlurryAndroid.onStartSession("YOUR_FLURRY_KEY_KINDLE_PAID", false, true);
 			else if(!CONTROLLER.isFreeVersion && CONTROLLER.STORE=="samsung")
 				FlurryAndroid.onStartSession("YOUR_FLURRY_KEY_SAMSUNG_PAID", false, true);
-			else if(CONTROLLER.isFreeVersion==test && CONTROLLER.STORE=="samsung")
+			else if(CONTROLLER.isFreeVersion && CONTROLLER.STORE=="samsung")
 				FlurryAndroid.onStartSession("YOUR_FLURRY_KEY_SAMSUNG_FREE", false, true);
 		}
 	}
 	
 	public void PostPage()
 	{
-		var test = true;
 		string platform = null;
 		platform=CONTROLLER.STORE;
 		if(platform=="android")
@@ -48,7 +46,7 @@ public class GoogleAnalyticsBinder : MonoBehaviour {
 		// Example: TargetPlatform "android", STORE "android", free, scene MainMenu gives
 		// "/android/googlePlay/Free/Menu/".
 		var trackingpage = "/" + CONTROLLER.TargetPlatform + "/"+ platform +"/";
-			if(CONTROLLER.isFreeVersion==test)
+			if(CONTROLLER.isFreeVersion)
 				trackingpage+="Free/";
 			else
 				trackingpage+="Paid/";
@@ -79,14 +77,13 @@ public class GoogleAnalyticsBinder : MonoBehaviour {
 	
 	public void PostEvent( string @event )
 	{
-		var test = true;
 		string platform = null;
 		platform=CONTROLLER.STORE;
 		if(platform=="android")
 			platform="googlePlay";
 		var trackingpage = "/" + CONTROLLER.TargetPlatform + "/"+  platform +"/";
 		
-			if(CONTROLLER.isFreeVersion==test)
+			if(CONTROLLER.isFreeVersion)
 				trackingpage+="Free/";
 			else
 				trackingpage+="Paid/";

@@ -72,13 +72,13 @@ public class ProfilePage : MonoBehaviour
 	
 	public	 void MenuSelected ( IUIObject Control )
 	{
-		var new_UIbutton = Control as UIButton ;
+		var button = Control as UIButton ;
 		// Data is always set in addEventListener, so this check passes for every menu button;
 		// every button hides the page, and only index 0 opens the main menu.
-		if ( new_UIbutton.Data != null)
+		if ( button.Data != null)
 		{
 			HideMe() ;
-			if (object.Equals(new_UIbutton.Data, 0))  //HomeBtn
+			if (object.Equals(button.Data, 0))  //HomeBtn
 				MainMenu.instance.ShowMe();
 		}
 	}
@@ -87,7 +87,7 @@ public class ProfilePage : MonoBehaviour
 	{
 		// After HideMe clears the flag, extra back presses before the page is destroyed are
 		// ignored.
-		if(BackKeyEnable == true)
+		if(BackKeyEnable)
 			MenuSelected(MenuBtns[0]);	
 	}
 	

@@ -27,12 +27,11 @@ public class QuitConfirm : MonoBehaviour {
         }
     
     	protected virtual void Start (){
-                float alpha = 0.8f;
                 // Assigning through renderer.material gives this blocker its own material
                 // instance, so dimming it to 80% opacity does not change other objects sharing the
                 // material.
                 Color blockerColor = Blocker.gameObject.renderer.material.color;
-                blockerColor.a = alpha;
+                blockerColor.a = 0.8f;
                 Blocker.gameObject.renderer.material.color = blockerColor;
                 addEventListener();
         }

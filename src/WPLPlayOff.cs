@@ -29,10 +29,10 @@ public class WPLPlayOff : Menu
 	public override void addEventListener()
 	{
 		// Each button's Data holds its index; MenuSelected treats 0 as back and 1 as continue.
-		for (int port = 0; port < MenuBtns.Length; port++)
+		for (int i = 0; i < MenuBtns.Length; i++)
 		{
-			MenuBtns[port].Data = port;
-			MenuBtns[port].SetValueChangedDelegate(MenuSelected);
+			MenuBtns[i].Data = i;
+			MenuBtns[i].SetValueChangedDelegate(MenuSelected);
 		}
 	}
 	
@@ -41,27 +41,27 @@ public class WPLPlayOff : Menu
 		SetPlayOff();
 		BackKeyEnable = true;
 		ContinueKeyEnable = true;
-		(gameObject.transform as Transform).localPosition = CONTROLLER.SHOWPOS;
+		gameObject.transform.localPosition = CONTROLLER.SHOWPOS;
 	}
 	
 	public override void HideMe()
 	{
-		(gameObject.transform as Transform).localPosition = CONTROLLER.HIDEPOS;
+		gameObject.transform.localPosition = CONTROLLER.HIDEPOS;
 		BackKeyEnable = false;
 		ContinueKeyEnable = false;
 	}
 	
 	public override void MenuSelected(IUIObject Control)
 	{
-		UIButton slot = (Control as UIButton);
+		UIButton button = Control as UIButton;
 		
 		// Data is only set by addEventListener, so a null value means the button was never
 		// registered and the press is ignored.
-		if (slot.Data != null)
+		if (button.Data != null)
 		{
 			HideMe();
 			
-			if (Equals(slot.Data, 0))
+			if (Equals(button.Data, 0))
 			{
 				
 				if (CONTROLLER.STORE == "facebook")
@@ -96,13 +96,13 @@ public class WPLPlayOff : Menu
 				}
 			}
 			
-			else if (Equals(slot.Data, 1))
+			else if (Equals(button.Data, 1))
 			{
 				// A non-empty autosave file means a match is still in progress, so the player is
 				// asked about it before a new match starts.
-				string name = AutoSave.ReadFile();
+				string savedGame = AutoSave.ReadFile();
 				
-				if (name != String.Empty &&  name != null)
+				if (savedGame != String.Empty &&  savedGame != null)
 				{
 					ShowSaveGamePopup();
 				}
@@ -326,7 +326,7 @@ public class WPLPlayOff : Menu
 			// Saved form is "stage|winner0&winner2", for example "2|3&5".
 			string FinalWinner = String.Empty + CONTROLLER.TournamentStage + "|" +  saveString;
 			
-			if (userQualified == true)
+			if (userQualified)
 			{
 				UserStarCaps.inMatchCaps = 5;
 				CONTROLLER.PopupText = "Congratulations! For Entering into final, you earn " + 500 + " points and " + 5 + " caps.";
@@ -336,7 +336,7 @@ public class WPLPlayOff : Menu
 				
 				popupClone = Instantiate(popup) as GameObject;
 				popupClone.name = "PopupHolder";
-				(popupClone.transform as Transform).localPosition = CONTROLLER.SHOWPOS;
+				popupClone.transform.localPosition = CONTROLLER.SHOWPOS;
 				
 				Vector3 popupPos = popupClone.transform.localPosition;
 				// The popup is pulled forward in z so it draws in front of this menu.
@@ -357,7 +357,7 @@ public class WPLPlayOff : Menu
 			{
 				SavePlayerPrefs.SetTournamentStage(FinalWinner);
 				// The caps for entering the final are kept, as the match's caps are after it.
-				if (userQualified == true)
+				if (userQualified)
 				{
 					UserStarCaps.beforeMatchCaps += UserStarCaps.inMatchCaps;
 					UserStarCaps.inMatchCaps = 0;
@@ -371,14 +371,14 @@ public class WPLPlayOff : Menu
 	
 	public override void BackKeySelected()
 	{
-		if (BackKeyEnable == true)
+		if (BackKeyEnable)
 		{
 			MenuSelected(MenuBtns[0]);
 		}
 	}
 	public override void KeySSelected()
 	{
-		if (ContinueKeyEnable == true)
+		if (ContinueKeyEnable)
 		{
 			MenuSelected(MenuBtns[1]);
 		}

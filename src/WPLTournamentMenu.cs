@@ -61,7 +61,7 @@ public class WPLTournamentMenu : Menu
 		CurrentTeam = 0;
 		SetTournamentPlay();
 		
-		(gameObject.transform as Transform).localPosition = CONTROLLER.SHOWPOS;
+		gameObject.transform.localPosition = CONTROLLER.SHOWPOS;
 		BackKeyEnable = true;
 		ContinueKeyEnable = true;
 	}
@@ -70,7 +70,7 @@ public class WPLTournamentMenu : Menu
 	{
 		BackKeyEnable = false;
 		ContinueKeyEnable = false;
-		(gameObject.transform as Transform).localPosition = CONTROLLER.HIDEPOS;
+		gameObject.transform.localPosition = CONTROLLER.HIDEPOS;
 	}
 	
 	private void SetTournamentPlay()
@@ -80,7 +80,7 @@ public class WPLTournamentMenu : Menu
 		{
 			TeamID = CONTROLLER.WPLTeamList[CurrentTeam];
 			MyTeamName.Text = CONTROLLER.TeamList[TeamID].teamName.ToUpper();
-			(MyTeamName.transform as Transform).localScale = new Vector3(0.5f,1f,1f);
+			MyTeamName.transform.localScale = new Vector3(0.5f,1f,1f);
 		}
 		
 		if (CONTROLLER.oversSelectedIndex >= 0 && CONTROLLER.oversSelectedIndex < CONTROLLER.Overs.Length)
@@ -141,15 +141,15 @@ public class WPLTournamentMenu : Menu
 	public override void MenuSelected(IUIObject Control)
 	{
 		
-		UIButton slot = (Control as UIButton);
-		if (slot.Data != null)
+		UIButton button = Control as UIButton;
+		if (button.Data != null)
 		{
 			HideMe();
-			if (Equals(slot.Data, 0))
+			if (Equals(button.Data, 0))
 			{
 				ChooseTeams.instance.ShowMe();
 			}
-			else if (Equals(slot.Data, 1))
+			else if (Equals(button.Data, 1))
 			{
 				// The chosen list position is turned into a TeamList index before the tournament
 				// list is saved.
@@ -163,14 +163,14 @@ public class WPLTournamentMenu : Menu
 	
 	public override void LeftMenuSelected(IUIObject Control)
 	{
-		UIButton slot = (Control as UIButton);
-		if (slot != null)
+		UIButton button = Control as UIButton;
+		if (button != null)
 		{
-			if (Equals(slot.Data, 0))
+			if (Equals(button.Data, 0))
 			{
 				CurrentTeam--;
 			}
-			else if (Equals(slot.Data, 1))
+			else if (Equals(button.Data, 1))
 			{
 				CONTROLLER.oversSelectedIndex--;
 			}
@@ -180,14 +180,14 @@ public class WPLTournamentMenu : Menu
 	
 	public override void RightMenuSelected(IUIObject Control)
 	{
-		UIButton slot = (Control as UIButton);
-		if (slot != null)
+		UIButton button = Control as UIButton;
+		if (button != null)
 		{
-			if (Equals(slot.Data, 0))
+			if (Equals(button.Data, 0))
 			{
 				CurrentTeam++;
 			}
-			else if (Equals(slot.Data, 1))
+			else if (Equals(button.Data, 1))
 			{
 				CONTROLLER.oversSelectedIndex++;
 			}
@@ -197,7 +197,7 @@ public class WPLTournamentMenu : Menu
 	
 	public override void BackKeySelected()
 	{
-		if (BackKeyEnable == true)
+		if (BackKeyEnable)
 		{
 			MenuSelected(MenuBtns[0]);
 		}
@@ -205,7 +205,7 @@ public class WPLTournamentMenu : Menu
 	
 	public override void KeySSelected()
 	{
-		if (ContinueKeyEnable == true)
+		if (ContinueKeyEnable)
 		{
 			MenuSelected(MenuBtns[1]);
 		}

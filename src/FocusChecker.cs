@@ -81,7 +81,7 @@ public class FocusChecker : MonoBehaviour {
 		if (hide)
 			gameObject.transform.localPosition = CONTROLLER.HIDEPOS;
 		else
-			gameObject.transform.localPosition = new Vector3 (0f, 0f, 0f);
+			gameObject.transform.localPosition = CONTROLLER.SHOWPOS;
 	}
 #endregion "Functions"
 }

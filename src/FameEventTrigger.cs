@@ -79,14 +79,14 @@ public class FameEventTrigger : MonoBehaviour
     {
         btn.controlIsEnabled = false;
         SetFame(btn);
-        DoIt(btn);
+        EnableLater(btn);
     }
 
     /// <summary>
     /// Only one pending button is kept; a second release before Waiting runs enables the first one
     /// at once and replaces it.
     /// </summary>
-    void DoIt(UIStateToggleBtn btn)
+    void EnableLater(UIStateToggleBtn btn)
     {
         if (currentBtn != null && currentBtn != btn)
             currentBtn.controlIsEnabled = true;

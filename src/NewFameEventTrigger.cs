@@ -78,14 +78,14 @@ public class NewFameEventTrigger : MonoBehaviour
     {
         btn.controlIsEnabled = false;
         SetFame(btn);
-        DoIt(btn);
+        EnableLater(btn);
     }
 
     /// <summary>
     /// A second release before Waiting runs enables the earlier button at once and overwrites
     /// currentBtn.
     /// </summary>
-    void DoIt(UIStateToggleBtn btn)
+    void EnableLater(UIStateToggleBtn btn)
     {
         if (currentBtn != null && currentBtn != btn)
             currentBtn.controlIsEnabled = true;

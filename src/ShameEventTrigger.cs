@@ -68,10 +68,10 @@ public class ShameEventTrigger : MonoBehaviour
     {
         btn.controlIsEnabled = false;
         SetShame(btn);
-        DoIt(btn);
+        EnableLater(btn);
     }
 
-    void DoIt(UIStateToggleBtn btn)
+    void EnableLater(UIStateToggleBtn btn)
     {
         // A button still waiting from an earlier release is enabled now, as Waiting enables only
         // one.

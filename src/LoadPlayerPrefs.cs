@@ -139,7 +139,7 @@ public class LoadPlayerPrefs : MonoBehaviour
 				
 				// The migration runs before ClearPreviousDatas and before the bonus or menu step.
 				// ChangesInPlayerPrefs receives the previous "version" number, so it must run
-				// before line 1103 overwrites that number.
+				// before checkForChangesInPlayerPrefs writes the current one over it.
 				checkForChangesInPlayerPrefs();
 				ClearPreviousDatas();
 				// This call is the one that moves the preloader on. It either shows the bonus

@@ -30,11 +30,6 @@ namespace Boo.Lang.Runtime
 			return lhs.Equals(rhs);
 		}
 
-		public static string op_Addition(string lhs, string rhs)
-		{
-			return lhs + rhs;
-		}
-
 		static bool IsNumber(object o)
 		{
 			return o is sbyte || o is byte || o is short || o is ushort || o is int || o is uint || o is long
